@@ -1,0 +1,6 @@
+public interface IWindow
+{
+	void init();
+	void show();
+	void close();
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// The finish loading callback method.
+/// </summary>
+public delegate void ResourcesParsedAction();

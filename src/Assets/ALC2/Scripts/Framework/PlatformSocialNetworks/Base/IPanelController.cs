@@ -1,0 +1,8 @@
+using System;
+
+public interface IPanelController
+{
+	void Show(Action actionCompleted);
+	void Hide(Action actionCompleted);
+	bool IsVisible {get;}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IStockController
+{
+    void ReadInfoAsync(bool showDialog);
+    StockInfoBase GetInfo();
+}

@@ -1,0 +1,8 @@
+namespace Framework
+{
+    public enum ProductMoneyType
+    {
+        silver = 0,
+        gold
+    }
+}

@@ -1,0 +1,6 @@
+public enum TrophyType
+{
+	Money = 0,
+	Exp,
+	CollectionItem
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The inventory tab types.
+/// </summary>
+public enum InventoryTabType
+{
+	EnergyTab = 0,
+	BonusesTab,
+	ToolsTab,
+	WeaponsTab,
+	StuffTab
+}

@@ -1,0 +1,20 @@
+using System.Collections;
+
+public delegate void FacebookDidLogoutEventAction();
+public delegate void FacebookDidExtendTokenEventAction(System.DateTime newExpiry);
+public delegate void FacebookSessionInvalidatedEventAction();
+
+public delegate void FacebookLoginSuccessAction();
+public delegate void FacebookLoginFailedAction(string pError);
+public delegate void FacebookLoginAction();
+
+public delegate void FacebookPostAction();
+public delegate void FacebookPostFailedAction(string pError);
+
+public delegate void FacebookReceivedUserNameAction(string pUserName);
+public delegate void FacebookUserNameRequestFailedAction(string pError);
+
+public delegate void FacebookReceivedFriendsAction(ArrayList pFriends);
+public delegate void FacebookFriendRequestFailed(string pError);
+
+public delegate void FacebookReceivedCustomRequestAction(object data);

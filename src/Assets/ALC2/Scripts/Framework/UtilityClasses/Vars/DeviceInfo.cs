@@ -1,0 +1,3 @@
+using System.Security.Cryptography;
+
+public delegate void MacAddressReceivedAction(string pMacAddress);

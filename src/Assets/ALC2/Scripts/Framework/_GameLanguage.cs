@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// The game language.
+/// </summary>
+public enum GameLanguage
+{	
+    English,
+	Russian
+}

@@ -1,0 +1,5 @@
+public interface IDataView<T>
+{
+	void Init(T data);
+	void ResetView();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum TutorialArrowType
+{
+    VerticalTapHere,
+    HorizontalTapHere,
+    VerticalLookHere,
+    HorizontalLookHere
+}

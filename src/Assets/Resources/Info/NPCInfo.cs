@@ -1,0 +1,5 @@
+public class NPCRewardData
+{
+	public string itemId;
+	public float prob;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("FC/Handlers/StoreKitEventsHandler")]
+public class StoreKitEventsHandler : MonoBehaviour
+{	
+}

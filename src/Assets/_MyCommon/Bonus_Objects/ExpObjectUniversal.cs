@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[AddComponentMenu("MysteryManor/Exp Object Universal")]
+public class ExpObjectUniversal : LootObject
+{
+	private bool effectApplied;
+
+	private bool clicked;
+
+	private float waitTime = 5f;
+
+	public void Setup(int numberExp, float waitTime)
+	{
+		this.waitTime = waitTime;
+		this.SafeTapReceiver().tapAction = Tap;
+		GS.UserInfo.AddExp(numberExp, true);
+		LocalSaver.save();
+		StartCoroutine(WaitAndApply());
+	}
+
+	private IEnumerator WaitAndApply()
+	{
+		yield return new WaitForSeconds(waitTime);
+		if (!clicked)
+		{
+			if (SoundController.Instance)
+			{
+				SoundController.Instance.TakeExp();
+			}
+			Vector3 expViewPosition = Singleton<HUDv2>.GetSingleton().GetExpViewPosition();
+			expViewPosition = new Vector3(expViewPosition.x, expViewPosition.y, base.transform.position.z);
+			clicked = true;
+			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), expViewPosition, 0.5f, UpdateUser);
+		}
+	}
+
+	public void UpdateUser()
+	{
+		if (!effectApplied)
+		{
+			effectApplied = true;
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+
+	public void Tap(Vector2 pos)
+	{
+		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		{
+			if (SoundController.Instance)
+			{
+				SoundController.Instance.TakeExp();
+			}
+			clicked = true;
+			Vector3 expViewPosition = Singleton<HUDv2>.GetSingleton().GetExpViewPosition();
+			expViewPosition = new Vector3(expViewPosition.x, expViewPosition.y, base.transform.position.z);
+			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), expViewPosition, 0.5f, UpdateUser);
+		}
+	}
+
+	private void OnDisable()
+	{
+		UpdateUser();
+	}
+
+	public override void CollectLoot()
+	{
+		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		{
+			if (SoundController.Instance)
+			{
+				SoundController.Instance.TakeExp();
+			}
+			clicked = true;
+			Vector3 expViewPosition = Singleton<HUDv2>.GetSingleton().GetExpViewPosition();
+			expViewPosition = new Vector3(expViewPosition.x, expViewPosition.y, base.transform.position.z);
+			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), expViewPosition, 0.5f, UpdateUser);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LootObject : MonoBehaviour
+{
+	public virtual void CollectLoot()
+	{
+	}
+}

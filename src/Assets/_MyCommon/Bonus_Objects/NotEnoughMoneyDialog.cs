@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+public class NotEnoughMoneyDialog : MonoBehaviour
+{
+	public UIButton bankButton;
+
+	public UIButton cancelButton;
+
+	private void OnEnable()
+	{
+		Utility.SetModalDialog();
+		bankButton.SetValueChangedDelegate(delegate(IUIObject obj1)
+		{
+			Utility.DisableModalDialog();
+			print("go to bank");
+			UnityEngine.Object.Destroy(base.gameObject);
+		});
+		cancelButton.SetValueChangedDelegate(delegate(IUIObject obj2)
+		{
+			Utility.DisableModalDialog();
+			print("cancel not enough money dialog");
+			UnityEngine.Object.Destroy(base.gameObject);
+		});
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SearchRoomInfo : Singleton<SearchRoomInfo>
+{
+	public string id;
+	
+	public string GetRoomId()
+	{
+		return id;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Trophy : MonoBehaviour
+{
+	public TrophyType trophyType;
+}

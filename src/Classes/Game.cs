@@ -1,0 +1,17 @@
+using Framework;
+using UnityEngine;
+using Windows;
+
+public class Game {
+	public Game () {
+
+	}
+
+	public static PlayerMonetaryManager getMonetaryManager() {
+		return GS.Player.getMonetaryManager();
+	}
+
+	public static UserInfo getPlayer() {
+		return GS.Player;
+	}
+}
