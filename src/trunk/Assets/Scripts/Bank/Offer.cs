@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FC2_NGUI;
 using UnityEngine;
 
 public class Offer {

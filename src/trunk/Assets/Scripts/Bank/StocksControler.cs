@@ -25,7 +25,7 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
 
     bool stockDialogAkreadyWasVisible = false;
     private Vector3 GetSTOCK_MAP_VIEW_POSITION() {
-        if(FC2_NGUI.FCBinding.GetDeviceType() == 1) {
+        if(FCBinding.GetDeviceType() == 1) {
             return new Vector3(500,223, -20);
         } else {
             return new Vector3(415,200, -20);

@@ -1,0 +1,110 @@
+// The player's commands over the stand-in engine: tap, type, wait, screen, quit.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class Player
+{
+	readonly TextWriter output;
+	public Player(TextWriter output) { this.output = output; }
+
+	// Starts the engine with the player's scene builders and loads the first scene.
+	public void Start()
+	{
+		Engine.Reset();
+		Engine.SceneBuilder = Scenes.Build;
+		Application.LoadLevel("Loader");
+		Engine.Run(Engine.FrameTime);
+	}
+
+	public bool Command(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return true;
+		switch (parts[0])
+		{
+			case "quit": return false;
+			case "wait": Engine.Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "screen": Screen(); break;
+			case "tap": Tap(string.Join(" ", parts.Skip(1))); break;
+			case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+			default: output.WriteLine("unknown command: " + parts[0]); break;
+		}
+		return true;
+	}
+
+	public void Quit() { PlayerPrefs.Save(); }
+
+	static GameObject Find(string name)
+	{
+		return Engine.AllRoots().SelectMany(r => r.GetComponentsInChildren<Transform>())
+			.Select(t => t.gameObject).LastOrDefault(g => g.name == name && g.activeInHierarchy);
+	}
+
+	// An EZGUI control is pressed as EZGUI would; any other object gets a touch at its place on the screen.
+	public void Tap(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) { output.WriteLine("no active object " + name); return; }
+		MethodInfo press;
+		Component control = Control(go, "Press", out press);
+		if (control != null) press.Invoke(control, null);
+		else
+		{
+			Camera cam = Camera.main;
+			Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+			Input.InjectTap(new Vector2(p.x, p.y));
+		}
+		Engine.Run(3 * Engine.FrameTime);
+	}
+
+	public void Type(string name, string text)
+	{
+		GameObject go = Find(name);
+		MethodInfo type;
+		Component field = go == null ? null : Control(go, "Type", out type);
+		if (field == null) { output.WriteLine("no text field " + name); return; }
+		type.Invoke(field, new object[] { text });
+		Engine.Run(Engine.FrameTime);
+	}
+
+	static Component Control(GameObject go, string method, out MethodInfo m)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
+			if (m != null && m.DeclaringType.Namespace != "UnityEngine") return c;
+		}
+		m = null;
+		return null;
+	}
+
+	static string Text(GameObject go)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			PropertyInfo p = c.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
+			if (p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0) return (string)p.GetValue(c);
+		}
+		return null;
+	}
+
+	// What a player would see: each active object that shows text or can be pressed, indented by its parents.
+	public void Screen()
+	{
+		foreach (GameObject root in Engine.AllRoots()) Print(root.transform, 0);
+	}
+
+	void Print(Transform t, int depth)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		MethodInfo m;
+		string text = Text(t.gameObject);
+		bool pressable = Control(t.gameObject, "Press", out m) != null || t.GetComponent<Collider>() != null;
+		bool shown = text != null || pressable;
+		if (shown) output.WriteLine(new string(' ', depth * 2) + (pressable ? "[" + t.name + "]" : t.name) + (string.IsNullOrEmpty(text) ? "" : ": " + text.Replace("\n", " ")));
+		foreach (Transform c in t) Print(c, shown ? depth + 1 : depth);
+	}
+}

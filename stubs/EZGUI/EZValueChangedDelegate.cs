@@ -1,0 +1,2 @@
+// Stand-in for EZGUI's EZValueChangedDelegate.
+public delegate void EZValueChangedDelegate(IUIObject obj);

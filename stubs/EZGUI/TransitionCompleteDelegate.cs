@@ -1,0 +1,2 @@
+// Stand-in for EZGUI's TransitionCompleteDelegate.
+public delegate void TransitionCompleteDelegate(UIPanelBase panel, EZTransition transition);

@@ -1,0 +1,4 @@
+// Stand-in for EZGUI's UIPanel (see UIPanelBase).
+public class UIPanel : UIPanelBase
+{
+}

@@ -1,0 +1,142 @@
+// Stand-ins for UnityEngine's Time, Application, Screen, Input, Debug, Random, SystemInfo and Social.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float smoothDeltaTime { get { return deltaTime; } }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad { get { return time; } }
+		public static float fixedDeltaTime = 0.02f;
+		public static int frameCount { get; private set; }
+		public static float timeScale = 1f;
+		internal static void Advance(float dt)
+		{
+			unscaledDeltaTime = dt;
+			deltaTime = dt * timeScale;
+			time += deltaTime;
+			realtimeSinceStartup += dt;
+			frameCount++;
+		}
+		internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+	}
+
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum SystemLanguage { English, Russian, German, French, Spanish, Unknown }
+
+	public static class Application
+	{
+		public static string loadedLevelName = "";
+		public static int loadedLevel = -1;
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+		public static string persistentDataPath { get { return Environment.CurrentDirectory; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		public static RuntimePlatform platform
+		{
+			get { return Environment.GetEnvironmentVariable("FC_DEVICE_TYPE") == "5" ? RuntimePlatform.Android : RuntimePlatform.IPhonePlayer; }
+		}
+		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
+		public static void LoadLevel(int index) { Engine.LoadLevel(Engine.Levels[index]); }
+		public static void OpenURL(string url) { Debug.Log("[device] would open " + url); }
+		public static void Quit() { PlayerPrefs.Save(); Debug.Log("[device] quit"); }
+	}
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+
+	public static class Screen
+	{
+		static bool ipad { get { return Environment.GetEnvironmentVariable("FC_DEVICE_TYPE") == "2"; } }
+		public static int width { get { return ipad ? 1024 : 480; } }
+		public static int height { get { return ipad ? 768 : 320; } }
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
+		public static int sleepTimeout;
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+	}
+
+	// Touches are injected by the host and seen by the game one frame each.
+	public static class Input
+	{
+		internal static readonly Queue<Touch[]> touchQueue = new Queue<Touch[]>();
+		static Touch[] current = new Touch[0];
+		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+		public static int touchCount { get { return current.Length; } }
+		public static Touch GetTouch(int i) { return current[i]; }
+		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
+		public static bool multiTouchEnabled = true;
+		public static Vector3 mousePosition { get { return current.Length > 0 ? (Vector3)current[0].position : Vector3.zero; } }
+		public static bool GetMouseButtonDown(int b) { return current.Length > 0 && current[0].phase == TouchPhase.Began; }
+		public static bool GetMouseButtonUp(int b) { return current.Length > 0 && current[0].phase == TouchPhase.Ended; }
+		public static bool GetMouseButton(int b) { return current.Length > 0; }
+		// A tap: a touch that begins in one frame and ends in the next.
+		public static void InjectTap(Vector2 screenPoint)
+		{
+			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Began, tapCount = 1 } });
+			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Ended, tapCount = 1 } });
+		}
+		public static void InjectTouches(params Touch[] frame) { touchQueue.Enqueue(frame); }
+		internal static void NextFrame() { current = touchQueue.Count > 0 ? touchQueue.Dequeue() : new Touch[0]; }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Engine.Errors.Add("" + message); Console.WriteLine("Error: " + message); }
+		public static void LogException(Exception e) { Engine.LogException(e); }
+		public static void DrawLine(Vector3 a, Vector3 b) { }
+		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+		public static void Break() { }
+	}
+
+	public static class Random
+	{
+		static System.Random rng = Make();
+		static System.Random Make()
+		{
+			string s = Environment.GetEnvironmentVariable("UNITY_SEED");
+			return string.IsNullOrEmpty(s) ? new System.Random() : new System.Random(int.Parse(s));
+		}
+		public static int seed { set { rng = new System.Random(value); } }
+		public static float value { get { return (float)rng.NextDouble(); } }
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		public static Vector2 insideUnitCircle
+		{
+			get { double a = rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(rng.NextDouble()); return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a))); }
+		}
+		public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(rng.NextDouble(), 1.0 / 3); } }
+		public static Vector3 onUnitSphere
+		{
+			get
+			{
+				double z = rng.NextDouble() * 2 - 1, a = rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(1 - z * z);
+				return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)), (float)z);
+			}
+		}
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "iPhone"; } }
+	}
+}
