@@ -63,7 +63,7 @@ public class Player
 	public void Type(string name, string text)
 	{
 		GameObject go = Find(name);
-		MethodInfo type;
+		MethodInfo type = null;
 		Component field = go == null ? null : Control(go, "Type", out type);
 		if (field == null) { output.WriteLine("no text field " + name); return; }
 		type.Invoke(field, new object[] { text });
