@@ -37,6 +37,24 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
 			Resources.Clear();
+			Levels.Clear();
+			ResetStatics();
+		}
+
+		// A new run starts with the game's and the stand-ins' static fields as a new process has them.
+		static void ResetStatics()
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (a.GetName().Name != "Game" && a != typeof(Engine).Assembly) continue;
+				foreach (Type t in a.GetTypes())
+				{
+					if (t == typeof(Engine) || t.ContainsGenericParameters || t.IsEnum) continue;
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				}
+			}
 		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }

@@ -1,0 +1,19 @@
+using System.Collections;
+using UnityEngine;
+
+[AddComponentMenu("ZENLANIX/Controllers/Coroutine Controller")]
+public class CoroutineController : Singleton<CoroutineController>
+{
+    public void showOpenPortalCongrDialog(Vector3 position, float delay)
+    {
+        base.StartCoroutine(this.showOpenPortalCongrDialogCor(position, delay));
+    }
+
+    private IEnumerator showOpenPortalCongrDialogCor(Vector3 position, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        GameObject original = PrefabsHolder.getOpenPortalCongratulationsPrefab();
+        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, position, Quaternion.identity);
+        gameObject.GetComponent<OpenPortalCongratulationsDialog>().show();
+    }
+}
