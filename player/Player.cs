@@ -13,6 +13,7 @@ public class Player
 	// Starts the engine with the player's scene builders and loads the first scene.
 	public void Start()
 	{
+		System.Reflection.Assembly.Load("Game");
 		Engine.Reset();
 		Engine.SceneBuilder = Scenes.Build;
 		Application.LoadLevel("Loader");

@@ -41,7 +41,7 @@ namespace Framework {
                 InventoryObjectInfo invObjInfo = GS.resourceParser.GetObjectInfoForPrefabId(itemId);
                 String itemName = invObjInfo.getNameLoc();
                 
-                RoomXMLDescription room = GS.resourceParser.GetRoomXmlDescription(roomId);
+                RoomXmlDescription room = GS.resourceParser.GetRoomXmlDescription(roomId);
                 String roomName = room.getNameLoc();
                 
                 Dictionary<string, string> vars = new Dictionary<string, string>();

@@ -1,6 +1,5 @@
 using Framework;
 using UnityEngine;
-using Windows;
 
 public class Game {
 	public Game () {

@@ -1,4 +1,3 @@
-using Framework.PlayerQuests;
 using System;
 using UnityEngine;
 

@@ -22,14 +22,17 @@ namespace UnityEngine
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string pendingLevel;
-		static bool inFrame;
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float at, rate; }
 
 		// Clears everything, for a new run in the same process.
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+			foreach (GameObject g in objects.ToArray())
+			{
+				g.destroyed = true;
+				foreach (Component c in g.components) c.destroyed = true;
+			}
 			objects.Clear(); coroutines.Clear(); endOfFrame.Clear(); toDestroy.Clear(); invokes.Clear(); Errors.Clear();
 			pendingLevel = null;
 			Time.Reset();
@@ -41,20 +44,46 @@ namespace UnityEngine
 			ResetStatics();
 		}
 
-		// A new run starts with the game's and the stand-ins' static fields as a new process has them.
+		// A new run starts with the game's and the stand-ins' static fields as a new process has them: the values that the
+		// static initializers gave are noted before the first run, and later runs get fresh objects of the same kind.
+		static List<KeyValuePair<FieldInfo, object>> initialStatics;
+
 		static void ResetStatics()
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			if (initialStatics == null)
 			{
-				if (a.GetName().Name != "Game" && a != typeof(Engine).Assembly) continue;
-				foreach (Type t in a.GetTypes())
+				initialStatics = new List<KeyValuePair<FieldInfo, object>>();
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 				{
-					if (t == typeof(Engine) || t.ContainsGenericParameters || t.IsEnum) continue;
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+					if (a.GetName().Name != "Game" && a != typeof(Engine).Assembly) continue;
+					foreach (Type t in a.GetTypes())
+					{
+						if (t == typeof(Engine) || t.ContainsGenericParameters || t.IsEnum) continue;
+						System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (!f.IsLiteral) initialStatics.Add(new KeyValuePair<FieldInfo, object>(f, Fresh(f.GetValue(null))));
+					}
 				}
+				return;
 			}
+			foreach (KeyValuePair<FieldInfo, object> p in initialStatics)
+			{
+				object v = Fresh(p.Value);
+				if (!p.Key.IsInitOnly) p.Key.SetValue(null, v);
+				else if (p.Key.GetValue(null) is IList && !(p.Key.GetValue(null) is Array)) { IList l = (IList)p.Key.GetValue(null); l.Clear(); foreach (object e in (IList)v) l.Add(e); }
+				else if (p.Key.GetValue(null) is IDictionary) { IDictionary d = (IDictionary)p.Key.GetValue(null); d.Clear(); foreach (DictionaryEntry e in (IDictionary)v) d.Add(e.Key, e.Value); }
+			}
+		}
+
+		static object Fresh(object v)
+		{
+			if (v == null || v is string || v is Delegate || v.GetType().IsValueType || v is Object || v is Type) return v;
+			if (v is Array) return ((Array)v).Clone();
+			if (v is IList) { IList n = (IList)Activator.CreateInstance(v.GetType()); foreach (object e in (IList)v) n.Add(e); return n; }
+			if (v is IDictionary) { IDictionary n = (IDictionary)Activator.CreateInstance(v.GetType()); foreach (DictionaryEntry e in (IDictionary)v) n.Add(e.Key, e.Value); return n; }
+			if (v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(v.GetType(), true);
+			return v;
 		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }
@@ -225,6 +254,7 @@ namespace UnityEngine
 		// ---- instantiate ----
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = CloneTree(src, null, map);
@@ -376,7 +406,6 @@ namespace UnityEngine
 		internal static void LoadLevel(string name)
 		{
 			pendingLevel = name;
-			if (!inFrame) DoLoadLevel();
 		}
 
 		static void DoLoadLevel()
@@ -399,7 +428,6 @@ namespace UnityEngine
 		// ---- the frame ----
 		public static void Step()
 		{
-			inFrame = true;
 			Time.Advance(FrameTime);
 			Input.NextFrame();
 			List<MonoBehaviour> behaviours = Behaviours();
@@ -426,7 +454,6 @@ namespace UnityEngine
 			}
 			foreach (KeyValuePair<Object, float> d in toDestroy.ToArray())
 				if (d.Value <= Time.time) { toDestroy.Remove(d); DestroyNow(d.Key); }
-			inFrame = false;
 			if (pendingLevel != null) DoLoadLevel();
 		}
 

@@ -121,7 +121,7 @@ public class HUDv2 : Singleton<HUDv2>
 	{
 		if (pOldGameMode != pNewGameMode)
 		{
-			if (pNewGameMode == GameMode.MainRoom)
+			if (pNewGameMode == GameMode.GameMenu)
 			{
 				this.mainHudBackground.SetActiveRecursively(false);
 			}

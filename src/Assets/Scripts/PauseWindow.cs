@@ -16,7 +16,7 @@ public class PauseWindow : MonoBehaviour {
 	/// <param name="touchPosition">Touch position.</param>
 	void Tap(Vector2 touchPosition){
 		if(Utility.MCObjName(touchPosition) == name){
-            if(Utility.gm == Utility.GameMode.ClassicSearch)
+            if(Utility.gm == GameMode.Search)
             {
                 U.RemoveFromStack();
             }

@@ -28,7 +28,7 @@ public class QuitRoomButton : MonoBehaviour {
 		if (!TutorialController.TutorialEnabled()){
 			// Проверка добавлена для того что бы не было нажатий на кнопку после того как показался диалог 
 			// взятия призовой карты
-			if ((Utility.gm == Utility.GameMode.ClassicSearch) && !clicked && !Utility.ExistModalDialog)
+			if ((Utility.gm == GameMode.Search) && !clicked && !Utility.ExistModalDialog)
 			{
                 Utility.SetModalDialog();
                 clicked = true;

@@ -164,7 +164,7 @@ public class RoomResultsPanel : MonoBehaviour
 				if (instance.renderer) {
 					instance.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1f));
 				}
-				if (oi.ObjectType == InventoryObjectType.Collection) {
+				if (oi.ObjectType == InventoryObjectType.CollectionsItem) {
 					// collections need handwork
 					BoxCollider bc = instance.AddComponent<BoxCollider>();
 					SpriteBase sb = instance.GetComponent<SpriteBase>();

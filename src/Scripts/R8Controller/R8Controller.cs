@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 using Framework;
 
 public class R8Controller : LevelController {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 //Attach to item in InventoryStuffPanel
 [RequireComponent(typeof(TapReceiver))]

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
-using Facebook.MiniJSON;
 using System.Text;
 
 public class GS : Singleton<GS>

@@ -105,32 +105,32 @@ public class StoreKitHandler : Singleton<StoreKitHandler>
                 {
                     if (Singleton<BankStockController>.GetSingleton().IsActionValid())
                     {
-                        if (Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.All_Doubled)
+                        if (Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.DoubleMoney)
                         {
-                            Game.getMonetaryManager().AddSilver(product.Count * 2, true);
+                            Game.getMonetaryManager().AddSilver(product.Count * 2, true, false);
                             Singleton<StatisticController>.Instance.PaymentsRequest(product.Count * 2, product.ProductId, (int)Math.Ceiling(product.Price), false);
                         }
                         else if (Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.Bonus) {
                             
-                            Game.getMonetaryManager().AddSilver(product.Count, true);
+                            Game.getMonetaryManager().AddSilver(product.Count, true, false);
                             Singleton<StatisticController>.Instance.PaymentsRequest(product.Count, product.ProductId, (int)Math.Ceiling(product.Price), false);
                             giveOffer();
                         }
                         else
                         {
-                            Game.getMonetaryManager().AddSilver(product.Count * 2, true);
+                            Game.getMonetaryManager().AddSilver(product.Count * 2, true, false);
                             Singleton<StatisticController>.Instance.PaymentsRequest(product.Count * 2, product.ProductId, (int)Math.Ceiling(product.Price), false);
                         }
 
                     }
                     else
                     {
-                        Game.getMonetaryManager().AddSilver(product.Count, true);
+                        Game.getMonetaryManager().AddSilver(product.Count, true, false);
                         Singleton<StatisticController>.Instance.PaymentsRequest(product.Count, product.ProductId, (int)Math.Ceiling(product.Price), false);
                     }
                 }
                 else {
-                    Game.getMonetaryManager().AddSilver(product.Count, true);
+                    Game.getMonetaryManager().AddSilver(product.Count, true, false);
                     Singleton<StatisticController>.Instance.PaymentsRequest(product.Count, product.ProductId, (int)Math.Ceiling(product.Price), false);
                 }
                 
@@ -141,7 +141,7 @@ public class StoreKitHandler : Singleton<StoreKitHandler>
                 {
                     if (Singleton<BankStockController>.GetSingleton().IsActionValid())
                     {
-                        if (Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.All_Doubled)
+                        if (Singleton<BankStockController>.GetSingleton().GetActiveStockType() == BankStockController.StockType.DoubleMoney)
                         {
                             Game.getMonetaryManager().AddGold(product.Count * 2, true);
                             Singleton<StatisticController>.Instance.PaymentsRequest(product.Count * 2, product.ProductId, (int)Math.Ceiling(product.Price), true);

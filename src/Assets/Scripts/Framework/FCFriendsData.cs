@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Parse;
 
 namespace Framework {
     public class FriendData {

@@ -362,7 +362,7 @@ public static class Utility {
 	public static void EmitCollectionItem(string id, Vector3 position) {
 		InventoryObjectInfo objInfo = GS.resourceParser.GetObjectInfoForPrefabId(id);
 		if (objInfo != null) {
-			if (objInfo.ObjectType == InventoryObjectInfo.InventoryObjType.Collection) {
+			if (objInfo.ObjectType == InventoryObjectType.CollectionsItem) {
 				GameObject obj = GameObject.Instantiate(objInfo.GetGamePrefab(), position, Quaternion.identity) as GameObject;
 				obj.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f));
 				BoxCollider bc = obj.AddComponent<BoxCollider>();

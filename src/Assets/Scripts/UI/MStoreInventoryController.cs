@@ -81,7 +81,7 @@ public class StoreInventoryController : MonoBehaviour
 		
 		activeWindow = ActiveWindow.Store;
 
-		if (Utility.gm == GameMode.STORY)
+		if (Utility.gm == GameMode.Search)
 			U.AddToStack(store.gameObject);
 	}
 	
@@ -109,7 +109,7 @@ public class StoreInventoryController : MonoBehaviour
 									 
 		activeWindow = ActiveWindow.Store;
 		
-		if (Utility.gm == GameMode.STORY)
+		if (Utility.gm == GameMode.Search)
 			U.AddToStack(store.gameObject);
 	}
 	
@@ -154,7 +154,7 @@ public class StoreInventoryController : MonoBehaviour
 			
 			store.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
 
-			if (Utility.gm == GameMode.STORY)
+			if (Utility.gm == GameMode.Search)
 				U.RemoveFromStack();
 		}
 		else
@@ -187,7 +187,7 @@ public class StoreInventoryController : MonoBehaviour
 	void OnInventoryButton(IUIObject btn)
 	{
 		if (!visible && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && !Utility.ToolsDialogVisible 
-			&& Utility.gm != GameMode.STORY
+			&& Utility.gm != GameMode.Search
 			)
 		{
 			Utility.SetActiveDialog();

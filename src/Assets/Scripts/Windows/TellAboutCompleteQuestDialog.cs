@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.PlayerQuests;
 
 public class TellAboutCompleteQuestDialog : MonoBehaviour 
 {

@@ -31,7 +31,7 @@ public class CollectionObject : LootObject
 		if (!effectApplied)
 		{
 			effectApplied = true;
-			if (currentObjectInfo != null && currentObjectInfo.ObjectType == InventoryObjectType.Collection && GS.resourceParser != null && GS.resourceParser.IsCollectionObject(currentObjectInfo.PrefabId) && GS.UserInfo != null && GS.UserInfo.ContainsAllForCollectionAndNotContainsCollection(currentObjectInfo.CollectionId))
+			if (currentObjectInfo != null && currentObjectInfo.ObjectType == InventoryObjectType.CollectionsItem && GS.resourceParser != null && GS.resourceParser.IsCollectionObject(currentObjectInfo.PrefabId) && GS.UserInfo != null && GS.UserInfo.ContainsAllForCollectionAndNotContainsCollection(currentObjectInfo.CollectionId))
 			{
 				UniversalDialog universalDialog = GS.FindObj<UniversalDialog>();
 				if (!universalDialog && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && Utility.gm == GameMode.Common)

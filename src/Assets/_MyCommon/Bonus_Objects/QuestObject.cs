@@ -1,4 +1,4 @@
-using Framework.PlayerQuests;
+using PlayerQuestInfo = Framework.PlayerQuests.PlayerQuestInfo;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -336,7 +336,7 @@ public class PrefabsHolder
 
 	public static GameObject GetStockInfoViewDialogPrefab(BankStockController.StockType type)
 	{
-		if (type == BankStockController.StockType.GOLD)
+		if (type == BankStockController.StockType.DoubleMoney)
 		{
 		     // Reverted for handling different prefabs for different resolutions
 			if(FCBinding.GetDeviceType() == 1)
@@ -375,7 +375,7 @@ public class PrefabsHolder
 
 	public static GameObject GetStockMapViewPrefab(BankStockController.StockType type)
 	{
-		if (type == BankStockController.StockType.GOLD)
+		if (type == BankStockController.StockType.DoubleMoney)
 		{
 			// Reverted for handling different prefabs for different resolutions
 			if(FCBinding.GetDeviceType() == 1)

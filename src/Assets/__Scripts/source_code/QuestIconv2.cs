@@ -1,5 +1,5 @@
 using System;
-using Framework.PlayerQuests;
+using PlayerQuestInfo = Framework.PlayerQuests.PlayerQuestInfo;
 using UnityEngine;
 
 public class QuestIconv2 : MonoBehaviour

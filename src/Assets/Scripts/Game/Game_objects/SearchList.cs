@@ -13,7 +13,7 @@ public class SearchList: Singleton<SearchList>
 
 	private Vector3 START_LOCAL_TEXTS_POS {
 		get {
-			if (FCBinding.GetDeviceType() == DeviceType.iPad) {
+			if (FCBinding.GetDeviceType() == 2) {
 				return new Vector3(0, 30, -0.2f);
 			}
 			else {
@@ -23,7 +23,7 @@ public class SearchList: Singleton<SearchList>
 	}
 	private Vector3 START_LOCAL_SHADOW_POS {
 		get {
-			if (FCBinding.GetDeviceType() == DeviceType.iPad) {
+			if (FCBinding.GetDeviceType() == 2) {
 				return new Vector3(0, - 1, -0.2f);
 			}
 			else {

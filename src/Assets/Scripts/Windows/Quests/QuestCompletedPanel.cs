@@ -30,7 +30,7 @@ public class QuestCompletedPanel : MonoBehaviour
 		
 		PlayerQuestAPI.setQuestRewarded(currentQuest.getId());
 		
-		if(currentQuest.getQuestType() == Framework.QuestType.passing_room)
+		if(currentQuest.getQuestType() == Framework.QuestType.search)
 		{
 			GameObject icon = currentQuest.getQuestData().getIconPrefab();
 			if(icon)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.PlayerQuests;
+using PlayerQuestInfo = Framework.PlayerQuests.PlayerQuestInfo;
 using UnityEngine;
 
 public class MonsterGenerator : MonoBehaviour

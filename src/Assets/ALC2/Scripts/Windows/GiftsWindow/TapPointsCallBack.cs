@@ -1,5 +1,4 @@
 using Framework;
-using Framework.Requests;
 
 /// <summary>
 /// The tap points received callback method.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.PlayerQuests;
+using PlayerQuestInfo = Framework.PlayerQuests.PlayerQuestInfo;
+using PlayerQuestState = Framework.PlayerQuests.PlayerQuestState;
 public class PlayerQuestAPI
 {
 

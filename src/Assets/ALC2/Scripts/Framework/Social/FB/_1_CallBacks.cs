@@ -18,3 +18,9 @@ public delegate void FacebookReceivedFriendsAction(ArrayList pFriends);
 public delegate void FacebookFriendRequestFailed(string pError);
 
 public delegate void FacebookReceivedCustomRequestAction(object data);
+public delegate void FacebookCustomRequestFailedAction(string pError);
+
+public delegate void FacebookDialogCompletedAction();
+public delegate void FacebookDialogCompletedWithUrlAction(string pUrl);
+public delegate void FacebookDialogDidNotCompletedAction();
+public delegate void FacebookDialogFailedAction(string pError);

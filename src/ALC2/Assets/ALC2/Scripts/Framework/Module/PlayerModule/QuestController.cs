@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Framework;
-using Framework.PlayerQuests;
+using PlayerQuestInfo = Framework.PlayerQuests.PlayerQuestInfo;
 
 // callback delegates
 public delegate void RunningQuestListChangedAction(List<PlayerQuestInfo> pQuestList, QuestListChangedAction pQuestAction);

@@ -1,0 +1,10 @@
+/// <summary>
+/// The bonus types.
+/// </summary>
+public enum BonusType{
+
+	Exp = 0,
+	Silver,
+	CollectionProb,
+	Energy,
+}

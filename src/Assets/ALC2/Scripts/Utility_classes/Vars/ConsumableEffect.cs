@@ -1,0 +1,7 @@
+/// <summary>
+/// The consumable effects.
+/// </summary>
+public enum ConsumableEffect{
+
+	FullEnergyRestoration = 0,
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A run of the game as the player starts it, with the server stand-in on a free loopback port and its own PlayerPrefs file.
+public sealed class GameRun : IDisposable
+{
+	Process server;
+	public readonly int Port = FreePort();
+	public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".xml");
+	readonly StringWriter output = new StringWriter();
+	public global::Player Player;
+
+	public GameRun(bool withServer = true)
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Prefs);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port);
+		if (withServer) StartServer();
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	public void StartServer()
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Server.dll")) { RedirectStandardOutput = true };
+		info.Environment["PORT"] = Port.ToString();
+		server = Process.Start(info);
+		server.StandardOutput.ReadLine();
+		System.Threading.Tasks.Task.Run(() => server.StandardOutput.ReadToEnd());
+	}
+
+	// Posts to the game server's database handler, as DbHandler does.
+	public string Db(params string[] fields)
+	{
+		Dictionary<string, string> form = new Dictionary<string, string>();
+		for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+		using (HttpClient c = new HttpClient(new HttpClientHandler { Proxy = new WebProxy("http://127.0.0.1:" + Port) }))
+			return c.PostAsync(UrlPath.get_db_handler_path(), new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+	}
+
+	public void Start(float seconds)
+	{
+		Player = new global::Player(output);
+		Player.Start();
+		Engine.Run(seconds);
+	}
+
+	public string Screen()
+	{
+		output.GetStringBuilder().Clear();
+		Player.Screen();
+		return output.ToString();
+	}
+
+	public void Dispose()
+	{
+		if (server != null) { server.Kill(); server.WaitForExit(); }
+		File.Delete(Prefs);
+	}
+}
