@@ -88,6 +88,8 @@ public class Player
 		{
 			PropertyInfo p = c.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
 			if (p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0) return (string)p.GetValue(c);
+			p = c.GetType().GetProperty("Value", BindingFlags.Public | BindingFlags.Instance);
+			if (p != null && p.PropertyType == typeof(float)) return Mathf.RoundToInt((float)p.GetValue(c) * 100) + "%";
 		}
 		return null;
 	}
