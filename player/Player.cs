@@ -38,11 +38,14 @@ public class Player
 
 	public void Quit() { PlayerPrefs.Save(); }
 
+	// An object by its name, or by the end of its path of names ("Energy1/BuyButton").
 	static GameObject Find(string name)
 	{
 		return Engine.AllRoots().SelectMany(r => r.GetComponentsInChildren<Transform>())
-			.Select(t => t.gameObject).LastOrDefault(g => g.name == name && g.activeInHierarchy);
+			.Select(t => t.gameObject).LastOrDefault(g => ("/" + Path(g.transform)).EndsWith("/" + name) && g.activeInHierarchy);
 	}
+
+	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
 	// An EZGUI control is pressed as EZGUI would; any other object gets a touch at its place on the screen.
 	public void Tap(string name)
@@ -51,7 +54,11 @@ public class Player
 		if (go == null) { output.WriteLine("no active object " + name); return; }
 		MethodInfo press;
 		Component control = Control(go, "Press", out press);
-		if (control != null) press.Invoke(control, null);
+		if (control != null)
+		{
+			try { press.Invoke(control, null); }
+			catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
+		}
 		else
 		{
 			Camera cam = Camera.main;
@@ -67,7 +74,8 @@ public class Player
 		MethodInfo type = null;
 		Component field = go == null ? null : Control(go, "Type", out type);
 		if (field == null) { output.WriteLine("no text field " + name); return; }
-		type.Invoke(field, new object[] { text });
+		try { type.Invoke(field, new object[] { text }); }
+		catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
 		Engine.Run(Engine.FrameTime);
 	}
 
@@ -103,7 +111,9 @@ public class Player
 	void Print(Transform t, int depth)
 	{
 		if (!t.gameObject.activeInHierarchy) return;
-		MethodInfo m;
+		MethodInfo m, hidden;
+		Component panel = Control(t.gameObject, "IsHidden", out hidden);
+		if (panel != null && Control(t.gameObject, "StartTransition", out m) != null && (bool)hidden.Invoke(panel, null)) return;
 		string text = Text(t.gameObject);
 		bool pressable = Control(t.gameObject, "Press", out m) != null || t.GetComponent<Collider>() != null;
 		bool shown = text != null || pressable;

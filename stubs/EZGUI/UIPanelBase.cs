@@ -1,10 +1,18 @@
 // Stand-in for EZGUI's UIPanelBase: a transition shows ("Bring In ...") or hides ("Dismiss ...") the panel's
-// GameObject at once, then runs and drops the delegates added with AddTempTransitionDelegate.
+// GameObject at once (a panel with deactivateAllOnDismiss false stays active, only marked hidden), then runs and drops
+// the delegates added with AddTempTransitionDelegate.
 using UnityEngine;
 
 public class UIPanelBase : MonoBehaviour
 {
 	protected TransitionCompleteDelegate tempTransCompleteDel;
+	public bool deactivateAllOnDismiss = true;
+	bool dismissed;
+
+	public bool IsHidden()
+	{
+		return dismissed;
+	}
 
 	public void AddTempTransitionDelegate(TransitionCompleteDelegate del)
 	{
@@ -13,12 +21,13 @@ public class UIPanelBase : MonoBehaviour
 
 	public void StartTransition(string transName)
 	{
-		if (transName.StartsWith("Bring In"))
+		dismissed = !transName.StartsWith("Bring In");
+		if (!dismissed)
 		{
 			if (!gameObject.activeSelf)
 				gameObject.SetActiveRecursively(true);
 		}
-		else
+		else if (deactivateAllOnDismiss)
 			gameObject.SetActiveRecursively(false);
 		TransitionCompleteDelegate del = tempTransCompleteDel;
 		tempTransCompleteDel = null;
