@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+// The player's level (J7) and energy (J6).
+public class PlayerTests
+{
+	// Experience past the level's threshold raises the level, pays the level's gold, refills energy and shows the window.
+	[Fact]
+	public void ExperiencePastTheThresholdLevelsUp()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start(6);
+			int gold = Game.getMonetaryManager().TotalGold;
+			GS.Player.AddExp(GS.resourceParser.GetExpForLevel(2) - GS.Player.GetExp(), false);
+			Engine.Run(1);
+			Assert.Equal(2, GS.Player.GetLevel());
+			Assert.Equal(gold + GS.resourceParser.NumberGoldForLevel, Game.getMonetaryManager().TotalGold);
+			Assert.Equal(GS.Player.GetMaxEnergy(), GS.Player.GetEnergy());
+			Assert.Contains("Level: 2", run.Screen());
+			Assert.Contains("[CloseButton]", run.Screen());
+		}
+	}
+
+	[Fact]
+	public void EnergyComesBackOneEveryFourMinutes()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start(6);
+			GS.Player.SetEnergy(5);
+			Engine.Run(GS.TIMER_SECONDS + 1);
+			Assert.Equal(6, GS.Player.GetEnergy());
+			Assert.Contains("Energy: 6/", run.Screen());
+		}
+	}
+}
