@@ -1,0 +1,86 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The search (J2, J4): enter a room, find its objects, take the reward; and the tutorial (J25) played to its end.
+public class SearchTests
+{
+	static void Find(GameRun run, string prefix)
+	{
+		foreach (SearchObject o in GS.FindObjs<SearchObject>())
+			if (o.name.StartsWith(prefix)) { run.Player.Tap(o.name); Engine.Run(4); }
+	}
+
+	static string TutorialQuestIcon()
+	{
+		return GS.FindObjs<QuestIconv2>().First(i => i.GetQuest().getId() == "G00-4").name;
+	}
+
+	static void Search(GameRun run, string room)
+	{
+		run.Player.Tap(room);
+		run.Player.Tap("ResearchButton");
+		Engine.Run(4);
+		Find(run, "");
+		Engine.Run(5);
+	}
+
+	[Fact]
+	public void APlayerFindsEveryObjectAndTakesTheReward()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start(6);
+			GS.Player.FirstTime = 0;
+			GS.Player.SetEnergy(20);
+			LocalSaver.save();
+			run.Start(6);
+			run.Player.Tap("AcceptButton");
+			Search(run, "Room1");
+			Assert.Equal("MainRoom", Application.loadedLevelName);
+			Assert.Contains("SuccessFail: Success", run.Screen());
+			int silver = Game.getMonetaryManager().TotalSilver + GS.currentEnterWindowInfo.ResultMoneyValue;
+			int exp = GS.Player.GetExp() + GS.currentEnterWindowInfo.ResultExpValue;
+			run.Player.Tap("OkButton");
+			Assert.Equal(silver, Game.getMonetaryManager().TotalSilver);
+			Assert.Equal(exp, GS.Player.GetExp());
+		}
+	}
+
+	[Fact]
+	public void TheTutorialCanBePlayedToItsEnd()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start(6);
+			run.Player.Tap("okButton");
+			run.Player.Tap("okButton");
+			run.Player.Tap("Room1");
+			run.Player.Tap("ResearchButton");
+			Engine.Run(4);
+			run.Player.Tap("FingerWindow(Clone)");
+			run.Player.Tap("okButton");
+			Find(run, "bear");
+			run.Player.Tap("okButton");
+			run.Player.Tap(GS.FindObj<MagnifierToolObject>().name);
+			Engine.Run(2);
+			Find(run, "bottle");
+			run.Player.Tap("okButton");
+			Find(run, "");
+			Engine.Run(5);
+			run.Player.Tap("OkButton");
+			run.Player.Tap("okButton");
+			Engine.Run(6);
+			run.Player.Tap(TutorialQuestIcon());
+			run.Player.Tap("OkButton");
+			Search(run, "Room2");
+			run.Player.Tap("OkButton");
+			Engine.Run(6);
+			run.Player.Tap(TutorialQuestIcon());
+			run.Player.Tap("GetRewardButton");
+			run.Player.Tap("okButton");
+			Assert.Equal(0, GS.Player.FirstTime);
+			Assert.Equal(0, PlayerPrefs.GetInt("player_first_time", 1));
+		}
+	}
+}
