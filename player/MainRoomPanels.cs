@@ -29,6 +29,7 @@ public static partial class Scenes
 
 		GameObject cpc = Obj("CollectionsPanelController", gui, "CollectionsPanelController");
 		Set(cpc, "CollectionsPanelController", "collectionButton", gui.Find("CollectionsButton").gameObject);
+		Set(cpc, "CollectionsPanelController", "friendsPanelPrefab", Resources.Load("FriendsPanel", typeof(GameObject)));
 		GameObject cp = Pos(Obj("CollectionsPanel", cpc.transform, "UIPanel", "CollectionsPanel", "IndexedEventHandler"), 0, 0, -30);
 		Set(cp, "UIPanel", "deactivateAllOnDismiss", false);
 		cp.SendMessage("StartTransition", "Dismiss Forward");

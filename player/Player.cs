@@ -36,13 +36,20 @@ public class Player
 		return true;
 	}
 
-	public void Quit() { PlayerPrefs.Save(); }
+	public void Quit() { Engine.Quit(); }
 
 	// An object by its name, or by the end of its path of names ("Energy1/BuyButton").
 	static GameObject Find(string name)
 	{
 		return Engine.AllRoots().SelectMany(r => r.GetComponentsInChildren<Transform>())
-			.Select(t => t.gameObject).LastOrDefault(g => ("/" + Path(g.transform)).EndsWith("/" + name) && g.activeInHierarchy);
+			.Select(t => t.gameObject).LastOrDefault(g => ("/" + Path(g.transform)).EndsWith("/" + name) && g.activeInHierarchy && InView(g.transform));
+	}
+
+	// An object beyond the camera's far plane is not seen (the game hides some that way).
+	static bool InView(Transform t)
+	{
+		Camera cam = Camera.main;
+		return cam == null || t.position.z <= cam.transform.position.z + cam.farClipPlane;
 	}
 
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
@@ -110,7 +117,7 @@ public class Player
 
 	void Print(Transform t, int depth)
 	{
-		if (!t.gameObject.activeInHierarchy) return;
+		if (!t.gameObject.activeInHierarchy || !InView(t)) return;
 		MethodInfo m, hidden;
 		Component panel = Control(t.gameObject, "IsHidden", out hidden);
 		if (panel != null && Control(t.gameObject, "StartTransition", out m) != null && (bool)hidden.Invoke(panel, null)) return;

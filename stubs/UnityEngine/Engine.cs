@@ -457,6 +457,13 @@ namespace UnityEngine
 			if (pendingLevel != null) DoLoadLevel();
 		}
 
+		// Ends the run as the Unity player quits: every object is disabled and destroyed, then PlayerPrefs are written.
+		public static void Quit()
+		{
+			foreach (GameObject g in Roots().ToArray()) DestroyNow(g);
+			PlayerPrefs.Save();
+		}
+
 		// Runs frames for that much game time.
 		public static void Run(float seconds)
 		{

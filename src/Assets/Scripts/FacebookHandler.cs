@@ -59,6 +59,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
 		
 			FacebookManager.loginSucceededEvent += OnFacebookLogin;
 			FacebookManager.loginFailedEvent += OnFacebookLoginFailed;
+			FacebookManager.graphRequestCompletedEvent += delegate(object result) { FacebookEventsHandler.FacebookReceivedFriends((ArrayList)((Hashtable)result)["data"]); };
 			
 			FacebookAndroid.init("YOUR_FACEBOOK_APP_ID");
 		
