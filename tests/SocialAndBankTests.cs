@@ -86,7 +86,7 @@ public class SocialAndBankTests
 	}
 
 	[Fact]
-	public void AFacebookLoginNamesThePlayerAndAFriendsGiftArrives()
+	public void AFacebookLoginNamesThePlayerAndGiftsGoBothWays()
 	{
 		try
 		{
@@ -99,9 +99,18 @@ public class SocialAndBankTests
 				run.Player.Tap("OkButton");
 				Engine.Run(3);
 				Assert.Equal(1, GS.Player.GetItemsCount("CL00003"));
+				run.Db("action", "write_player", "db_id", "p2", "fb_id", "200", "level", "7", "exp", "0", "silver", "0", "gold", "0", "time", "0",
+					"real_silver", "0", "false_silver", "0", "real_gold", "0", "false_gold", "0");
 				LogInToFacebook(run);
 				Assert.Equal("100", GS.Player.getFbId());
 				Assert.Contains("Name: Ann Smith", run.Screen());
+				run.Player.Tap("CollectionsButton");
+				run.Player.Tap("Gift3");
+				Assert.Contains("Bob Brown", run.Screen());
+				run.Player.Tap("Friend1");
+				Engine.Run(1);
+				Assert.Equal(0, GS.Player.GetItemsCount("CL00003"));
+				Assert.Contains("item=\"CL00003\"", run.Db("action", "get_gifts", "receiver", "p2"));
 			}
 		}
 		finally { Environment.SetEnvironmentVariable("FACEBOOK_USER_FILE", null); }
