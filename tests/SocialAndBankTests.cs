@@ -65,7 +65,7 @@ public class SocialAndBankTests
 	}
 
 	[Fact]
-	public void ABankPurchaseOnAndroidIsNotPaidAndCreditsNothing()
+	public void ABankPurchaseIsCreditedOnlyWhenTheStoreReportsItPaid()
 	{
 		Environment.SetEnvironmentVariable("FC_DEVICE_TYPE", "5");
 		try
@@ -80,6 +80,9 @@ public class SocialAndBankTests
 				Assert.Equal(gold, Game.getMonetaryManager().TotalGold);
 				Assert.Equal(0, PlayerPrefs.GetInt("player_real_gold"));
 				Assert.Contains("GoldCount: " + gold, run.Screen());
+				AmazonIAPManager.purchaseSuccessful("m1stery");
+				Assert.Equal(gold + 35, Game.getMonetaryManager().TotalGold);
+				Assert.Equal(35, Game.getMonetaryManager().getRealGold());
 			}
 		}
 		finally { Environment.SetEnvironmentVariable("FC_DEVICE_TYPE", null); }
