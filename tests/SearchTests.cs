@@ -39,6 +39,7 @@ public class SearchTests
 			Search(run, "Room1");
 			Assert.Equal("MainRoom", Application.loadedLevelName);
 			Assert.Contains("SuccessFail: Success", run.Screen());
+			Assert.Equal(GS.currentRoomResult.roomSearchTime, PlayerRoomsAPI.getMinTime("r1", GS.currentEnterWindowInfo.RoomTimeMode));
 			int silver = Game.getMonetaryManager().TotalSilver + GS.currentEnterWindowInfo.ResultMoneyValue;
 			int exp = GS.Player.GetExp() + GS.currentEnterWindowInfo.ResultExpValue;
 			run.Player.Tap("OkButton");

@@ -131,6 +131,7 @@ public class RoomResultsPanel : MonoBehaviour
 	private void setMinTimeText(string room_id, RoomModeState mode, int time)
 	{
 		if (PlayerRoomsAPI.isMinTime(room_id, mode, time)) {
+			PlayerRoomsAPI.setMinTime(room_id, mode, time);
 			string minTimeTemplate = Localizator.getText("static_record_time");
 			minTimeTemplate = TextUtils.replaceVars(minTimeTemplate, "%time%", Utility.getHMSString(time));
 			minTimeText.Text = minTimeTemplate;
@@ -186,7 +187,7 @@ public class RoomResultsPanel : MonoBehaviour
 		if (GS.currentRoomResult.resultState == RoomResultState.Success) {
 			int weaponPos = GS.rndGen.Next() % GS.resourceParser.Weapons.Count;
 			InventoryObjectInfo weaponObjInfo = GS.resourceParser.Weapons[weaponPos];
-			if (weaponObjInfo.weapProb <= Random.value) {
+			if (weaponObjInfo.weapProb >= Random.value) {
 				Singleton<EffectsController>.GetSingleton().EmitWeapon(weaponObjInfo.PrefabId, Vector3.zero);
 			}
 			PlayerQuestAPI.emitQuestObjects(new Vector3(transform.position.x, transform.position.y, transform.position.z -3f));
