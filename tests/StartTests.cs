@@ -33,6 +33,8 @@ public class StartTests
 			Game.getMonetaryManager().AddSilver(300, false, false);
 			GS.Player.SetEnergy(12);
 			GS.Player.getRoomManager().addRoom("r3");
+			GS.Player.AddInventoryItem("C00001");
+			GS.Player.AddCollection("COL1");
 			LocalSaver.save();
 			string id = GS.Player.getDbId();
 			run.Start(6);
@@ -40,6 +42,8 @@ public class StartTests
 			Assert.Equal(300, Game.getMonetaryManager().TotalSilver);
 			Assert.Equal(12, GS.Player.GetEnergy());
 			Assert.NotNull(PlayerRoomsAPI.getRoom("r3"));
+			Assert.Equal(1, GS.Player.GetItemsCount("C00001"));
+			Assert.Equal(1, GS.Player.GetCollection("COL1").Count);
 		}
 	}
 
