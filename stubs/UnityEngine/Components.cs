@@ -9,13 +9,8 @@ namespace UnityEngine
 	// Orthographic camera looking along +z; rotation is not taken into account.
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 160;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public float fieldOfView = 60;
-		public float depth;
-		public Color backgroundColor;
-		public int cullingMask = -1;
 		public static Camera main
 		{
 			get
@@ -24,7 +19,6 @@ namespace UnityEngine
 				return go != null ? go.GetComponent<Camera>() : null;
 			}
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
 		float unitsPerPixel { get { return orthographicSize * 2 / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
@@ -36,7 +30,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3((w.x - c.x) / unitsPerPixel + Screen.width / 2f, (w.y - c.y) / unitsPerPixel + Screen.height / 2f, w.z - c.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -48,7 +41,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual bool Hit(Ray ray, out float distance) { distance = 0; return false; }
 	}
 
@@ -75,8 +67,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
-	public class MeshCollider : Collider { }
 
 	public static class Physics
 	{
@@ -93,16 +83,6 @@ namespace UnityEngine
 					hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
 			}
 			return hit.collider != null;
-		}
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-			{
-				float d;
-				if (c.enabled && c.Hit(ray, out d)) hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
-			}
-			return hits.ToArray();
 		}
 	}
 
@@ -121,7 +101,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
 		public void SetColor(string property, Color c) { color = c; }
 		public Color GetColor(string property) { return color; }
 		public void SetTexture(string property, Texture texture) { mainTexture = texture; }
@@ -136,31 +115,22 @@ namespace UnityEngine
 			get { if (sharedMaterial == null) sharedMaterial = new Material((Shader)null); return sharedMaterial; }
 			set { sharedMaterial = value; }
 		}
-		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[0];
-		public bool useWorldSpace = true;
 		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-		public Vector3 worldVelocity, localVelocity;
 		public void Emit() { }
 		public void Emit(int count) { }
 		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color) { }
 		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color, float rotation, float angularVelocity) { }
-		public void ClearParticles() { }
 	}
 
 	public class Projector : Behaviour { public float orthographicSize; }
@@ -175,12 +145,11 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
@@ -197,16 +166,8 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
-		public WrapMode preWrapMode, postWrapMode;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public int length { get { return keys.Length; } }
-		public int AddKey(float time, float value)
-		{
-			List<Keyframe> k = keys.ToList();
-			k.Add(new Keyframe(time, value));
-			keys = k.OrderBy(x => x.time).ToArray();
-			return Array.FindIndex(keys, x => x.time == time);
-		}
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
 		{
 			float s = t1 == t0 ? 0 : (v1 - v0) / (t1 - t0);
@@ -245,7 +206,6 @@ namespace UnityEngine
 			paths.Add(relativePath); curveTypes.Add(type);
 			curves.Add(new KeyValuePair<string, AnimationCurve>(propertyName, curve));
 		}
-		public void ClearCurves() { curves.Clear(); curveTypes.Clear(); paths.Clear(); }
 	}
 
 	public class AnimationState
@@ -256,7 +216,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public bool enabled;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 1; } set { time = value * length; } }
 	}
 
 	// Plays the clips added to it over the engine clock, driving Transform and Material properties.
@@ -266,10 +225,8 @@ namespace UnityEngine
 		AnimationState current;
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 
 		public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
-		public int GetClipCount() { return states.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 		public void AddClip(AnimationClip c, string name)
 		{
@@ -292,12 +249,10 @@ namespace UnityEngine
 			Sample(current);
 			return true;
 		}
-		public bool Play(PlayMode mode) { return Play(); }
 		public void Stop() { current = null; }
 		public void Stop(string name) { if (current != null && current.name == name) current = null; }
 		public bool isPlaying { get { return current != null; } }
 		public bool IsPlaying(string name) { return current != null && current.name == name; }
-		public void Sample() { if (current != null) Sample(current); }
 
 		internal void Tick(float dt)
 		{
@@ -339,7 +294,6 @@ namespace UnityEngine
 			}
 		}
 	}
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	public static class Gizmos
 	{
@@ -353,13 +307,11 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static bool Button(Rect r, string text) { return false; }
-		public static void Label(Rect r, string text) { }
 	}
 
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -369,7 +321,6 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public bool authenticated { get { return false; } }
-			public string userName { get { return ""; } }
 			public void Authenticate(Action<bool> callback) { Debug.Log("[game center] sign-in is not available"); callback(false); }
 		}
 		public static readonly ILocalUser localUser = new LocalUser();

@@ -30,7 +30,6 @@ namespace UnityEngine
 					{
 						string v = e.InnerText, key = e.GetAttribute("key");
 						if (e.Name == "int") prefs[key] = int.Parse(v, CultureInfo.InvariantCulture);
-						else if (e.Name == "float") prefs[key] = float.Parse(v, CultureInfo.InvariantCulture);
 						else prefs[key] = v;
 					}
 				}
@@ -43,15 +42,11 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { Prefs[key] = value; }
-		public static void SetFloat(string key, float value) { Prefs[key] = value; }
 		public static void SetString(string key, string value) { Prefs[key] = value; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
 		public static void DeleteAll() { Prefs.Clear(); }
 
 		public static void Save()
@@ -62,7 +57,7 @@ namespace UnityEngine
 			doc.AppendChild(root);
 			foreach (KeyValuePair<string, object> p in prefs)
 			{
-				XmlElement e = doc.CreateElement(p.Value is int ? "int" : p.Value is float ? "float" : "string");
+				XmlElement e = doc.CreateElement(p.Value is int ? "int" : "string");
 				e.SetAttribute("key", p.Key);
 				e.InnerText = System.Convert.ToString(p.Value, CultureInfo.InvariantCulture);
 				root.AppendChild(e);

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public override string ToString() { return text; }
 	}
 
@@ -61,6 +60,5 @@ namespace UnityEngine
 			string t = FindFile(path, ".xml", ".txt", ".bytes");
 			return t == null ? null : new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(t) };
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 }

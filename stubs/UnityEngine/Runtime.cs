@@ -9,21 +9,15 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
 			frameCount++;
 		}
-		internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+		internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1; }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -34,8 +28,6 @@ namespace UnityEngine
 		public static string loadedLevelName = "";
 		public static int loadedLevel = -1;
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static string persistentDataPath { get { return Environment.CurrentDirectory; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static RuntimePlatform platform
 		{
@@ -44,7 +36,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void LoadLevel(int index) { Engine.LoadLevel(Engine.Levels[index]); }
 		public static void OpenURL(string url) { Debug.Log("[device] would open " + url); }
-		public static void Quit() { PlayerPrefs.Save(); Debug.Log("[device] quit"); }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
@@ -56,19 +47,14 @@ namespace UnityEngine
 		public static int width { get { return ipad ? 1024 : 480; } }
 		public static int height { get { return ipad ? 768 : 320; } }
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
-		public static int sleepTimeout;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -81,18 +67,12 @@ namespace UnityEngine
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int i) { return current[i]; }
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-		public static bool multiTouchEnabled = true;
-		public static Vector3 mousePosition { get { return current.Length > 0 ? (Vector3)current[0].position : Vector3.zero; } }
-		public static bool GetMouseButtonDown(int b) { return current.Length > 0 && current[0].phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int b) { return current.Length > 0 && current[0].phase == TouchPhase.Ended; }
-		public static bool GetMouseButton(int b) { return current.Length > 0; }
 		// A tap: a touch that begins in one frame and ends in the next.
 		public static void InjectTap(Vector2 screenPoint)
 		{
-			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Began, tapCount = 1 } });
-			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Ended, tapCount = 1 } });
+			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Began } });
+			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Ended } });
 		}
-		public static void InjectTouches(params Touch[] frame) { touchQueue.Enqueue(frame); }
 		internal static void NextFrame() { current = touchQueue.Count > 0 ? touchQueue.Dequeue() : new Touch[0]; }
 	}
 
@@ -103,20 +83,20 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Engine.Errors.Add("" + message); Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Engine.LogException(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void Break() { }
 	}
 
 	public static class Random
 	{
-		static System.Random rng = Make();
-		static System.Random Make()
+		static System.Random generator;
+		static System.Random rng
 		{
-			string s = Environment.GetEnvironmentVariable("UNITY_SEED");
-			return string.IsNullOrEmpty(s) ? new System.Random() : new System.Random(int.Parse(s));
+			get
+			{
+				string s = Environment.GetEnvironmentVariable("UNITY_SEED");
+				if (generator == null) generator = string.IsNullOrEmpty(s) ? new System.Random() : new System.Random(int.Parse(s));
+				return generator;
+			}
 		}
-		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
@@ -124,7 +104,6 @@ namespace UnityEngine
 		{
 			get { double a = rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(rng.NextDouble()); return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a))); }
 		}
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(rng.NextDouble(), 1.0 / 3); } }
 		public static Vector3 onUnitSphere
 		{
 			get

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly Task<HttpResponseMessage> request;
 		byte[] body;
@@ -56,12 +56,10 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { Finish(); return true; } }
-		public float progress { get { return isDone ? 1 : 0; } }
 		public string error { get { Finish(); return err; } }
 		public byte[] bytes { get { Finish(); return body ?? new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { Finish(); return new Texture2D(1, 1) { name = url }; } }
 		public void LoadImageIntoTexture(Texture2D tex) { Finish(); }
-		public void Dispose() { }
 	}
 }
