@@ -882,6 +882,7 @@ public class UserInfo
         {
             Singleton<DbHandler>.GetSingleton().setWishList(GS.Player.getDbId(), WishList);
         }
+        LocalSaver.save();
     }
 
     public void RemoveWish(string clsid)
@@ -896,6 +897,7 @@ public class UserInfo
             {
                 Singleton<DbHandler>.GetSingleton().setWishList(GS.Player.getDbId(), WishList);
             }
+            LocalSaver.save();
         }                
     }
 

@@ -70,6 +70,6 @@ public static class DbActions
     static XElement Product(string id, string type, int count, string price)
     {
         return new XElement("bank_product", new XAttribute("id", id), new XAttribute("type", type),
-            new XAttribute("count", count), new XAttribute("price", price), new XAttribute("is_stock", "false"));
+            new XAttribute("count", count), new XAttribute("price", price), new XAttribute("is_stock", "true"));
     }
 }

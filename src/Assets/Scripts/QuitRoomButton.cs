@@ -50,6 +50,7 @@ public class QuitRoomButton : MonoBehaviour {
                                 Utility.DisableModalDialog();
                                 Destroy(darkTexture);
                                 clicked = false;
+                                Singleton<SearchRoomTimer>.GetSingleton(false).EnableTimer();
                                 U.RemoveFromStack();
                             }
                             );

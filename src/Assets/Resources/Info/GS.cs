@@ -258,8 +258,6 @@ public class GS : Singleton<GS>
 		_userInfo.SetThisAsPlayer();
 		_userInfo.ClearNulledInventoryItems();
 		
-		UpdatePlayerEnergy();
-		
 		if(!LocalSaver.GetSingleton().isExistLocalSave())
 		{
 			LocalSaver.GetSingleton().setLocalSaveExist();

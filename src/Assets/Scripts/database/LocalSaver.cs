@@ -26,6 +26,7 @@ public class LocalSaver : Singleton<LocalSaver>
 	public void writeLastAccess()
 	{
 		PlayerPrefs.SetString("player_last_access", Utility.GetCurrentEpoch().ToString());
+		PlayerPrefs.SetInt("player_energy", GS.Player.GetEnergy());
 		PlayerPrefs.Save();
 	}
 

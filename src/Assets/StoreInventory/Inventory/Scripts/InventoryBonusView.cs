@@ -93,6 +93,7 @@ public class InventoryBonusView : MonoBehaviour
                     if (SoundController.Instance) SoundController.Instance.UseBonus();
 					GS.UserInfo.ModifyInventoryItemCount(objectInfo.PrefabId, -1);
 					PlayerBonusAPI.addBonus(objectInfo.PrefabId);
+					LocalSaver.save();
 	
 					InventoryBonusesTab.Instance.LoadCurrent();
 				}

@@ -89,6 +89,7 @@ public class InventoryEnergyView : MonoBehaviour
 				{
 					GS.Player.AddEnergy(objectInfo.ConsumableValue);
 					GS.UserInfo.ModifyInventoryItemCount(objectInfo.PrefabId, -1);
+					LocalSaver.save();
 	
 					InventoryEnergyTab.Instance.LoadCurrent();
 				}

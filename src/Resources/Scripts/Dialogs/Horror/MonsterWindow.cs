@@ -111,12 +111,12 @@ public class MonsterWindow : MonoBehaviour
 			this.killButton.SetValueChangedDelegate(delegate(IUIObject kb)
 			{
 				this.EmitMonsterRewards();
+				GS.UserInfo.ModifyInventoryItemCount(weaponInfo.PrefabId, -1);
 				if (GS.UserInfo != null)
 				{
 					PlayerMobsAPI.killMob(this.objectInfo.PrefabId);
 				}
 				MonsterGenerator.Instance.RemoveMonster(this.monster);
-				GS.UserInfo.ModifyInventoryItemCount(weaponInfo.PrefabId, -1);
 				Utility.DisableModalDialog();
 				this.DestroySelf();
 			});

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Framework;
 
 
@@ -24,7 +25,7 @@ public class SocialTopPanel : MonoBehaviour
 	
 	void OnEnable()
 	{
-		friendDatas = PlayerFriendsAPI.getFriends ();
+		friendDatas = PlayerFriendsAPI.getFriends ().OrderByDescending(f => f.getExp()).ToList();
 
 		UpdateTops();
 	}

@@ -153,6 +153,7 @@ public class BankViewv2 : MonoBehaviour {
 				case "m3stery":
 				case "m4stery":
 				case "m5stery":
+					Singleton<StoreKitHandler>.GetSingleton().Purchase(mBankProduct.ProductId, offer_id);
 					AmazonIAP.initiatePurchaseRequest(mBankProduct.ProductId);
 					break;
 				}
