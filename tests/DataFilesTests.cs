@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 // The data files the game loads at start, read by the game's own parsers.
@@ -18,5 +19,22 @@ public class DataFilesTests
 		Assert.Equal("W0001", parser.GetNPC("N0001").npcKillWeaponId);
 		Assert.NotNull(parser.GetObjectInfoForPrefabId("W0001"));
 		Assert.Equal("Teddy bear", Localizator.getText("bear_r1"));
+	}
+
+	// Every owner a quest can have, from the quest file or drawn for a generic quest, has its quest and reward views.
+	[Fact]
+	public void EveryQuestOwnerHasItsViews()
+	{
+		ResourceParser parser = new ResourceParser();
+		parser.LoadAll();
+		MethodInfo draw = typeof(Framework.GenericQuestData).GetMethod("getRandomOwner", BindingFlags.NonPublic | BindingFlags.Instance);
+		Framework.GenericQuestData data = parser.getGenericQuestData()[0];
+		var quests = parser.getQuests().Concat(Enumerable.Range(0, 100).Select(i =>
+			new Framework.Quest("Q" + i, "", "", "", "", "", Framework.QuestType.generic, (string)draw.Invoke(data, null), 100, null, null, null)));
+		foreach (Framework.Quest quest in quests)
+		{
+			Assert.NotNull(quest.getInfoPanelPrefab());
+			Assert.NotNull(quest.getRewardPanelPrefab());
+		}
 	}
 }

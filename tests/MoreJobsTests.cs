@@ -51,6 +51,8 @@ public class MoreJobsTests
 			Assert.False(GS.Player.ContainsInventoryItem("W0001"));
 			Assert.Equal(silver + 30, Game.getMonetaryManager().TotalSilver);
 			Assert.True(PlayerQuestAPI.isQuestCompletedButNotRewarded("G0100"));
+			run.Start(6);
+			Assert.False(GS.Player.ContainsInventoryItem("W0001"));
 		}
 	}
 

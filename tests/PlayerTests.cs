@@ -22,6 +22,7 @@ public class PlayerTests
 		}
 	}
 
+	// Energy earned while playing is kept over a restart, and time away (ten energies and 200 s) is credited once.
 	[Fact]
 	public void EnergyComesBackOneEveryFourMinutes()
 	{
@@ -29,9 +30,14 @@ public class PlayerTests
 		{
 			run.Start(6);
 			GS.Player.SetEnergy(5);
-			Engine.Run(GS.TIMER_SECONDS + 1);
+			Engine.Run(GS.TIMER_SECONDS + 10);
 			Assert.Equal(6, GS.Player.GetEnergy());
 			Assert.Contains("Energy: 6/", run.Screen());
+			PlayerPrefs.SetString("player_last_access", (Utility.GetCurrentEpoch() - 2600).ToString());
+			PlayerPrefs.SetString(GS.ENERGY_TIMER_KEY, System.DateTime.Now.AddSeconds(-2600).ToString("o"));
+			PlayerPrefs.Save();
+			run.Start(6);
+			Assert.Equal(16, GS.Player.GetEnergy());
 		}
 	}
 }

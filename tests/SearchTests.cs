@@ -1,8 +1,10 @@
+using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The search (J2, J4): enter a room, find its objects, take the reward; and the tutorial (J25) played to its end.
+// The search (J2, J4): enter a room, find its objects, take the reward; tools, pause and quit in the room (J5); and the tutorial (J25) played to its end.
 public class SearchTests
 {
 	static void Find(GameRun run, string prefix)
@@ -42,6 +44,48 @@ public class SearchTests
 			Assert.Equal(GS.currentRoomResult.roomSearchTime, PlayerRoomsAPI.getMinTime("r1", GS.currentEnterWindowInfo.RoomTimeMode));
 			int silver = Game.getMonetaryManager().TotalSilver + GS.currentEnterWindowInfo.ResultMoneyValue;
 			int exp = GS.Player.GetExp() + GS.currentEnterWindowInfo.ResultExpValue;
+			run.Player.Tap("OkButton");
+			Assert.Equal(silver, Game.getMonetaryManager().TotalSilver);
+			Assert.Equal(exp, GS.Player.GetExp());
+		}
+	}
+
+	[Fact]
+	public void AnOwnedMarmotPausesTheTimerQuitNoGoesOnAndQuitYesFailsTheRoom()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.Start(6);
+			GS.Player.FirstTime = 0;
+			GS.Player.SetEnergy(20);
+			LocalSaver.save();
+			PlayerPrefs.SetString("player_inventory", "T0008=2");
+			PlayerPrefs.Save();
+			run.Start(6);
+			run.Player.Tap("AcceptButton");
+			run.Player.Tap("Room1");
+			run.Player.Tap("ResearchButton");
+			Engine.Run(4);
+			Func<string> shownTime = () => Regex.Match(run.Screen(), "(?m)^Timer: (\\S+)").Groups[1].Value;
+			run.Player.Tap(GS.FindObj<MarmotToolObject>().name);
+			Assert.Equal(1, GS.Player.GetItemsCount("T0008"));
+			Assert.Contains("Count: 1", run.Screen());
+			string time = shownTime();
+			Engine.Run(5);
+			Assert.Equal(time, shownTime());
+			Engine.Run(6);
+			run.Player.Tap("QuitRoomButton");
+			run.Player.Tap("NoButton");
+			time = shownTime();
+			Engine.Run(3);
+			Assert.NotEqual(time, shownTime());
+			int silver = Game.getMonetaryManager().TotalSilver;
+			int exp = GS.Player.GetExp();
+			run.Player.Tap("QuitRoomButton");
+			run.Player.Tap("YesButton");
+			Engine.Run(5);
+			Assert.Equal("MainRoom", Application.loadedLevelName);
+			Assert.Contains("SuccessFail: Fail", run.Screen());
 			run.Player.Tap("OkButton");
 			Assert.Equal(silver, Game.getMonetaryManager().TotalSilver);
 			Assert.Equal(exp, GS.Player.GetExp());

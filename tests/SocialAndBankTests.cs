@@ -61,6 +61,8 @@ public class SocialAndBankTests
 			Assert.DoesNotContain("CL00001", run.Db(wishes.Split('|')));
 			run.Player.Tap("ShareButton");
 			Assert.Contains("Connect To Facebook", run.Screen());
+			run.Start(6);
+			Assert.Equal(new[] { "CL00002" }, GS.Player.WishList);
 		}
 	}
 
