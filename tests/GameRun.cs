@@ -60,6 +60,21 @@ public sealed class GameRun : IDisposable
 		Engine.Run(seconds);
 	}
 
+	// Starts a player past the tutorial, then starts again with these LocalSaver keys (no daily bonus: last access is now).
+	public void StartAs(params object[] keys)
+	{
+		Start(6);
+		PlayerPrefs.SetInt("player_first_time", 0);
+		PlayerPrefs.SetString("player_last_access", Utility.GetCurrentEpoch().ToString());
+		for (int i = 0; i < keys.Length; i += 2)
+		{
+			if (keys[i + 1] is int) PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
+			else PlayerPrefs.SetString((string)keys[i], (string)keys[i + 1]);
+		}
+		PlayerPrefs.Save();
+		Start(6);
+	}
+
 	public string Screen()
 	{
 		output.GetStringBuilder().Clear();

@@ -2,24 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Monsters (J19), the map portal and its room (J20), promotions (J13), the e-mail window (J17) and the review popup (J18).
+// Monsters (J19), the map portal and its room (J20), promotions (J13: a paid pack counts twice), the e-mail window (J17) and the review popup (J18).
 public class MoreJobsTests
 {
-	// Starts a player past the tutorial, then starts again with these LocalSaver keys (no daily bonus: last access is now).
-	static void StartAs(GameRun run, params object[] keys)
-	{
-		run.Start(6);
-		PlayerPrefs.SetInt("player_first_time", 0);
-		PlayerPrefs.SetString("player_last_access", Utility.GetCurrentEpoch().ToString());
-		for (int i = 0; i < keys.Length; i += 2)
-		{
-			if (keys[i + 1] is int) PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
-			else PlayerPrefs.SetString((string)keys[i], (string)keys[i + 1]);
-		}
-		PlayerPrefs.Save();
-		run.Start(6);
-	}
-
 	static void TakeQuestReward(GameRun run, string questId)
 	{
 		run.Player.Tap(GS.FindObjs<QuestIconv2>().First(i => i.IsQuest(questId)).name);
@@ -42,7 +27,7 @@ public class MoreJobsTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_level", 2, "player_exp", 30, "player_inventory", "W0001=1", "player_quests", "G0100=Started=0", "player_killed_mobs", "N0001=2");
+			run.StartAs("player_level", 2, "player_exp", 30, "player_inventory", "W0001=1", "player_quests", "G0100=Started=0", "player_killed_mobs", "N0001=2");
 			int silver = Game.getMonetaryManager().TotalSilver;
 			run.Player.Tap(GhostInFront());
 			Assert.Contains("YouHaveOrNot: You have it", run.Screen());
@@ -61,7 +46,7 @@ public class MoreJobsTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_level", 3, "player_exp", 80, "player_false_gold", 22, "player_quests", "G0300=Started=0");
+			run.StartAs("player_level", 3, "player_exp", 80, "player_false_gold", 22, "player_quests", "G0300=Started=0");
 			run.Player.Tap("CloseButton");
 			run.Player.Tap("BrokenPortal");
 			run.Player.Tap("BuyAllButton");
@@ -88,12 +73,15 @@ public class MoreJobsTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_level", 3, "player_exp", 80);
+			run.StartAs("player_level", 3, "player_exp", 80);
 			string screen = run.Screen();
 			Assert.Contains("Title: Double money!", screen);
 			Assert.Contains("Description: Double gold and silver!", screen);
 			run.Player.Tap("GetNowButton");
 			Assert.Contains("Description: Double gold and silver on every purchase!", run.Screen());
+			int gold = Game.getMonetaryManager().TotalGold;
+			AmazonIAPManager.purchaseSuccessful("m1stery");
+			Assert.Equal(gold + 70, Game.getMonetaryManager().TotalGold);
 		}
 	}
 
@@ -102,7 +90,7 @@ public class MoreJobsTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_exp", 25, "player_quests", "G0100=Completed=0");
+			run.StartAs("player_exp", 25, "player_quests", "G0100=Completed=0");
 			TakeQuestReward(run, "G0100");
 			Assert.Equal(2, GS.Player.GetLevel());
 			int gold = Game.getMonetaryManager().TotalGold;
@@ -119,7 +107,7 @@ public class MoreJobsTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_level", 4, "player_exp", 249, "player_quests", "G0100=Completed=0");
+			run.StartAs("player_level", 4, "player_exp", 249, "player_quests", "G0100=Completed=0");
 			run.Player.Tap("CloseButton");
 			TakeQuestReward(run, "G0100");
 			Assert.Equal(5, GS.Player.GetLevel());

@@ -54,7 +54,7 @@ public class EnergyTimer : MonoBehaviour {
 				
 				GS.Player.AddEnergy(countOfEnergy);
 				
-				currentTimer = passedTime % timerSeconds;
+				currentTimer = timerSeconds - passedTime % timerSeconds;
 				
 				timerText = GetComponent<SpriteText>();
 				
