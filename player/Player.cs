@@ -1,4 +1,4 @@
-// The player's commands over the stand-in engine: tap, type, wait, screen, quit.
+// The player's commands over the stand-in engine: tap, drag, pinch, where, type, wait, screen, quit.
 using System;
 using System.IO;
 using System.Linq;
@@ -27,9 +27,12 @@ public class Player
 		switch (parts[0])
 		{
 			case "quit": return false;
-			case "wait": Engine.Run(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait": Engine.Run(Number(parts[1])); break;
 			case "screen": Screen(); break;
 			case "tap": Tap(string.Join(" ", parts.Skip(1))); break;
+			case "drag": Drag(parts[1], Number(parts[2].Split(' ')[0]), Number(parts[2].Split(' ')[1])); break;
+			case "pinch": Pinch(parts[1], Number(parts[2])); break;
+			case "where": Where(parts[1]); break;
 			case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
 			default: output.WriteLine("unknown command: " + parts[0]); break;
 		}
@@ -37,6 +40,8 @@ public class Player
 	}
 
 	public void Quit() { Engine.Quit(); }
+
+	static float Number(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
 	// An object by its name, or by the end of its path of names ("Energy1/BuyButton").
 	static GameObject Find(string name)
@@ -54,6 +59,15 @@ public class Player
 
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
+	// An object's place on the screen, through the camera that shows it: a room's search objects (its "Hierarchy") are seen
+	// through the room's pinch camera, the rest through the main camera.
+	static Vector2 Place(GameObject go)
+	{
+		GameObject pinch = GameObject.FindGameObjectWithTag("PinchCamera");
+		Camera cam = pinch != null && go.transform.root.name == "Hierarchy" ? pinch.GetComponent<Camera>() : Camera.main;
+		return cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+	}
+
 	// An EZGUI control is pressed as EZGUI would; any other object gets a touch at its place on the screen.
 	public void Tap(string name)
 	{
@@ -66,13 +80,33 @@ public class Player
 			try { press.Invoke(control, null); }
 			catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
 		}
-		else
-		{
-			Camera cam = Camera.main;
-			Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
-			Input.InjectTap(new Vector2(p.x, p.y));
-		}
+		else Input.InjectGesture(new[] { Place(go) }, new[] { Place(go) }, 0);
 		Engine.Run(3 * Engine.FrameTime);
+	}
+
+	// One finger from the object's place, moved by (dx, dy) pixels in half a second.
+	public void Drag(string name, float dx, float dy)
+	{
+		GameObject go = Find(name);
+		if (go == null) { output.WriteLine("no active object " + name); return; }
+		Input.InjectGesture(new[] { Place(go) }, new[] { Place(go) + new Vector2(dx, dy) }, 15);
+		Engine.Run(18 * Engine.FrameTime);
+	}
+
+	// Two fingers 100 pixels apart around the object, spread to that factor of their distance (below 1 closes them).
+	public void Pinch(string name, float factor)
+	{
+		GameObject go = Find(name);
+		if (go == null) { output.WriteLine("no active object " + name); return; }
+		Vector2 p = Place(go), d = new Vector2(50, 0);
+		Input.InjectGesture(new[] { p - d, p + d }, new[] { p - d * factor, p + d * factor }, 15);
+		Engine.Run(18 * Engine.FrameTime);
+	}
+
+	public void Where(string name)
+	{
+		GameObject go = Find(name);
+		output.WriteLine(go == null ? "no active object " + name : name + ": " + Place(go));
 	}
 
 	public void Type(string name, string text)
@@ -102,7 +136,9 @@ public class Player
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			PropertyInfo p = c.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
-			if (p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0) return (string)p.GetValue(c);
+			PropertyInfo state = c.GetType().GetProperty("StateName", BindingFlags.Public | BindingFlags.Instance);
+			if (p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0)
+				return (string)p.GetValue(c) + (state != null ? " (" + state.GetValue(c) + ")" : "");
 			p = c.GetType().GetProperty("Value", BindingFlags.Public | BindingFlags.Instance);
 			if (p != null && p.PropertyType == typeof(float)) return Mathf.RoundToInt((float)p.GetValue(c) * 100) + "%";
 		}

@@ -1,8 +1,8 @@
 // The search rooms (part of the scene builder in Scenes.cs): the scenes that EnterRoomWindow.LoadRoom and EnterPortalRoomPanel
 // load. Each holds its room's controller, the search controller with one group ("Group0", which the tutorial asks for) of the
 // room's objects in ObjectData/search_objects, the list of objects to find, the timer, the tools, pause and quit. The room is
-// seen through the camera tagged "PinchCamera", set as PinchController resets it (DisablePinch); the main camera matches it,
-// so a touch on the screen falls on the same place for both.
+// seen through the camera tagged "PinchCamera", set as PinchController resets it (DisablePinch); the main camera matches it
+// until a pinch zooms it, so the player places a touch on a search object through the pinch camera.
 using System;
 using System.Collections.Generic;
 using System.Linq;

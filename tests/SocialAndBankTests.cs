@@ -157,6 +157,7 @@ public class SocialAndBankTests
 			run.Player.Tap("SettingsButton");
 			run.Player.Tap("SoundToggle");
 			run.Player.Tap("MusicToggle");
+			Assert.Contains("[SoundToggle]: Sound (Released)", run.Screen());
 			Assert.False(SoundController.soundEnabled);
 			Assert.False(MusicController.musicEnabled);
 			run.Player.Tap("SoundToggle");

@@ -67,11 +67,22 @@ namespace UnityEngine
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int i) { return current[i]; }
 		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-		// A tap: a touch that begins in one frame and ends in the next.
-		public static void InjectTap(Vector2 screenPoint)
+		// A gesture: each finger begins at its start point, moves to its end point in that many frames (a Moved touch carries
+		// its deltaPosition) and ends there in the next. One finger is a drag (a tap, with no moves), two a pinch.
+		public static void InjectGesture(Vector2[] from, Vector2[] to, int moves)
 		{
-			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Began } });
-			touchQueue.Enqueue(new[] { new Touch { position = screenPoint, phase = TouchPhase.Ended } });
+			for (int f = 0; f <= moves + 1; f++)
+			{
+				Touch[] frame = new Touch[from.Length];
+				for (int i = 0; i < from.Length; i++)
+				{
+					Vector2 step = (to[i] - from[i]) / Math.Max(moves, 1);
+					frame[i] = f == 0 ? new Touch { position = from[i], phase = TouchPhase.Began }
+						: f > moves ? new Touch { position = to[i], phase = TouchPhase.Ended }
+						: new Touch { position = from[i] + step * f, deltaPosition = step, phase = TouchPhase.Moved };
+				}
+				touchQueue.Enqueue(frame);
+			}
 		}
 		internal static void NextFrame() { current = touchQueue.Count > 0 ? touchQueue.Dequeue() : new Touch[0]; }
 	}
