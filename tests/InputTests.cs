@@ -5,23 +5,12 @@ using Xunit;
 // Panning the map and zooming a room (J23): a drag moves the map within its bounds, a pinch zooms the room, a tap still finds.
 public class InputTests
 {
-	// Starts a player past the tutorial, then starts again with these LocalSaver keys (no daily bonus: last access is now).
-	static void StartAs(GameRun run, params object[] keys)
-	{
-		run.Start(6);
-		PlayerPrefs.SetInt("player_first_time", 0);
-		PlayerPrefs.SetString("player_last_access", Utility.GetCurrentEpoch().ToString());
-		for (int i = 0; i < keys.Length; i += 2) PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
-		PlayerPrefs.Save();
-		run.Start(6);
-	}
-
 	[Fact]
 	public void ADragPansTheMapAndAPinchZoomsARoomWhereATapStillFindsAnObject()
 	{
 		using (GameRun run = new GameRun())
 		{
-			StartAs(run, "player_energy", 20);
+			run.StartAs("player_energy", 20);
 			Vector3 room = GameObject.Find("Room1").transform.position;
 			run.Player.Drag("Room1", 150, -30);
 			Assert.Equal(room + new Vector3(160, -90, 0), GameObject.Find("Room1").transform.position);
