@@ -12,12 +12,14 @@ public class MoreJobsTests
 		Engine.Run(2);
 	}
 
-	// A ghost that no other monster hides, so that a tap on it reaches it.
+	// A ghost that no other monster hides, at its middle or near it, so that a tap on it reaches it while the monsters walk.
+	static readonly Vector3[] Around = { Vector3.zero, new Vector3(-5, -5, 0), new Vector3(-5, 5, 0), new Vector3(5, -5, 0), new Vector3(5, 5, 0) };
+
 	static string GhostInFront()
 	{
-		for (int tries = 0; tries < 20; tries++, Engine.Run(1))
+		for (int tries = 0; tries < 60; tries++, Engine.Run(1))
 			foreach (NPCCharacter n in GS.FindObjs<NPCCharacter>())
-				if (n.Info.PrefabId == "N0001" && Utility.MCObjName(Camera.main.WorldToScreenPoint(n.view.transform.position)) == n.view.name)
+				if (n.Info.PrefabId == "N0001" && Around.All(d => Utility.MCObjName(Camera.main.WorldToScreenPoint(n.view.transform.position + d)) == n.view.name))
 					return n.view.name;
 		return null;
 	}

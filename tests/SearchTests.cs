@@ -55,14 +55,7 @@ public class SearchTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			run.Start(6);
-			GS.Player.FirstTime = 0;
-			GS.Player.SetEnergy(20);
-			LocalSaver.save();
-			PlayerPrefs.SetString("player_inventory", "T0008=2");
-			PlayerPrefs.Save();
-			run.Start(6);
-			run.Player.Tap("AcceptButton");
+			run.StartAs("player_energy", 20, "player_inventory", "T0008=2");
 			run.Player.Tap("Room1");
 			run.Player.Tap("ResearchButton");
 			Engine.Run(4);
