@@ -80,7 +80,11 @@ public class Player
 			try { press.Invoke(control, null); }
 			catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
 		}
-		else Input.InjectGesture(new[] { Place(go) }, new[] { Place(go) }, 0);
+		else
+		{
+			Vector2 p = Place(go);
+			Input.InjectGesture(new[] { p }, new[] { p }, 0);
+		}
 		Engine.Run(3 * Engine.FrameTime);
 	}
 
@@ -89,7 +93,8 @@ public class Player
 	{
 		GameObject go = Find(name);
 		if (go == null) { output.WriteLine("no active object " + name); return; }
-		Input.InjectGesture(new[] { Place(go) }, new[] { Place(go) + new Vector2(dx, dy) }, 15);
+		Vector2 p = Place(go);
+		Input.InjectGesture(new[] { p }, new[] { p + new Vector2(dx, dy) }, 15);
 		Engine.Run(18 * Engine.FrameTime);
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -73,6 +74,12 @@ public sealed class GameRun : IDisposable
 		}
 		PlayerPrefs.Save();
 		Start(6);
+	}
+
+	// The name of the map's icon for that quest, to tap it.
+	public static string QuestIcon(string questId)
+	{
+		return GS.FindObjs<QuestIconv2>().First(i => i.IsQuest(questId)).name;
 	}
 
 	public string Screen()

@@ -7,7 +7,7 @@ public class MoreJobsTests
 {
 	static void TakeQuestReward(GameRun run, string questId)
 	{
-		run.Player.Tap(GS.FindObjs<QuestIconv2>().First(i => i.IsQuest(questId)).name);
+		run.Player.Tap(GameRun.QuestIcon(questId));
 		run.Player.Tap("GetRewardButton");
 		Engine.Run(2);
 	}

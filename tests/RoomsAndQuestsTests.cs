@@ -1,15 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // Unlocking rooms (J3) and quests (J8).
 public class RoomsAndQuestsTests
 {
-	static string QuestIcon(string questId)
-	{
-		return GS.FindObjs<QuestIconv2>().First(i => i.IsQuest(questId)).name;
-	}
-
 	// GameSettings.xml: the Kitchen (r3, level 2) costs 300 silver, the Laboratory (r4, level 3) 600 silver, the Bathroom (r5, level 4) 7 gold.
 	[Fact]
 	public void ARoomAtThePlayersLevelIsBoughtWithSilverAndTheNextOneUpWithGold()
@@ -47,14 +41,14 @@ public class RoomsAndQuestsTests
 		using (GameRun run = new GameRun())
 		{
 			run.StartAs("player_false_gold", 15, "player_quests", "G0002=Started=0");
-			run.Player.Tap(QuestIcon("G0002"));
+			run.Player.Tap(GameRun.QuestIcon("G0002"));
 			run.Player.Tap("ToFinishButton");
 			Assert.Contains("Message: Do you want to complete this quest for 15 gold?", run.Screen());
 			run.Player.Tap("YesButton");
 			Engine.Run(1);
 			Assert.Equal(0, Game.getMonetaryManager().TotalGold);
 			Assert.True(PlayerQuestAPI.isQuestCompletedButNotRewarded("G0002"));
-			run.Player.Tap(QuestIcon("G0002"));
+			run.Player.Tap(GameRun.QuestIcon("G0002"));
 			string screen = run.Screen();
 			Assert.Contains("ResultMoney: 100", screen);
 			Assert.Contains("ResultExp: 15", screen);

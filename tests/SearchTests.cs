@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -11,11 +10,6 @@ public class SearchTests
 	{
 		foreach (SearchObject o in GS.FindObjs<SearchObject>())
 			if (o.name.StartsWith(prefix)) { run.Player.Tap(o.name); Engine.Run(4); }
-	}
-
-	static string TutorialQuestIcon()
-	{
-		return GS.FindObjs<QuestIconv2>().First(i => i.GetQuest().getId() == "G00-4").name;
 	}
 
 	static void Search(GameRun run, string room)
@@ -109,12 +103,12 @@ public class SearchTests
 			run.Player.Tap("OkButton");
 			run.Player.Tap("okButton");
 			Engine.Run(6);
-			run.Player.Tap(TutorialQuestIcon());
+			run.Player.Tap(GameRun.QuestIcon("G00-4"));
 			run.Player.Tap("OkButton");
 			Search(run, "Room2");
 			run.Player.Tap("OkButton");
 			Engine.Run(6);
-			run.Player.Tap(TutorialQuestIcon());
+			run.Player.Tap(GameRun.QuestIcon("G00-4"));
 			run.Player.Tap("GetRewardButton");
 			run.Player.Tap("okButton");
 			Assert.Equal(0, GS.Player.FirstTime);
