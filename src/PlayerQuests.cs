@@ -227,6 +227,7 @@ namespace Framework {
                 if (UnityEngine.Random.value <= info.getQuestData().getProb()) {
                     info.setQuestState(PlayerQuestState.Completed);
                     info.getQuestData().processRewards();
+                    info.setRewarded(true);
                     changed = true;
                 }
             }

@@ -442,6 +442,7 @@ public class UserInfo
                         tmp.PrefabId = ioi.PrefabId;
                         tmp.Count = 1;
                         InventoryItems.Add(tmp);
+                        LocalSaver.save();
                         return;
                     }
                 }
@@ -454,6 +455,7 @@ public class UserInfo
                         tmp.PrefabId = ioi.PrefabId;
                         tmp.Count = 1;
                         InventoryItems.Add(tmp);
+                        LocalSaver.save();
                         return;
                     }
                 }
@@ -466,6 +468,7 @@ public class UserInfo
                         tmp.PrefabId = ioi.PrefabId;
                         tmp.Count = ioi.ConsumableCount;
                         InventoryItems.Add(tmp);
+                        LocalSaver.save();
                         return;
                     }
                 }
@@ -485,6 +488,7 @@ public class UserInfo
                         	
                             v.OnPlayerToolsItemsCountChanged(itemId.Trim(), 1);
                         }
+                        LocalSaver.save();
                         return;
                     }
                 }
@@ -497,6 +501,7 @@ public class UserInfo
                         tmp.PrefabId = ioi.PrefabId;
                         tmp.Count = 1;
                         InventoryItems.Add(tmp);
+                        LocalSaver.save();
                         return;
                     }
                 }                
@@ -647,7 +652,7 @@ public class UserInfo
         if (pExpAdded >= 0)
         {
             _exp += pExpAdded;    
-            if (pExpAdded >= 0)
+            if (applyBonuses)
             {
                _exp+=GamePlay.getBonusExpAddition(pExpAdded);
             }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Xunit;
@@ -19,6 +20,26 @@ public class DataFilesTests
 		Assert.Equal("W0001", parser.GetNPC("N0001").npcKillWeaponId);
 		Assert.NotNull(parser.GetObjectInfoForPrefabId("W0001"));
 		Assert.Equal("Teddy bear", Localizator.getText("bear_r1"));
+	}
+
+	// Probabilities read the same where the device writes decimals with a comma.
+	[Fact]
+	public void ProbabilitiesReadTheSameUnderACommaLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			ResourceParser parser = new ResourceParser();
+			parser.LoadAll();
+			Assert.Equal(0.5f, parser.GetObjectInfoForPrefabId("CL00001").Probability);
+			Assert.Equal(0.2f, parser.GetNPC("N0001").npcRewardList[0].prob);
+			Assert.All(parser.Weapons, w => Assert.True(w.weapProb < 1));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	// Every owner a quest can have, from the quest file or drawn for a generic quest, has its quest and reward views.

@@ -85,6 +85,9 @@ public class SocialAndBankTests
 				AmazonIAPManager.purchaseSuccessful("m1stery");
 				Assert.Equal(gold + 35, Game.getMonetaryManager().TotalGold);
 				Assert.Equal(35, Game.getMonetaryManager().getRealGold());
+				run.Player.Tap("CloseButton");
+				Engine.Run(2);
+				Assert.Null(GS.FindObj<SearchRoomTimer>());	// the bank closed on the map leaves no room timer behind
 			}
 		}
 		finally { Environment.SetEnvironmentVariable("FC_DEVICE_TYPE", null); }

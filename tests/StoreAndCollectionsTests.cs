@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,16 @@ public class StoreAndCollectionsTests
 			Assert.Equal(350, Game.getMonetaryManager().TotalSilver);
 			Assert.Contains("Silver: 350", run.Screen());
 		}
+	}
+
+	// A room's drops are shuffled: each of three can come first.
+	[Fact]
+	public void EachOfARoomsDropsCanComeFirst()
+	{
+		List<InventoryObjectInfo> drops = new List<InventoryObjectInfo> { new InventoryObjectInfo(), new InventoryObjectInfo(), new InventoryObjectInfo() };
+		HashSet<InventoryObjectInfo> first = new HashSet<InventoryObjectInfo>();
+		for (int i = 0; i < 50; i++) first.Add(Utility.RandomizeList(drops)[0]);
+		Assert.Equal(3, first.Count);
 	}
 
 	// A magnifier for 100 silver, an energy drink (30 energy) for 3 gold, then a drink used; the use is kept over a restart.

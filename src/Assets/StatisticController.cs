@@ -30,7 +30,7 @@ public class StatisticController : Singleton<StatisticController>
 	{
 		if (GS.UserInfo != null)
 		{
-			platform = 5;
+			platform = FCBinding.GetDeviceType();
 			user_id = GS.UDID;
 			game_money = Game.getMonetaryManager().TotalSilver;
 			real_money = Game.getMonetaryManager().TotalGold;

@@ -73,7 +73,7 @@ namespace Framework {
 	    }
 		public override void process ()
 		{
-			GameObject itemObject = (GameObject)Resources.Load("Items/" + this.itemId, typeof(GameObject));
+			GameObject itemObject = (GameObject)Resources.Load("Items/" + this.itemId.Trim(), typeof(GameObject));
 			GameObject itemGo = GameObject.Instantiate(itemObject, new Vector3(0f, 0f, -50f), Quaternion.identity) as GameObject;
 			itemGo.name += System.Guid.NewGuid().ToString();
 			CollectionObject co = itemGo.GetComponent<CollectionObject>();

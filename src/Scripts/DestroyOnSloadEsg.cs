@@ -9,7 +9,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         if (!ms_Singleton)
             ms_Singleton = (T) FindObjectOfType(typeof(T));
 
-        if (!ms_Singleton)
+        if (!ms_Singleton && createIfNotExist)
         {
             GameObject go = new GameObject("QUEST_CONTROLLER_V2", typeof(T));
             ms_Singleton = go.GetComponent<T>();
@@ -20,7 +20,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     public static T GetSingleton()
     {
-        return GetSingleton(false);
+        return GetSingleton(true);
     }
 
     public static T Instance

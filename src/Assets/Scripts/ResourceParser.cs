@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Framework;
@@ -586,7 +587,7 @@ public class ResourceParser
 				coInfo.PrefabId = item.Attributes["id"].Value.Trim();
 				coInfo.setNameLoc(item.Attributes["name"].Value.Trim());
 				coInfo.RoomId = item.Attributes["roomid"].Value.Trim();
-				coInfo.Probability = float.Parse(item.Attributes["probability"].Value.Trim());
+				coInfo.Probability = float.Parse(item.Attributes["probability"].Value.Trim(), CultureInfo.InvariantCulture);
 				coInfo.Rank = int.Parse(item.Attributes["rank"].Value.Trim());
 				coInfo.RoomMode = (RoomModeState)Enum.Parse(typeof(RoomModeState), item.Attributes["mode"].Value.Trim());
 				coInfo.InventoryId = item.Attributes["inventoryid"].Value.Trim();
@@ -826,7 +827,7 @@ public class ResourceParser
 								{
 									NPCRewardData reward = new NPCRewardData();
 									reward.itemId = item.Attributes["Id"].Value;
-									reward.prob = float.Parse(item.Attributes["Prob"].Value);
+									reward.prob = float.Parse(item.Attributes["Prob"].Value, CultureInfo.InvariantCulture);
 									info.npcRewardList.Add(reward);
 								}
 							}
@@ -874,7 +875,7 @@ public class ResourceParser
 						}
 						if (child2.Name == "Prob")
 						{
-							winfo.weapProb = float.Parse(child2.InnerText.Trim());
+							winfo.weapProb = float.Parse(child2.InnerText.Trim(), CultureInfo.InvariantCulture);
 						}
 						if (child2.Name == "Description")
 						{

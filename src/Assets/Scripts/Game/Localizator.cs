@@ -26,6 +26,7 @@ public class Localizator {
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
 		doc.LoadXml(xmlFile.text);
+		d_texts.Clear();
 
 		foreach(XmlNode node in doc.ChildNodes)
 		{

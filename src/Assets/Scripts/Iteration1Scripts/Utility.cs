@@ -333,9 +333,9 @@ public static class Utility {
 		for (int i = 0; i < sourceList.Count; i++) {
 			randList.Add(sourceList[i]);
 		}
-		for (int n = 2; n < sourceList.Count; n++) {
+		for (int n = 1; n < sourceList.Count; n++) {
 			InventoryObjectInfo value = randList[n];
-			int k = GS.rndGen.Next(n - 1);
+			int k = GS.rndGen.Next(n + 1);
 			randList[n] = randList[k];
 			randList[k] = value;
 		}

@@ -26,7 +26,7 @@ public class Translator : Singleton<Translator>{
 	}
 	
 	IEnumerator translateDict(Dictionary<string, string> dict) {
-		result.Clear();
+		Dictionary<string, string> result = new Dictionary<string, string>();
 		
 		foreach (KeyValuePair<string, string> de in dict) {
 			WWWForm form = new WWWForm();
