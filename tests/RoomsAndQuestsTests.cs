@@ -34,6 +34,24 @@ public class RoomsAndQuestsTests
 		}
 	}
 
+	// The quest icons fly in to their places on the left (x = -220) and never pass them on the way.
+	[Fact]
+	public void QuestIconsFlyInWithoutPassingTheirPlaces()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartAs();
+			run.Start(0);
+			float right = float.MinValue;
+			for (int i = 0; i < 240; i++)
+			{
+				Engine.Run(Engine.FrameTime);
+				foreach (QuestIconv2 icon in GS.FindObjs<QuestIconv2>()) right = Mathf.Max(right, icon.transform.localPosition.x);
+			}
+			Assert.Equal(-220f, right);
+		}
+	}
+
 	// quests.xml: Sheila's night search (G0002) pays 100 silver and 15 experience.
 	[Fact]
 	public void AQuestFinishedForFifteenGoldPaysItsRewardAndIsSavedRewarded()

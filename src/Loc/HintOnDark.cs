@@ -4,6 +4,7 @@ public class HintOnDark : MonoBehaviour {
 
 	public SpriteText hintText;
 	public Vector3 localPositionOfImage = new Vector3(0,0,-0.2f);
+	GameObject ownerImage;
 
 	void init () {
 		HintObject hint = GS.resourceParser.getRandomHintObject();
@@ -12,7 +13,9 @@ public class HintOnDark : MonoBehaviour {
 			hintText.Text = hint.getText();
 			GameObject imagePrefab = getRandomOwnerPrefab();
 			if(imagePrefab) {
+				if(ownerImage) Destroy(ownerImage);
 				GameObject go = (GameObject)Instantiate(imagePrefab);
+				ownerImage = go;
 				go.transform.parent = transform;
 				go.transform.localPosition = localPositionOfImage;
 				go.transform.localScale *= 1f;

@@ -57,6 +57,7 @@ public class EnterPortalRoomPanel : MonoBehaviour
 
     private void onEnter(IUIObject btn)
     {
+        this.enterButton.controlIsEnabled = false;
         PortalRoomController portalRoom = Singleton<PortalRoomController>.GetSingleton();
         string roomId = portalRoom.roomId;
         PlayerStuffAPI.addItem(portalRoom.getRubyStuffId(), -portalRoom.getEnterRubyCount());

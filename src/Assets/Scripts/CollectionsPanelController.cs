@@ -31,7 +31,7 @@ public class CollectionsPanelController : MonoBehaviour, IPanelController {
 
     public void HideCollectionPanel()
     {
-        if(IsVisible)
+        if(IsVisible && !animated)
         {
             Hide(null);
         }

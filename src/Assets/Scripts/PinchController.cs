@@ -158,6 +158,7 @@ public class PinchController : MonoBehaviour{
 		{
 			PinchCamera.orthographicSize = START_PINCH_CAMERA_ORTHO_SIZE;
 			PinchCamera.transform.position = defaultCameraPosition;
+			pinched = false;
 		}
 	}
  

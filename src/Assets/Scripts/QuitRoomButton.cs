@@ -56,9 +56,17 @@ public class QuitRoomButton : MonoBehaviour {
                             );
                         U.AddToStack(universalModal);
                     }
+                    else
+                    {
+                        Utility.DisableModalDialog();
+                        Destroy(darkTexture);
+                        Singleton<SearchController>.GetSingleton(false).ExitSearchWithFail();
+                    }
                 }
 				else 
 				{
+                    Utility.DisableModalDialog();
+                    Destroy(darkTexture);
                     Singleton<SearchController>.GetSingleton(false).ExitSearchWithFail();
 				}
 			}

@@ -481,7 +481,7 @@ public class EffectsController : Singleton<EffectsController> {
         var energy = Utility.CreateObject("Items/C00003");
         energy.transform.position = Vector3.zero - 20 * Vector3.forward;
 
-        energy.name = energy + Guid.NewGuid().ToString();
+        energy.name += Guid.NewGuid().ToString();
 
         var base_energy = energy.GetComponent<SpriteBase>();
         var collider = energy.AddComponent<BoxCollider>();
@@ -584,7 +584,8 @@ public class EffectsController : Singleton<EffectsController> {
             yield return new WaitForSeconds(0.1f);
         }
 
-        emitBonusObject(id, position + Utility.GetRandomCircleAddition(50), rem);
+        if (rem > 0)
+            emitBonusObject(id, position + Utility.GetRandomCircleAddition(50), rem);
     }
 
 
@@ -743,7 +744,8 @@ public class EffectsController : Singleton<EffectsController> {
             yield return new WaitForSeconds(0.1f);
         }
 
-        emitWeaponObject(id, position + Utility.GetRandomCircleAddition(50), rem);
+        if (rem > 0)
+            emitWeaponObject(id, position + Utility.GetRandomCircleAddition(50), rem);
     }
 
     public void emitWeaponObject(string id, Vector3 position, int count) {

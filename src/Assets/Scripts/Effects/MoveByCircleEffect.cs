@@ -26,9 +26,9 @@ public class MoveByCircleEffect : MonoBehaviour
             mDegForSeconds = 360.0f / pCirclePeriod;
             mMovingTime = pMovingTime;
             mTotalAngle = pStartAngle;            
+            mZ = pZ;
             transform.localPosition = get_pos_for_angle(pStartAngle);
             mDirection = pDirection;
-            mZ = pZ;
 
             mTimer = 0;
 

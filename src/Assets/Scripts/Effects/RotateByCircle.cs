@@ -24,6 +24,7 @@ public class RotateByCircle : MonoBehaviour
 			this.deltaRadius = deltaRadius;
 			this.rotationSpeed = rotationSpeed;
 			this.rotationTime = rotationTime;
+			currentTimer = 0;
 			rotated = true;
 		}
 	}

@@ -14,6 +14,7 @@ public class QuestObject : LootObject
 	{
 		this.SafeTapReceiver().tapAction = Tap;
 		PlayerQuestAPI.setQuestCompleted(q.getId());
+		StartCoroutine(WaitAndMove());
 	}
 
 	private void Tap(Vector2 pos)

@@ -223,7 +223,7 @@ public class QuestIconv2 : MonoBehaviour
 
     Vector3 GetBiziePoint(float t)
     {
-        return (1 - t) * (1 - t) * mStartPoint + (1 - t) * t * mMidPoint + t * t *  mEndPoint;
+        return (1 - t) * (1 - t) * mStartPoint + 2 * (1 - t) * t * mMidPoint + t * t *  mEndPoint;
     }
 
     Vector3 GetLinePoint(float t)

@@ -18,9 +18,9 @@ public class LeftRightAnimatedArrow : MonoBehaviour
 			animation.RemoveClip(oldClip);
 		}
 		
-		var curveX = AnimationCurve.EaseInOut(0.0F, transform.position.x - offsetLeft, 1.0F*period/2.0f, transform.position.x + offsetRight);
-		var curveY = AnimationCurve.EaseInOut(0.0F, transform.position.y, 1.0F*period/2.0f, transform.position.y);
-		var curveZ = AnimationCurve.EaseInOut(0.0F, transform.position.z, 1.0F*period/2.0f, transform.position.z);
+		var curveX = AnimationCurve.EaseInOut(0.0F, transform.localPosition.x - offsetLeft, 1.0F*period/2.0f, transform.localPosition.x + offsetRight);
+		var curveY = AnimationCurve.EaseInOut(0.0F, transform.localPosition.y, 1.0F*period/2.0f, transform.localPosition.y);
+		var curveZ = AnimationCurve.EaseInOut(0.0F, transform.localPosition.z, 1.0F*period/2.0f, transform.localPosition.z);
 		
 		var curveClip = new AnimationClip();
 		curveClip.SetCurve("", typeof(Transform), "localPosition.x", curveX);

@@ -178,7 +178,7 @@ public class SearchRoomTimer : Singleton<SearchRoomTimer>
 
 				if (System.Math.Abs(lastFl - curntFl) == 1)
 				{
-					UpdateText(lastFl);
+					UpdateText(curntFl);
 				}
 
 				if (mProjectorEffectEnabled)

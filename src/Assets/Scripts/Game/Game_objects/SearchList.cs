@@ -310,7 +310,7 @@ public class SearchList: Singleton<SearchList>
 		anim.AddClip(clip, "Shift");
 		anim.Play ("Shift");
 		
-		yield return anim.GetClip ("Shift").length;
+		yield return new WaitForSeconds (anim.GetClip ("Shift").length);
 		pSearchShadowInfo.Index --;
 	}
 	
@@ -347,7 +347,7 @@ public class SearchList: Singleton<SearchList>
 		anim.AddClip(clip, "Shift");
 		anim.Play ("Shift");
 		
-		yield return anim.GetClip ("Shift").length;
+		yield return new WaitForSeconds (anim.GetClip ("Shift").length);
 		pSearchTextInfo.Index --;
 	}
 	

@@ -118,6 +118,7 @@ public class MonsterWindow : MonoBehaviour
 				}
 				MonsterGenerator.Instance.RemoveMonster(this.monster);
 				Utility.DisableModalDialog();
+				MonsterWindow.monsterWindowVisible = false;
 				this.DestroySelf();
 			});
 		}
