@@ -19,6 +19,7 @@ public sealed class GameRun : IDisposable
 	public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".xml");
 	readonly StringWriter output = new StringWriter();
 	public global::Player Player;
+	public readonly System.Text.StringBuilder ServerLog = new System.Text.StringBuilder();	// the requests the statistics servers got
 
 	public GameRun(bool withServer = true)
 	{
@@ -42,7 +43,7 @@ public sealed class GameRun : IDisposable
 		info.Environment["PORT"] = Port.ToString();
 		server = Process.Start(info);
 		server.StandardOutput.ReadLine();
-		System.Threading.Tasks.Task.Run(() => server.StandardOutput.ReadToEnd());
+		System.Threading.Tasks.Task.Run(() => { for (string line; (line = server.StandardOutput.ReadLine()) != null; ) lock (ServerLog) ServerLog.AppendLine(line); });
 	}
 
 	// Posts to the game server's database handler, as DbHandler does.

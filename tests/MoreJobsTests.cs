@@ -101,6 +101,7 @@ public class MoreJobsTests
 			Engine.Run(2);
 			Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_EMAIL_ALREADY_SENDED"));
 			Assert.Equal(gold + 5, Game.getMonetaryManager().TotalGold);
+			lock (run.ServerLog) Assert.Contains("cmd=save_email&user_id=" + GS.UDID + "&email=ann@example.com", run.ServerLog.ToString());
 		}
 	}
 

@@ -32,10 +32,10 @@ public class SocialAndBankTests
 		return printed.ToString();
 	}
 
-	static void LogInToFacebook(GameRun run)
+	static void LogInToFacebook(GameRun run, string friends = "{\"id\":\"200\",\"name\":\"Bob Brown\"}")
 	{
 		string user = Path.Combine(Path.GetTempPath(), "fb-" + Guid.NewGuid() + ".json");
-		File.WriteAllText(user, "{\"id\":\"100\",\"name\":\"Ann Smith\",\"friends\":[{\"id\":\"200\",\"name\":\"Bob Brown\"}]}");
+		File.WriteAllText(user, "{\"id\":\"100\",\"name\":\"Ann Smith\",\"friends\":[" + friends + "]}");
 		Environment.SetEnvironmentVariable("FACEBOOK_USER_FILE", user);
 		run.Player.Tap("Friends");
 		run.Player.Tap("YesButton");
@@ -109,6 +109,11 @@ public class SocialAndBankTests
 				Assert.Equal(1, GS.Player.GetItemsCount("CL00003"));
 				run.Db("action", "write_player", "db_id", "p2", "fb_id", "200", "level", "7", "exp", "0", "silver", "0", "gold", "0", "time", "0",
 					"real_silver", "0", "false_silver", "0", "real_gold", "0", "false_gold", "0");
+				run.Player.Tap("Friends");
+				run.Player.Tap("YesButton");	// no Facebook user yet: the login fails and the game stays unconnected
+				run.Player.Tap("Friends");
+				Assert.Contains("Do you want connect to Facebook", run.Screen());
+				run.Player.Tap("NoButton");
 				LogInToFacebook(run);
 				Assert.Equal("100", GS.Player.getFbId());
 				Assert.Contains("Name: Ann Smith", run.Screen());
@@ -119,6 +124,31 @@ public class SocialAndBankTests
 				Engine.Run(1);
 				Assert.Equal(0, GS.Player.GetItemsCount("CL00003"));
 				Assert.Contains("item=\"CL00003\"", run.Db("action", "get_gifts", "receiver", "p2"));
+			}
+		}
+		finally { Environment.SetEnvironmentVariable("FACEBOOK_USER_FILE", null); }
+	}
+
+	// Eleven friends: the three best on top, the other eight on the list's one page, which the next button keeps.
+	[Fact]
+	public void ElevenFriendsFillOnePageOfTheFriendsPanel()
+	{
+		try
+		{
+			using (GameRun run = new GameRun())
+			{
+				PastTheTutorial(run, 1, 0);
+				string friends = "";
+				for (int i = 1; i <= 11; i++)
+				{
+					run.Db("action", "write_player", "db_id", "p" + i, "fb_id", "F" + i, "level", "1", "exp", i.ToString(), "silver", "0", "gold", "0", "time", "0",
+						"real_silver", "0", "false_silver", "0", "real_gold", "0", "false_gold", "0");
+					friends += (i > 1 ? "," : "") + "{\"id\":\"F" + i + "\",\"name\":\"Friend " + i + "\"}";
+				}
+				LogInToFacebook(run, friends);
+				run.Player.Tap("Friends");
+				run.Player.Tap("NextButton");
+				Assert.Contains("Name4: Friend 8", run.Screen());
 			}
 		}
 		finally { Environment.SetEnvironmentVariable("FACEBOOK_USER_FILE", null); }

@@ -22,8 +22,8 @@ public class FacebookHandler : Singleton<FacebookHandler>
 	public void LoginToFacebook()
 	{
 		if (!FacebookAndroid.isSessionValid()) {
-			FacebookAndroid.login();
 			mInfoReaded = true;
+			FacebookAndroid.login();
 		}
 		else if (!mInfoReaded)
 		{
@@ -86,7 +86,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
 	
 	private void OnFacebookLoginFailed(string error)
 	{
-		
+		mInfoReaded = false;
 	}
 	
 	private void OnUserDataRec(string error, object result)
@@ -102,13 +102,17 @@ public class FacebookHandler : Singleton<FacebookHandler>
 				ParseHash((Hashtable)result);
 			}
 		}
+		else
+		{
+			return;
+		}
 		
 		string name = "USERNAME";
 		string fName = "FIRST_NAME";
 		string lName = "LAST_NAME";
 		
-		query_result.TryGetValue("first_name", out fName);
-		query_result.TryGetValue("last_name", out lName);
+		if (!query_result.TryGetValue("first_name", out fName)) fName = "FIRST_NAME";
+		if (!query_result.TryGetValue("last_name", out lName)) lName = "LAST_NAME";
 		name = fName + " " + lName;
 		
 		OnUserNameReceived(name);
@@ -145,7 +149,7 @@ public class FacebookHandler : Singleton<FacebookHandler>
 				else
 				{
 					if (!query_result.ContainsKey(entry.Key.ToString()))
-						query_result.Add(entry.Key.ToString(), entry.Value.ToString());
+						query_result.Add(entry.Key.ToString(), Convert.ToString(entry.Value));
 				}
 			}
 		}

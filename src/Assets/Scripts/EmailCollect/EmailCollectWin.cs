@@ -44,7 +44,7 @@ public class EmailCollector : Singleton<EmailCollector> {
 	}
 
 	private void OnPlayerLevelChanged(int old_lvl, int new_lvl) {
-		if (email_sended)
+		if (email_sended || win)
 			return;
 
 		if (new_lvl < 2)
@@ -119,9 +119,9 @@ public class EmailCollector : Singleton<EmailCollector> {
 	}
 	
 	private IEnumerator OnEmailSend() {
-		string url = "http://stats-server.example/stats/save_info.php?cmd=save_email&user_id=11122" 
+		string url = "http://stats-server.example/stats/save_info.php?cmd=save_email&user_id=" + GS.UDID
 			+ "&email=" + textfield.Text
-			+ "&platform=5";		
+			+ "&platform=" + FCBinding.GetDeviceType();		
 
 		WWW request = new WWW(url);
 		

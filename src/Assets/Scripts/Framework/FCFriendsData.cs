@@ -61,7 +61,7 @@ namespace Framework {
         }
         public SpriteBase getAvatarSprite(int width, int height) {
             
-            if (avatar != null) {
+            if (avatar != null || !avatarReceived) {
                 if (avatarReceived) {
                     U.LoadPrefabIfNeeded(ref spritePrefab, "SpritePrefab");
                     GameObject go = (GameObject)GameObject.Instantiate(spritePrefab);

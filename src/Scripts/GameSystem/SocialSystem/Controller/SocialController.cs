@@ -73,7 +73,8 @@ public class SocialController : Singleton<SocialController>
 
 			mVisible = false;
 
-			mPanelInst.GetComponent<UIPanel>().AddTempTransitionDelegate(delegate(UIPanelBase p, EZTransition t){Destroy(mPanelInst);});
+			GameObject panel = mPanelInst;
+			mPanelInst.GetComponent<UIPanel>().AddTempTransitionDelegate(delegate(UIPanelBase p, EZTransition t){Destroy(panel);});
 			mPanelInst.GetComponent<UIPanel>().StartTransition("Dismiss Forward");
 		}
 	}

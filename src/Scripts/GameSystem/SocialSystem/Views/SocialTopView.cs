@@ -18,8 +18,8 @@ public class SocialTopView : MonoBehaviour {
 	{
 		currentFriendData = friendData;
 
-		levelText.Text = friendData.getLevel().ToString();
-		nameText.Text = friendData.getName();
+		if (levelText) levelText.Text = friendData.getLevel().ToString();
+		if (nameText) nameText.Text = friendData.getName();
 
 		imageView = friendData.getAvatarSprite(GS.resourceParser.SocialAvatarWidth, GS.resourceParser.SocialAvatarHeight).gameObject;
 		imageView.transform.parent = transform;
