@@ -41,6 +41,7 @@ public class MStoreEnergyTab : MonoBehaviour
 	public void LoadPage(int page) {
 		ResetAll();
 		ClampIndex();
+		page = currentPage;
 		var vA = ViewArray;
 		for (var i = page * vA.Length; 
 			i < System.Math.Min((page + 1) * vA.Length, GetEnergyItemsCount()); 

@@ -44,6 +44,7 @@ public class MStoreToolTab : MonoBehaviour
 		if(GS.resourceParser != null && GS.resourceParser.ToolsItems != null){
 			ResetAll();
 			ClampIndex();
+			page = currentPage;
 			var vA = ViewArray;
 			for (var i = page * vA.Length; i < System.Math.Min((page + 1) * vA.Length, GS.resourceParser.ToolsItems.Count); ++i){
 				vA[i - page * vA.Length].Init(GS.resourceParser.ToolsItems[i]);

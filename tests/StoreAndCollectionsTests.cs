@@ -36,6 +36,23 @@ public class StoreAndCollectionsTests
 		Assert.Equal(3, first.Count);
 	}
 
+	// An empty inventory: the previous-page button on a tab stays on its one empty page.
+	[Fact]
+	public void ThePreviousPageOfAnEmptyInventoryTabIsItsOnlyPage()
+	{
+		using (GameRun run = new GameRun())
+		{
+			run.StartAs("player_inventory", "");
+			run.Player.Tap("InventoryButton");
+			foreach (string tab in new[] { "EnergyTab", "BonusesTab", "ToolsTab" })
+			{
+				run.Player.Tap(tab);
+				run.Player.Tap("PrevPage");
+			}
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
 	// A magnifier for 100 silver, an energy drink (30 energy) for 3 gold, then a drink used; the use is kept over a restart.
 	[Fact]
 	public void StorePurchasesArriveAndAnEnergyDrinkUsedStaysUsedAfterARestart()

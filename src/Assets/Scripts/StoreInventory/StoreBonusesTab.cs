@@ -60,6 +60,7 @@ public class MStoreBonusTab : MonoBehaviour
 		
 		ResetAll();
         ClampIndex();
+        page = currentPage;
         
 		var _views = ViewArray;
 		for (int _i = page*6; _i < Math.Min((page+1)*6, GS.resourceParser.BonusesItems.Count); _i++) {

@@ -14,6 +14,8 @@ public class PrefabsHolder
 	private static GameObject mSocialPanelPrefab;
 	private static GameObject mStockInfoViewDialogPrefab;
 	private static GameObject mStockMapViewPrefab;
+	private static GameObject mStockInfoViewDialogItemsPrefab;
+	private static GameObject mStockMapViewItemsPrefab;
 	private static GameObject mSyncWindowPrefab;
 	private static GameObject mMonsterWindowPrefab;
 	private static GameObject mUniversalDialogPrefab;
@@ -358,18 +360,18 @@ public class PrefabsHolder
 		{
 			if(FCBinding.GetDeviceType() == 1)
 			{
-				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMS");
+				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogItemsPrefab, "StockInfoViewDialogITEMS");
 			}
 			else if(FCBinding.GetDeviceType() == 5)
 			{
-				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMS");
+				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogItemsPrefab, "StockInfoViewDialogITEMS");
 			}
 			else
 			{
-				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogPrefab, "StockInfoViewDialogITEMSHD");
+				U.LoadPrefabIfNeeded(ref mStockInfoViewDialogItemsPrefab, "StockInfoViewDialogITEMSHD");
 			}
 		
-			return mStockInfoViewDialogPrefab;
+			return mStockInfoViewDialogItemsPrefab;
 		}
 	}
 
@@ -397,18 +399,18 @@ public class PrefabsHolder
 		{
 			if(FCBinding.GetDeviceType() == 1)
 			{
-				U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapViewITEMS");
+				U.LoadPrefabIfNeeded(ref mStockMapViewItemsPrefab, "StockMapViewITEMS");
 			}
 			else if(FCBinding.GetDeviceType() == 5)
 			{
-				U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapViewITEMS");
+				U.LoadPrefabIfNeeded(ref mStockMapViewItemsPrefab, "StockMapViewITEMS");
 			}
 			else
 			{
-				U.LoadPrefabIfNeeded(ref mStockMapViewPrefab, "StockMapViewHDITEMS");
+				U.LoadPrefabIfNeeded(ref mStockMapViewItemsPrefab, "StockMapViewHDITEMS");
 			}
 		
-			return mStockMapViewPrefab;
+			return mStockMapViewItemsPrefab;
 		}
 	}
 

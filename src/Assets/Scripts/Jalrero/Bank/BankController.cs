@@ -91,6 +91,7 @@ public class BankController : Singleton<BankController> {
 			bankPanelInst.GetComponent<UIPanel>().AddTempTransitionDelegate(
 				delegate(UIPanelBase p, EZTransition t) {
 					mVisible = false;
+					Destroy(bankPanelInst);
 					bankPanelInst = null;
 				});
 

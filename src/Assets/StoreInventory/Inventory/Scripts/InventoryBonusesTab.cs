@@ -61,6 +61,7 @@ public class InventoryBonusesTab : MonoBehaviour
 		if(GS.UserInfo == null)
 			return;
 		UpdateCurrentPageIndex();
+		page = currentPage;
 		ResetViews();
 		List<InventoryItem> _items = GS.UserInfo.BonusItems;
 		

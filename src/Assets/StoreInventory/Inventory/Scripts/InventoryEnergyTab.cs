@@ -61,6 +61,7 @@ public class InventoryEnergyTab : MonoBehaviour
 		if(GS.UserInfo == null)
 			return;
 		UpdateCurrentPageIndex();
+		page = currentPage;
 		ResetViews();
 		List<InventoryItem> _items = GS.UserInfo.ConsumableItems;
         

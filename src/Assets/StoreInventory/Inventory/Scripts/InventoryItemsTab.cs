@@ -62,6 +62,7 @@ public class InventoryItemsTab : MonoBehaviour
 		if(GS.UserInfo == null)
 			return;
 		UpdateCurrentPageIndex();
+		page = currentPage;
 		ResetViews();
 		List<InventoryItem> _items = GS.UserInfo.GetTools();
 		

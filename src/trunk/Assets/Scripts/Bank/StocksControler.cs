@@ -84,10 +84,10 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
     }
 
     public bool IsActionValid() {
-        if(mCurrentStockInfo != null &&  mCurrentBonusStockInfo != null && GS.Player != null && GS.Player.GetLevel() >= 3){
+        if(mCurrentStockInfo != null && GS.Player != null && GS.Player.GetLevel() >= 3){
             if(mCurrentStockInfo.IsStockValid()) {
                 return true;
-            } else if(mCurrentBonusStockInfo.IsStockValid()) {
+            } else if(mCurrentBonusStockInfo != null && mCurrentBonusStockInfo.IsStockValid()) {
                 return true;
             }else{
                 return false;
@@ -98,10 +98,10 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
     }
 
     public StockType GetActiveStockType() {
-        if(mCurrentStockInfo != null &&  mCurrentBonusStockInfo != null && GS.Player != null && GS.Player.GetLevel() >= 3){
+        if(mCurrentStockInfo != null && GS.Player != null && GS.Player.GetLevel() >= 3){
             if(mCurrentStockInfo.IsStockValid()) {
                 return StockType.DoubleMoney;
-            } else if(mCurrentBonusStockInfo.IsStockValid()) {
+            } else if(mCurrentBonusStockInfo != null && mCurrentBonusStockInfo.IsStockValid()) {
                 return StockType.Bonus;
             }else{
                 return StockType.None;

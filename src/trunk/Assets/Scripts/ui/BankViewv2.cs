@@ -29,6 +29,7 @@ public class BankViewv2 : MonoBehaviour {
 	private float mPrice;
 	private bool mIsStockProduct;
 	private GameObject mStockFrameInstance;
+	private GameObject mOfferInstance;
 	#endregion
 	#region Methods
 	
@@ -52,6 +53,12 @@ public class BankViewv2 : MonoBehaviour {
         if(mStockFrameInstance) {
             Destroy(mStockFrameInstance);
             mStockFrameInstance = null;
+        }
+        if(mOfferInstance) {
+            Destroy(mOfferInstance);
+            mOfferInstance = null;
+            countText.transform.localPosition -= (Vector3.right * countRightOffset);
+            forText.transform.localPosition -= (Vector3.right * forTextOffset);
         }
         buyButton.SetValueChangedDelegate(null);
     }
@@ -112,6 +119,7 @@ public class BankViewv2 : MonoBehaviour {
                 instance.transform.localPosition = localOfferViewPosition;
                 instance.transform.localScale =Vector3.one;
                 instance.GetComponent<BonusStockView>().initWithOffer(of);
+                mOfferInstance = instance;
 
                 coinIcon.transform.localPosition += (Vector3.right * coinRightOffset);
                 countText.transform.localPosition += (Vector3.right *countRightOffset);
