@@ -24,17 +24,25 @@ public class Player
 	{
 		string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (parts.Length == 0) return true;
-		switch (parts[0])
+		string[] offsets = parts.Length > 2 ? parts[2].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+		try
 		{
-			case "quit": return false;
-			case "wait": Engine.Run(Number(parts[1])); break;
-			case "screen": Screen(); break;
-			case "tap": Tap(string.Join(" ", parts.Skip(1))); break;
-			case "drag": Drag(parts[1], Number(parts[2].Split(' ')[0]), Number(parts[2].Split(' ')[1])); break;
-			case "pinch": Pinch(parts[1], Number(parts[2])); break;
-			case "where": Where(parts[1]); break;
-			case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
-			default: output.WriteLine("unknown command: " + parts[0]); break;
+			switch (parts[0])
+			{
+				case "quit": return false;
+				case "wait": Engine.Run(Number(parts[1])); break;
+				case "screen": Screen(); break;
+				case "tap": Tap(string.Join(" ", parts.Skip(1))); break;
+				case "drag": Drag(parts[1], Number(offsets[0]), Number(offsets[1])); break;
+				case "pinch": Pinch(parts[1], Number(parts[2])); break;
+				case "where": Where(parts[1]); break;
+				case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+				default: output.WriteLine("unknown command: " + parts[0]); break;
+			}
+		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+		{
+			output.WriteLine("a number is missing or wrong in: " + line.Trim());
 		}
 		return true;
 	}

@@ -91,7 +91,7 @@ public static partial class Scenes
 		group.SetActive(false);
 		for (int i = 0; i < ids.Length; i++)
 		{
-			GameObject so = Pos(Obj(ids[i], group.transform, "BoxCollider", "Renderer", "SearchObject"), -300 + i % 4 * 200, 150 - i % 2 * 250, 0);
+			GameObject so = Pos(Obj(ids[i], group.transform, "BoxCollider", "Renderer", "SearchObject"), -300 + i % 4 * 200, 150 - i % 2 * 250 - i / 4 * 100, 0);
 			Set(so, "BoxCollider", "size", new Vector3(80, 80, 10));
 			Set(so, "SearchObject", "id", ids[i]);
 		}

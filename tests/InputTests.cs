@@ -12,7 +12,8 @@ public class InputTests
 		{
 			run.StartAs("player_energy", 20);
 			Vector3 room = GameObject.Find("Room1").transform.position;
-			run.Player.Drag("Room1", 150, -30);
+			Assert.True(run.Player.Command("wait"));	// no number: reported, and the player goes on
+			Assert.True(run.Player.Command("drag Room1 150  -30"));
 			Assert.Equal(room + new Vector3(160, -90, 0), GameObject.Find("Room1").transform.position);
 			run.Player.Tap("Room1");
 			run.Player.Tap("ResearchButton");
