@@ -24,7 +24,6 @@ public class Player
 	{
 		string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (parts.Length == 0) return true;
-		string[] offsets = parts.Length > 2 ? parts[2].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
 		try
 		{
 			switch (parts[0])
@@ -33,7 +32,10 @@ public class Player
 				case "wait": Engine.Run(Number(parts[1])); break;
 				case "screen": Screen(); break;
 				case "tap": Tap(string.Join(" ", parts.Skip(1))); break;
-				case "drag": Drag(parts[1], Number(offsets[0]), Number(offsets[1])); break;
+				case "drag":
+					string[] offsets = parts[2].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					Drag(parts[1], Number(offsets[0]), Number(offsets[1]));
+					break;
 				case "pinch": Pinch(parts[1], Number(parts[2])); break;
 				case "where": Where(parts[1]); break;
 				case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;

@@ -111,8 +111,8 @@ public class FacebookHandler : Singleton<FacebookHandler>
 		string fName = "FIRST_NAME";
 		string lName = "LAST_NAME";
 		
-		if (!query_result.TryGetValue("first_name", out fName)) fName = "FIRST_NAME";
-		if (!query_result.TryGetValue("last_name", out lName)) lName = "LAST_NAME";
+		if (query_result.ContainsKey("first_name")) fName = query_result["first_name"];
+		if (query_result.ContainsKey("last_name")) lName = query_result["last_name"];
 		name = fName + " " + lName;
 		
 		OnUserNameReceived(name);

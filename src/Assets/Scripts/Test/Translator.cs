@@ -6,7 +6,6 @@ using System.Xml;
 [AddComponentMenu("FC/Test/Translator")]
 public class Translator : Singleton<Translator>{
 	private Rect rect = new Rect(10, 10, 150, 50);
-	private Dictionary<string, string> result = new Dictionary<string, string>();
 	
 	IEnumerator translate() {
 		
