@@ -7,7 +7,7 @@ public static class Extensions
     {
         Animation anim = c.GetComponent<Animation>();
         if(!anim){
-            anim = (Animation)c.gameObject.AddComponent<Animation>();
+            anim = c.gameObject.AddComponent<Animation>();
         }
 
         return anim;
@@ -17,7 +17,7 @@ public static class Extensions
     {
         TapReceiver tapReceiver = c.GetComponent<TapReceiver>();
         if(!tapReceiver){
-            tapReceiver = (TapReceiver)c.gameObject.AddComponent<TapReceiver>();
+            tapReceiver = c.gameObject.AddComponent<TapReceiver>();
         }
 
         return tapReceiver;
@@ -27,7 +27,7 @@ public static class Extensions
     {
         TapReceiver tapReceiver = c.GetComponent<TapReceiver>();
         if(!tapReceiver){
-            tapReceiver = (TapReceiver)c.gameObject.AddComponent<TapReceiver>();
+            tapReceiver = c.gameObject.AddComponent<TapReceiver>();
         }
         tapReceiver.SetTapHandler(pTapAction);
     }
