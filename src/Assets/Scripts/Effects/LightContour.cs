@@ -38,13 +38,13 @@ public class LightContour : MonoBehaviour
             if (i == 2)
             {
                 U.LoadPrefabIfNeeded(ref flyParticles, "Effects/FlyParticles");
-                GameObject flyParticlesInstance = Instantiate(flyParticles, new Vector3(transform.position.x, transform.position.y, -51), Quaternion.identity) as GameObject;
+                GameObject flyParticlesInstance = Instantiate(flyParticles, new Vector3(transform.position.x, transform.position.y, PARTICLES_Z), Quaternion.identity) as GameObject;
 
-                Vector3 mcPoint = U.PC2MC(new Vector3(transform.position.x, transform.position.y, -51));
-                flyParticlesInstance.transform.position = new Vector3(mcPoint.x, mcPoint.y, -51);
+                Vector3 mcPoint = U.PC2MC(new Vector3(transform.position.x, transform.position.y, PARTICLES_Z));
+                flyParticlesInstance.transform.position = new Vector3(mcPoint.x, mcPoint.y, PARTICLES_Z);
 
                 Vector3 mcStartPoint = U.PC2MC(mStartPosition);
-                mcStartPoint = new Vector3(mcStartPoint.x, mcStartPoint.y, -51);
+                mcStartPoint = new Vector3(mcStartPoint.x, mcStartPoint.y, PARTICLES_Z);
 
                 flyParticlesInstance.GetComponent<LineParticles>().StartMoving(mcStartPoint, mEndPosition, mSearchObjectInfo);
             }
