@@ -20,14 +20,14 @@ public class SearchGroup : MonoBehaviour
 		}
 
 		for (int i =0;i<children.Length;i++) {
-			bool needDestroy = false;
+			bool activated = false;
 			for (int j = 0;j<activateList.Count;j++) {
 				if (activateList[j].id == children[i].id) {
-					needDestroy = true;
+					activated = true;
 					break;
 				}
 			}
-			if (!needDestroy) {
+			if (!activated) {
 				children[i].gameObject.SetActiveRecursively(false);
 			}
 		}
