@@ -57,12 +57,12 @@ public class Localizator {
 
     public static Dictionary<string, string> getDictionaryCopy()
     {
-        Dictionary<string, string> act = new Dictionary<string, string>();
+        Dictionary<string, string> copy = new Dictionary<string, string>();
         foreach (KeyValuePair<string, string> kv in d_texts)
         {
-            act.Add(kv.Key, kv.Value);
+            copy.Add(kv.Key, kv.Value);
         }
 
-        return act;
+        return copy;
     }
 }
