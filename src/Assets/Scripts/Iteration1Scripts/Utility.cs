@@ -224,8 +224,7 @@ public static class Utility {
 	public static GameObject CreateObject(string resourceId) {
 		GameObject resourcePrefab = Resources.Load(resourceId, typeof(GameObject)) as GameObject;
 		if (resourcePrefab) {
-			GameObject instance = GameObject.Instantiate(resourcePrefab) as GameObject;
-			return instance;
+			return GameObject.Instantiate(resourcePrefab) as GameObject;
 		} else {
 			Debug.Log("Prefab not exist: " + resourceId);
 		}
@@ -264,18 +263,15 @@ public static class Utility {
 		GameObject.Instantiate(sparksPrefab, position, Quaternion.identity);
 	}
 	public static long GetCurrentEpoch() {
-		long retVal = (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000;
-		return retVal;
+		return (System.DateTime.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000000;
 	}
 	
 	public static int GetDaysFromEpoch(long epoch) {
-		long retVal =  (int) epoch / (24 * 3600);
-		return (int) retVal;
+		return (int) epoch / (24 * 3600);
 	}
 	
 	public static double GetDaysFromEpochD(long epoch) {
-		double retVal =  epoch / (24.0 * 3600.0);
-		return retVal;
+		return epoch / (24.0 * 3600.0);
 	}
 
 	public static void CreateWaitTexture() {
@@ -513,8 +509,7 @@ public static class Utility {
 
 	public static Vector3 GetRandomCircleAddition(float pCircleRadius) {
 		Vector2 randInCircle = UnityEngine.Random.insideUnitCircle * pCircleRadius;
-		Vector3 retVal = new Vector3(randInCircle.x, randInCircle.y);
-		return retVal;
+		return new Vector3(randInCircle.x, randInCircle.y);
 	}
 
 	public static TextAsset loadTextAsset(string path) {
@@ -522,7 +517,6 @@ public static class Utility {
 	}
 
 	public static Texture2D getDefaultAvatarTexture() {
-		Texture2D retVal = Resources.Load("Avatars/1", typeof(Texture2D)) as Texture2D;
-		return retVal;
+		return Resources.Load("Avatars/1", typeof(Texture2D)) as Texture2D;
 	}
 }
