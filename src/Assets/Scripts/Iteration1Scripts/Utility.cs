@@ -383,7 +383,7 @@ public static class Utility {
 		Debug.Log("Z" + (int)'Z');
 	}
 	
-	public static GameObject CreateObjetcFromPrefab(GameObject prefab, Vector3 position) {
+	public static GameObject CreateObjectFromPrefab(GameObject prefab, Vector3 position) {
 		return GameObject.Instantiate(prefab, position, Quaternion.identity) as GameObject;
 	}
 	
@@ -465,8 +465,8 @@ public static class Utility {
 	}
 	//END OF PINCH META
 
-	//LoadPrefabIdNeeded
-	public static void LoadPrefabIdNeeded(ref GameObject prefab, string prefabPath) {
+	//LoadPrefabIfNeeded
+	public static void LoadPrefabIfNeeded(ref GameObject prefab, string prefabPath) {
 		if (!prefab) {
 			prefab = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
 		}

@@ -133,10 +133,10 @@ public class BankViewv2 : MonoBehaviour {
 
 		switch(mMoneyType) {
 		case InventoryObjectInfo.ConsumableMoneyType.Money1:
-			Utility.LoadPrefabIdNeeded(ref icon, "Items/SilverCoins");
+			Utility.LoadPrefabIfNeeded(ref icon, "Items/SilverCoins");
 			break;
 		case InventoryObjectInfo.ConsumableMoneyType.Money2:
-			Utility.LoadPrefabIdNeeded(ref icon, "Items/GoldCoins");
+			Utility.LoadPrefabIfNeeded(ref icon, "Items/GoldCoins");
 			break;
 		}
 		if(icon) {
