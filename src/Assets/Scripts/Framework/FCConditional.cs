@@ -233,8 +233,8 @@ namespace Framework {
     {
         bool isOpened;
 
-        public PortalIsOpenedCondition(bool val) {
-            isOpened = val;
+        public PortalIsOpenedCondition(bool opened) {
+            isOpened = opened;
         }
         
         override public bool verify() {
