@@ -19,10 +19,10 @@ public class CollectionObject : LootObject
 		yield return new WaitForSeconds(waitTime);
 		if (!clicked)
 		{
-			Vector3 vector = new Vector3(0f, 500f, base.transform.position.z);
-			vector = new Vector3(vector.x, vector.y, base.transform.position.z);
+			Vector3 targetPosition = new Vector3(0f, 500f, base.transform.position.z);
+			targetPosition = new Vector3(targetPosition.x, targetPosition.y, base.transform.position.z);
 			clicked = true;
-			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), vector, 1.5f, UpdateUser);
+			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), targetPosition, 1.5f, UpdateUser);
 		}
 	}
 
@@ -37,9 +37,9 @@ public class CollectionObject : LootObject
 				if (!universalDialog && !Utility.ExistActiveDialog && !Utility.ExistModalDialog && Utility.gm == GameMode.Common)
 				{
 					Collection collection = GS.resourceParser.GetCollection(currentObjectInfo.CollectionId);
-					GameObject gameObject = UnityEngine.Object.Instantiate(collection.GetPrefab()) as GameObject;
-					gameObject.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1f));
-					Utility.ShowUniversalDialog(string.Empty, Localizator.getText("YouCollectItems"), gameObject, delegate
+					GameObject collectionView = UnityEngine.Object.Instantiate(collection.GetPrefab()) as GameObject;
+					collectionView.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1f));
+					Utility.ShowUniversalDialog(string.Empty, Localizator.getText("YouCollectItems"), collectionView, delegate
 					{
 						CollectionsUtils.InstanceOf<CollectionsPanelController>().Show(delegate
 						{

@@ -46,7 +46,7 @@ public class EnergyObjectUniversal : LootObject
 
 	public void Tap(Vector2 pos)
 	{
-		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			if (SoundController.Instance)
 			{
@@ -66,7 +66,7 @@ public class EnergyObjectUniversal : LootObject
 
 	public override void CollectLoot()
 	{
-		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			clicked = true;
 			Vector3 expViewPosition = Singleton<HUDv2>.GetSingleton().GetExpViewPosition();

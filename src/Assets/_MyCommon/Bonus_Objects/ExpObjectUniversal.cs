@@ -47,7 +47,7 @@ public class ExpObjectUniversal : LootObject
 
 	public void Tap(Vector2 pos)
 	{
-		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			if (SoundController.Instance)
 			{
@@ -67,7 +67,7 @@ public class ExpObjectUniversal : LootObject
 
 	public override void CollectLoot()
 	{
-		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			if (SoundController.Instance)
 			{

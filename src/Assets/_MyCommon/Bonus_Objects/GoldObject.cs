@@ -17,10 +17,10 @@ public class GoldObject : LootObject
 		yield return new WaitForSeconds(waitTime);
 		if (!clicked)
 		{
-			Vector3 vector = new Vector3(0f, 500f, base.transform.position.z);
-			vector = new Vector3(vector.x, vector.y, base.transform.position.z);
+			Vector3 targetPosition = new Vector3(0f, 500f, base.transform.position.z);
+			targetPosition = new Vector3(targetPosition.x, targetPosition.y, base.transform.position.z);
 			clicked = true;
-			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), vector, 1.5f, UpdateUser);
+			AnimationController.Instance.ScaleAndMoveTo(base.transform, new Vector3(0.05f, 0.05f, 1f), targetPosition, 1.5f, UpdateUser);
 		}
 	}
 

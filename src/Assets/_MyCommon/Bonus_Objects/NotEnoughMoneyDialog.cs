@@ -10,13 +10,13 @@ public class NotEnoughMoneyDialog : MonoBehaviour
 	private void OnEnable()
 	{
 		Utility.SetModalDialog();
-		bankButton.SetValueChangedDelegate(delegate(IUIObject obj1)
+		bankButton.SetValueChangedDelegate(delegate(IUIObject btn)
 		{
 			Utility.DisableModalDialog();
 			print("go to bank");
 			UnityEngine.Object.Destroy(base.gameObject);
 		});
-		cancelButton.SetValueChangedDelegate(delegate(IUIObject obj2)
+		cancelButton.SetValueChangedDelegate(delegate(IUIObject btn)
 		{
 			Utility.DisableModalDialog();
 			print("cancel not enough money dialog");

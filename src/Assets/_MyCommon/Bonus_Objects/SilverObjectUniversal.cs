@@ -48,7 +48,7 @@ public class SilverObjectUniversal : LootObject
 
 	public void Tap(Vector2 pos)
 	{
-		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && Utility.MCObjName(pos) == base.name && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			if (SoundController.Instance)
 			{
@@ -68,7 +68,7 @@ public class SilverObjectUniversal : LootObject
 
 	public override void CollectLoot()
 	{
-		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == 0))
+		if (!clicked && (Utility.gm == GameMode.Common || Utility.gm == GameMode.Search))
 		{
 			if (SoundController.Instance)
 			{
