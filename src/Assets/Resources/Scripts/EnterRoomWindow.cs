@@ -54,16 +54,16 @@ public class EnterRoomWindow : MonoBehaviour
 
     private string getNotEnoughSilverText(int price)
     {
-        string a = Localizator.getText("you_level_enough") + " ";
-        string b = " " + Localizator.getText("c_silver_text");
-        return a + price + b;
+        string prefix = Localizator.getText("you_level_enough") + " ";
+        string suffix = " " + Localizator.getText("c_silver_text");
+        return prefix + price + suffix;
     }
 
     private string getNotEnoughGoldText(int price)
     {
-        string a = Localizator.getText("you_level_not_enough") + " ";
-        string b = " " + Localizator.getText("c_gold_text");
-        return a + price + b;
+        string prefix = Localizator.getText("you_level_not_enough") + " ";
+        string suffix = " " + Localizator.getText("c_gold_text");
+        return prefix + price + suffix;
     }
 
     // Setups this class instance
@@ -83,19 +83,19 @@ public class EnterRoomWindow : MonoBehaviour
                 researchButton.SetValueChangedDelegate(ResearchButtonClick);
                 break;
             case EnterRoomWindowMode.DontHaveLevelAndNotBuying:
-                string a = Localizator.getText("to_open_this_room_you_need") + " ";
-                string b = " " + Localizator.getText("static_level_text");
-                roomDescription.Text = a + enterInfo.XmlDescription.MinLevel + b;
+                string prefix = Localizator.getText("to_open_this_room_you_need") + " ";
+                string suffix = " " + Localizator.getText("static_level_text");
+                roomDescription.Text = prefix + enterInfo.XmlDescription.MinLevel + suffix;
                 playerRoomLevel.gameObject.SetActiveRecursively(false);
                 playerRoomLevelProgressBar.gameObject.SetActiveRecursively(false);
                 researchButton.controlIsEnabled = false;
                 break;
             case EnterRoomWindowMode.DontHaveLevelAndBuying:
-                UIButton researchButton3 = Utility.CreateObject("Dialogs/OpenButton").GetComponent<UIButton>();
-                researchButton3.transform.parent = transform;
-                researchButton3.transform.localPosition = localPositionOfBuyButton;
-                researchButton3.transform.localScale = Vector3.one;
-                researchButton3.SetValueChangedDelegate(BuyButtonForMoney2WhenLevelNotEnough);
+                UIButton openButton = Utility.CreateObject("Dialogs/OpenButton").GetComponent<UIButton>();
+                openButton.transform.parent = transform;
+                openButton.transform.localPosition = localPositionOfBuyButton;
+                openButton.transform.localScale = Vector3.one;
+                openButton.SetValueChangedDelegate(BuyButtonForMoney2WhenLevelNotEnough);
                 roomDescription.Text = getNotEnoughGoldText(enterInfo.XmlDescription.Money2Price);
                 playerRoomLevel.gameObject.SetActiveRecursively(false);
                 playerRoomLevelProgressBar.gameObject.SetActiveRecursively(false);
@@ -135,15 +135,15 @@ public class EnterRoomWindow : MonoBehaviour
             foreach (InventoryObjectInfo invObjectInfo in enterInfo.YouCanFindObjects)
             {
                 GameObject prefab = (GameObject)UnityEngine.Resources.Load("CollectionItems/EntryWindowItems/" + invObjectInfo.PrefabId, typeof(GameObject));
-                var go = (IEZDragDrop) youCanFindList.CreateItem(prefab);
-                go.Data = invObjectInfo;
+                var listItem = (IEZDragDrop) youCanFindList.CreateItem(prefab);
+                listItem.Data = invObjectInfo;
             }
         }
 
         youCanFindList.ScrollListTo(0);
         youCanFindList.RepositionItems();
 
-        if ((bool)youCanFindList && youCanFindList.Count > 0)
+        if (youCanFindList && youCanFindList.Count > 0)
         {
             nextButton.SetValueChangedDelegate(delegate(IUIObject nb)
             {
@@ -263,7 +263,7 @@ public class EnterRoomWindow : MonoBehaviour
             }
             else
             {                
-                System.Action action = delegate
+                System.Action yesAction = delegate
                     {
                         RoomsController.Instance.ExitEnterWindow(delegate
                             {
@@ -272,7 +272,7 @@ public class EnterRoomWindow : MonoBehaviour
                         );
                     };
                 
-                System.Action action1 = delegate
+                System.Action noAction = delegate
                     {
                         this.buttonMoney2Clicked = false;
                     };
@@ -280,8 +280,8 @@ public class EnterRoomWindow : MonoBehaviour
                 Utility.ShowUniversalDialog(Localizator.getText("NotEnoughMoneyTitle"),
                                             Localizator.getText("NotEnoughMoneyBody"),
                                             Utility.CreateObject("Items/GOLD4"),
-                                            action,
-                                            action1);    
+                                            yesAction,
+                                            noAction);    
             }
         }
     }
