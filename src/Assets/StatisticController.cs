@@ -164,7 +164,7 @@ public class StatisticController : Singleton<StatisticController>
 			string loc_id = roomResultInfo.roomName;
 			int is_complete = 0;
 			user_id = GS.UDID;
-			if ((int)roomResultInfo.resultState == (int)RoomResultState.Success) is_complete = 1;
+			if (roomResultInfo.resultState == RoomResultState.Success) is_complete = 1;
 			
 			string requestString = "http://stats.example/stats/save_info.php?cmd=end_game&loc_id=" + loc_id + "&over_time=" + time_left + "&is_complete=" + 
 					   is_complete.ToString() + "&user_id=" + user_id + "&platform=" + FCBinding.GetDeviceType(); 

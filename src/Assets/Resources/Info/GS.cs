@@ -126,7 +126,7 @@ public class GS : Singleton<GS>
 			DateTime oldDateTime = DateTime.Parse(PlayerPrefs.GetString(ENERGY_TIMER_KEY));
 			TimeSpan span = DateTime.Now - oldDateTime;
     		float seconds = (float) span.TotalSeconds;
-			float newEn = (float)seconds / 240;
+			float newEn = seconds / TIMER_SECONDS;
 			Player.AddEnergy((int)newEn);
 			PlayerPrefs.SetString(ENERGY_TIMER_KEY, DateTime.Now.ToString("o"));
 		}
@@ -430,8 +430,8 @@ public class GS : Singleton<GS>
 				yield return new WaitForSeconds(1.0f);
 			}
 
-			var obj = Instantiate(messageDlg, new Vector3(0, 0, -25), Quaternion.identity) as GameObject;
-			NotifyGiftDialog dlg = obj.GetComponent<NotifyGiftDialog>();
+			var dialogObject = Instantiate(messageDlg, new Vector3(0, 0, -25), Quaternion.identity) as GameObject;
+			NotifyGiftDialog dlg = dialogObject.GetComponent<NotifyGiftDialog>();
 			dlg.Setup(gifts[i]);
 		}
 		Player.SetGifts(new List<UserInfo.GiftInfo>());

@@ -192,10 +192,8 @@ public class InventoryObjectInfo
 	
 	public string GetConsumableItemsString()
 	{
-		var res = string.Format("Id: {0}, Name: {1}, Count: {2}, Effect: {3}, Description: {4}, Money1: {5}, Money2: {6}",
+		return string.Format("Id: {0}, Name: {1}, Count: {2}, Effect: {3}, Description: {4}, Money1: {5}, Money2: {6}",
 			PrefabId, getNameLoc(), ConsumableCount, ConsumableEffect, getConsumableDescriptionLoc(), Price1, Price2);
-		
-		return res;
 	}
 	
 	public ConsumableMoneyType GetMoneyType()

@@ -50,7 +50,7 @@ public class EnergyTimer : MonoBehaviour {
 			{
 				int passedTime = (int)(GS.UserInfo.CurTime - GS.UserInfo.LastAccess);
 				
-				int countOfEnergy = passedTime / (int)timerSeconds;
+				int countOfEnergy = passedTime / timerSeconds;
 				
 				GS.Player.AddEnergy(countOfEnergy);
 				

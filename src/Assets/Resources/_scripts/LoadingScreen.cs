@@ -15,9 +15,9 @@ public class LoadingScreen : MonoBehaviour
 	{		
 		curProgress = percent;
 		
-		float val = (float) percent/100;
+		float fraction = (float) percent/100;
 		
-		progressBar.Value = val;
+		progressBar.Value = fraction;
 	}
 	
 	/// <returns>
