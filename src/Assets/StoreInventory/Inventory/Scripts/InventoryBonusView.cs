@@ -51,8 +51,8 @@ public class InventoryBonusView : MonoBehaviour
             float _z = -50;
             Vector3 _hintPosition = new Vector3(_x, _y, _z);
 
-			string _whyNotBuy = objectInfo.getBonusDescriptionLoc() + "\n\n" + Localizator.getText("duration_text") + " " + objectInfo.BonusTime + " " + Localizator.getText("min_text");
-			HintWindow.Show(objectInfo.getNameLoc(), _whyNotBuy, _hintPosition);
+			string _description = objectInfo.getBonusDescriptionLoc() + "\n\n" + Localizator.getText("duration_text") + " " + objectInfo.BonusTime + " " + Localizator.getText("min_text");
+			HintWindow.Show(objectInfo.getNameLoc(), _description, _hintPosition);
         }
     } 
 
