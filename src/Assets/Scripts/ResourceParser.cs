@@ -258,9 +258,9 @@ public class ResourceParser
 					string description = string.Empty;
 					int resultMoney = 0;
 					int resultExp = 0;
-					int cost = 0;
+					int requiredEnergy = 0;
 					int price = int.Parse(child.Attributes["Price"].Value);
-					int Money2Price = int.Parse(child.Attributes["Money2Price"].Value);
+					int money2Price = int.Parse(child.Attributes["Money2Price"].Value);
 					foreach (XmlNode childElement in child.ChildNodes)
 					{
 						if (childElement.Name.Trim().ToUpper() == "NAME")
@@ -281,7 +281,7 @@ public class ResourceParser
 						}
 						if (childElement.Name.Trim().ToUpper() == "REQUIREDENERGY")
 						{
-							cost = int.Parse(childElement.InnerText.Trim());
+							requiredEnergy = int.Parse(childElement.InnerText.Trim());
 						}
 					}
 					RoomXmlDescription roomXmlD = new RoomXmlDescription
@@ -289,10 +289,10 @@ public class ResourceParser
 						Id = id,
 						MinLevel = level,
 						Price = price,
-						Money2Price = Money2Price,
+						Money2Price = money2Price,
 						ResultMoney = resultMoney,
 						ResultExp = resultExp,
-						RequiredEnergy = cost
+						RequiredEnergy = requiredEnergy
 					};
 					roomXmlD.setNameLoc(name);
 					roomXmlD.setDescription(description);
@@ -320,54 +320,54 @@ public class ResourceParser
 			}
 			else if (node.Name.Trim().ToUpper() == "TEXTS")
 			{
-				foreach (XmlNode child2 in node.ChildNodes)
+				foreach (XmlNode textNode in node.ChildNodes)
 				{
-					Texts.Add(child2.Name, child2.InnerText.Trim());
+					Texts.Add(textNode.Name, textNode.InnerText.Trim());
 				}
 			}
 			else if (node.Name.Trim().ToUpper() == "PLAYERLEVEL")
 			{
-				foreach (XmlNode child3 in node.ChildNodes)
+				foreach (XmlNode levelNode in node.ChildNodes)
 				{
-					PlayerLevels.Add(int.Parse(child3.Attributes["Number"].Value), int.Parse(child3.Attributes["Exp"].Value));
+					PlayerLevels.Add(int.Parse(levelNode.Attributes["Number"].Value), int.Parse(levelNode.Attributes["Exp"].Value));
 				}
 			}
 			else if (node.Name.Trim().ToUpper() == "DEBUG")
 			{
-				foreach (XmlNode child4 in node.ChildNodes)
+				foreach (XmlNode debugNode in node.ChildNodes)
 				{
-					if (child4.Name.Trim() == "PlayerNumber")
+					if (debugNode.Name.Trim() == "PlayerNumber")
 					{
-						DebugPlayerLevel = int.Parse(child4.InnerText);
+						DebugPlayerLevel = int.Parse(debugNode.InnerText);
 					}
-					if (child4.Name.Trim() == "IsDebug")
+					if (debugNode.Name.Trim() == "IsDebug")
 					{
-						DebugInfo.IsDebug = bool.Parse(child4.InnerText.Trim());
+						DebugInfo.IsDebug = bool.Parse(debugNode.InnerText.Trim());
 					}
-					if (child4.Name.Trim() == "LoadedGroup")
+					if (debugNode.Name.Trim() == "LoadedGroup")
 					{
-						DebugInfo.GroupIndex = int.Parse(child4.InnerText.Trim());
+						DebugInfo.GroupIndex = int.Parse(debugNode.InnerText.Trim());
 					}
 				}
 			}
 			else if (node.Name.Trim() == "NumberGeneratedObjectsForRoom")
 			{
 				NumberGeneratedObjectsForLevel = new Dictionary<RoomLevel, int>();
-				foreach (XmlNode child5 in node.ChildNodes)
+				foreach (XmlNode roomLevelNode in node.ChildNodes)
 				{
-					RoomLevel level2 = (RoomLevel)Enum.Parse(typeof(RoomLevel), child5.Attributes["Level"].Value.Trim());
-					int count = int.Parse(child5.Attributes["Count"].Value);
-					NumberGeneratedObjectsForLevel.Add(level2, count);
+					RoomLevel roomLevel = (RoomLevel)Enum.Parse(typeof(RoomLevel), roomLevelNode.Attributes["Level"].Value.Trim());
+					int count = int.Parse(roomLevelNode.Attributes["Count"].Value);
+					NumberGeneratedObjectsForLevel.Add(roomLevel, count);
 				}
 			}
 			else if (node.Name.Trim() == "MaxEnergy")
 			{
 				MaxEnergy = new Dictionary<int, int>();
-				foreach (XmlNode child6 in node.ChildNodes)
+				foreach (XmlNode energyNode in node.ChildNodes)
 				{
-					int level3 = int.Parse(child6.Attributes["Number"].Value);
-					int energy = int.Parse(child6.Attributes["Energy"].Value);
-					MaxEnergy.Add(level3, energy);
+					int playerLevel = int.Parse(energyNode.Attributes["Number"].Value);
+					int energy = int.Parse(energyNode.Attributes["Energy"].Value);
+					MaxEnergy.Add(playerLevel, energy);
 				}
 			}
 			else if (node.Name.Trim() == "NumberGoldForLevel")
@@ -631,12 +631,12 @@ public class ResourceParser
 		document.LoadXml(loader.text);
 		XmlNode rootNode = document.ChildNodes[0];
 		List<InventoryObjectInfo> list = new List<InventoryObjectInfo>();
-		foreach (XmlNode bonus in rootNode.ChildNodes)
+		foreach (XmlNode consumable in rootNode.ChildNodes)
 		{
 			InventoryObjectInfo info = new InventoryObjectInfo();
 			info.ObjectType = InventoryObjectType.ConsumableItems;
-			info.PrefabId = bonus.Attributes["Id"].Value.Trim();
-			foreach (XmlNode child in bonus.ChildNodes)
+			info.PrefabId = consumable.Attributes["Id"].Value.Trim();
+			foreach (XmlNode child in consumable.ChildNodes)
 			{
 				switch (child.Name.Trim())
 				{
@@ -675,12 +675,12 @@ public class ResourceParser
 		document.LoadXml(loader.text);
 		XmlNode rootNode = document.ChildNodes[0];
 		List<InventoryObjectInfo> list = new List<InventoryObjectInfo>();
-		foreach (XmlNode bonus in rootNode.ChildNodes)
+		foreach (XmlNode tool in rootNode.ChildNodes)
 		{
 			InventoryObjectInfo info = new InventoryObjectInfo();
 			info.ObjectType = InventoryObjectType.Tools;
-			info.PrefabId = bonus.Attributes["Id"].Value.Trim();
-			foreach (XmlNode child in bonus.ChildNodes)
+			info.PrefabId = tool.Attributes["Id"].Value.Trim();
+			foreach (XmlNode child in tool.ChildNodes)
 			{
 				switch (child.Name.Trim())
 				{
@@ -713,12 +713,12 @@ public class ResourceParser
 		document.LoadXml(loader.text);
 		XmlNode rootNode = document.ChildNodes[0];
 		List<InventoryObjectInfo> list = new List<InventoryObjectInfo>();
-		foreach (XmlNode bonus in rootNode.ChildNodes)
+		foreach (XmlNode questItem in rootNode.ChildNodes)
 		{
 			InventoryObjectInfo info = new InventoryObjectInfo();
 			info.ObjectType = InventoryObjectType.QuestItem;
-			info.PrefabId = bonus.Attributes["Id"].Value.Trim();
-			info.setNameLoc(bonus.Attributes["Name"].Value.Trim());
+			info.PrefabId = questItem.Attributes["Id"].Value.Trim();
+			info.setNameLoc(questItem.Attributes["Name"].Value.Trim());
 			list.Add(info);
 		}
 		QuestItems = list;
@@ -792,36 +792,36 @@ public class ResourceParser
 				if (NPC.Name == "NPC")
 				{
 					InventoryObjectInfo info = new InventoryObjectInfo();
-					foreach (XmlNode child2 in NPC.ChildNodes)
+					foreach (XmlNode field in NPC.ChildNodes)
 					{
-						if (child2.Name == "Id")
+						if (field.Name == "Id")
 						{
-							info.PrefabId = child2.InnerText.Trim();
+							info.PrefabId = field.InnerText.Trim();
 						}
-						if (child2.Name == "Name")
+						if (field.Name == "Name")
 						{
-							info.setNameLoc(child2.InnerText.Trim());
+							info.setNameLoc(field.InnerText.Trim());
 						}
-						if (child2.Name == "Weapon")
+						if (field.Name == "Weapon")
 						{
-							info.npcKillWeaponId = child2.InnerText.Trim();
+							info.npcKillWeaponId = field.InnerText.Trim();
 						}
-						if (child2.Name == "Silver")
+						if (field.Name == "Silver")
 						{
-							info.npcRewardMoney = int.Parse(child2.InnerText.Trim());
+							info.npcRewardMoney = int.Parse(field.InnerText.Trim());
 						}
-						if (child2.Name == "Exp")
+						if (field.Name == "Exp")
 						{
-							info.npcRewardExp = int.Parse(child2.InnerText.Trim());
+							info.npcRewardExp = int.Parse(field.InnerText.Trim());
 						}
-						if (child2.Name == "Speech")
+						if (field.Name == "Speech")
 						{
-							info.npcSpeech = child2.InnerText.Trim();
+							info.npcSpeech = field.InnerText.Trim();
 						}
-						if (child2.Name == "Reward")
+						if (field.Name == "Reward")
 						{
 							info.npcRewardList = new List<NPCRewardData>();
-							foreach (XmlNode item in child2.ChildNodes)
+							foreach (XmlNode item in field.ChildNodes)
 							{
 								if (item.Name == "Item")
 								{
@@ -863,31 +863,31 @@ public class ResourceParser
 				if (wep.Name == "WEAPON")
 				{
 					InventoryObjectInfo winfo = new InventoryObjectInfo();
-					foreach (XmlNode child2 in wep.ChildNodes)
+					foreach (XmlNode field in wep.ChildNodes)
 					{
-						if (child2.Name == "Id")
+						if (field.Name == "Id")
 						{
-							winfo.PrefabId = child2.InnerText.Trim();
+							winfo.PrefabId = field.InnerText.Trim();
 						}
-						if (child2.Name == "Name")
+						if (field.Name == "Name")
 						{
-							winfo.setNameLoc(child2.InnerText.Trim());
+							winfo.setNameLoc(field.InnerText.Trim());
 						}
-						if (child2.Name == "Prob")
+						if (field.Name == "Prob")
 						{
-							winfo.weapProb = float.Parse(child2.InnerText.Trim(), CultureInfo.InvariantCulture);
+							winfo.weapProb = float.Parse(field.InnerText.Trim(), CultureInfo.InvariantCulture);
 						}
-						if (child2.Name == "Description")
+						if (field.Name == "Description")
 						{
-							winfo.setWeaponDescriptionLoc(child2.InnerText.Trim());
+							winfo.setWeaponDescriptionLoc(field.InnerText.Trim());
 						}
-						if (child2.Name == "PriceGold")
+						if (field.Name == "PriceGold")
 						{
-							winfo.Price2 = int.Parse(child2.InnerText.Trim());
+							winfo.Price2 = int.Parse(field.InnerText.Trim());
 						}
-						if (child2.Name == "PriceSilver")
+						if (field.Name == "PriceSilver")
 						{
-							winfo.Price1 = int.Parse(child2.InnerText.Trim());
+							winfo.Price1 = int.Parse(field.InnerText.Trim());
 						}
 					}
 					winfo.ObjectType = InventoryObjectType.Weapon;
@@ -1003,9 +1003,9 @@ public class ResourceParser
 		{
 			if (node.Name == "stubs")
 			{
-				foreach (XmlNode node2 in node.ChildNodes)
+				foreach (XmlNode dataNode in node.ChildNodes)
 				{
-					Framework.GenericQuestData data = Framework.GenericQuestData.getDataFromXmlNode(node2);
+					Framework.GenericQuestData data = Framework.GenericQuestData.getDataFromXmlNode(dataNode);
 					genericQuestDatas.Add(data);
 				}
 			}
@@ -1040,9 +1040,9 @@ public class ResourceParser
 				forRemoving.Add(quest);
 			}
 		}
-		foreach (Framework.Quest quest2 in forRemoving)
+		foreach (Framework.Quest quest in forRemoving)
 		{
-			quests.Remove(quest2);
+			quests.Remove(quest);
 		}
 	}
 
