@@ -701,10 +701,10 @@ public class EffectsController : Singleton<EffectsController> {
         scriptMoney.Setup(numberMoney, waitTime);
         money.name = money.name + Guid.NewGuid();
 
-        var gorka =
+        var particles =
             Utility.CreateObject("Effects/SilverParticles",
                 money.transform.position - Vector3.forward);
-        gorka.transform.parent = money.transform;
+        particles.transform.parent = money.transform;
 
         if (AnimationController.Instance) {
             AnimationController.Instance.MoveAndScaleBySequence(money.transform, GetAnimPositions(money.transform),
@@ -824,10 +824,10 @@ public class EffectsController : Singleton<EffectsController> {
         box.size = new Vector3(go.GetComponent<SpriteBase>().width * 2, go.GetComponent<SpriteBase>().height * 2, 0);
         gold.waitTime = waitTime;
 
-        var gorka =
+        var particles =
             Utility.CreateObject("Effects/GoldParticles",
                 gold.transform.position - Vector3.forward);
-        gorka.transform.parent = gold.transform;
+        particles.transform.parent = gold.transform;
         gold.StartObject(numGold);
 
         if (AnimationController.Instance) {
