@@ -12,8 +12,7 @@ public class CollectionsUtils {
 
     public static T InstanceOf<T>()
     {
-        T ret = (T)((object)Object.FindObjectOfType(typeof(T)));
-        return ret;
+        return (T)((object)Object.FindObjectOfType(typeof(T)));
     }
 
     public static void PrintState()

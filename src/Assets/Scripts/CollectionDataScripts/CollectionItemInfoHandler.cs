@@ -21,8 +21,8 @@ public class CollectionItemInfoHandler : MonoBehaviour
                 if (info != null)
                 {
                     float x = transform.position.x;
-                    float halfScrollWidthWithMargin = GetComponent<SpriteBase>().width;
-                    float y = transform.position.y + (HintWindow.HINT_WINDOW_HEIGHT + halfScrollWidthWithMargin) * 0.5f;
+                    float spriteWidth = GetComponent<SpriteBase>().width;
+                    float y = transform.position.y + (HintWindow.HINT_WINDOW_HEIGHT + spriteWidth) * 0.5f;
                     float z = -50;
                     Vector3 position = new Vector3(x, y, z);
                     HintWindow.Show(info.getNameLoc(), string.Empty, position);
