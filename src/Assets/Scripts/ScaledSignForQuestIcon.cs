@@ -43,12 +43,12 @@ public class ScaledSignForQuestIcon : MonoBehaviour
 		kArrZ[2] = new Keyframe(0.6f, 1f);
 		AnimationCurve acArrZ = new AnimationCurve(kArrZ);
 		
-		AnimationClip animSite = new AnimationClip();
-		animSite.SetCurve("", typeof(Transform), "localScale.x", acArrX);
-		animSite.SetCurve("", typeof(Transform), "localScale.y", acArrY);
-		animSite.SetCurve("", typeof(Transform), "localScale.z", acArrZ);
+		AnimationClip scaleClip = new AnimationClip();
+		scaleClip.SetCurve("", typeof(Transform), "localScale.x", acArrX);
+		scaleClip.SetCurve("", typeof(Transform), "localScale.y", acArrY);
+		scaleClip.SetCurve("", typeof(Transform), "localScale.z", acArrZ);
 		
-		arrowAnim.AddClip(animSite, "ScaledPingPong");
+		arrowAnim.AddClip(scaleClip, "ScaledPingPong");
 	}
 	
 	IEnumerator scaledProcess()
