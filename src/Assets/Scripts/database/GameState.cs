@@ -71,15 +71,13 @@ public class GameState
 
     public static GameStateData getSerializationData()
     {
-        GameStateData data = new GameStateData
+        return new GameStateData
         {
             LastRoomId = getLastRoomId(),
             LastUnlockedRoomId = getLastUnlockedRoomId(),
             LastChargedCollectionId = getLastChargedCollectionId(),
             LastRoomMode = getLastRoomMode()
         };
-
-        return data;
     }
 
     public static void setGameState(GameStateData data)

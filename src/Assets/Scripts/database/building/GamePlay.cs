@@ -133,14 +133,12 @@ public class GamePlay
 
     public static int getExpRewardForGenericQuest()
     {
-        int exp = 10 + GS.Player.GetLevel() * 2;
-        return exp;
+        return 10 + GS.Player.GetLevel() * 2;
     }
 
     public static int getSilverRewardForGenericQuest()
     {
-        int silver = (int)(60 + GS.Player.GetLevel() * 2);
-        return silver;
+        return 60 + GS.Player.GetLevel() * 2;
     }
 
     public static int getProbabilityForGenericquest()

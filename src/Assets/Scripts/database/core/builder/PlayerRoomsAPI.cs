@@ -29,7 +29,7 @@ public class PlayerRoomsAPI
 
     public static string[] getRoomIds()
     {
-        return GS.Player.getRoomManager().getRoomIds().ToArray() as string[];
+        return GS.Player.getRoomManager().getRoomIds().ToArray();
     }
 
     public static void increaseRoomLevel(string room_id)
