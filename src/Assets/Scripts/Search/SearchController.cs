@@ -364,21 +364,21 @@ public class SearchController : Singleton<SearchController>
 		return result;
 	}
 	
-	IEnumerator highlightTarget(GameObject mTarget)
+	IEnumerator highlightTarget(GameObject target)
 	{
 		Color oldColor = new Color(0.59f, 0.59f, 0.59f); // default grey color
-		if (mTarget)
+		if (target)
 		{
-			oldColor = mTarget.renderer.material.GetColor("_Color");
-			mTarget.renderer.material.SetColor("_Color", new Color(1f, 1f, 1f));
+			oldColor = target.renderer.material.GetColor("_Color");
+			target.renderer.material.SetColor("_Color", new Color(1f, 1f, 1f));
 		}
 		
 
 		yield return new WaitForSeconds(1f);
 		
-		if (mTarget)
+		if (target)
 		{
-			mTarget.renderer.material.SetColor("_Color", oldColor);
+			target.renderer.material.SetColor("_Color", oldColor);
 		}
 	}
 

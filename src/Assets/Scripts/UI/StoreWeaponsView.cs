@@ -42,7 +42,7 @@ public class StoreWeaponsView : MonoBehaviour
 		}
 		
 		GameObject prefab = null;
-		GameObject o = null;
+		GameObject buttonObject = null;
 		
 		if (objectInfo.GetMoneyType() == InventoryObjectInfo.ConsumableMoneyType.Money1)
 		{
@@ -55,15 +55,15 @@ public class StoreWeaponsView : MonoBehaviour
 		
 		if (prefab)
 		{
-			o = Utility.CreateObject(prefab);
-			o.transform.parent = transform;
-			o.transform.localPosition = localBuyButtonPosition;
-			o.transform.localScale = Vector3.one;
+			buttonObject = Utility.CreateObject(prefab);
+			buttonObject.transform.parent = transform;
+			buttonObject.transform.localPosition = localBuyButtonPosition;
+			buttonObject.transform.localScale = Vector3.one;
 			
-			o.GetComponent<UIButton>().Text = objectInfo.GetPrice().ToString();
+			buttonObject.GetComponent<UIButton>().Text = objectInfo.GetPrice().ToString();
 		}
 		
-		return o.GetComponent<UIButton>();
+		return buttonObject.GetComponent<UIButton>();
 	}
 	
 	public void ResetWeapon()
@@ -136,9 +136,9 @@ public class StoreWeaponsView : MonoBehaviour
 					{
 			                SoundController.Instance.PlayButtonSound1();
 				
-						GameObject gold = Utility.CreateObject("Items/SILVER_SPRITE");
+						GameObject silver = Utility.CreateObject("Items/SILVER_SPRITE");
 						
-						Utility.ShowUniversalDialog(string.Empty, Localizator.getText("NotEnoughGoldText"), gold, 
+						Utility.ShowUniversalDialog(string.Empty, Localizator.getText("NotEnoughGoldText"), silver, 
 							delegate()
 			            	{
 								StoreInventoryController.Instance.HidePanel(

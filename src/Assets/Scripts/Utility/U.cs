@@ -226,9 +226,9 @@ public static class U
 		return 4;
 	}
 	
-	public static bool IsFloatsEquals(float fNumber1, float fNUmber2)
+	public static bool IsFloatsEquals(float fNumber1, float fNumber2)
 	{
-		return Mathf.Abs(fNumber1 - fNUmber2) <= EPS;
+		return Mathf.Abs(fNumber1 - fNumber2) <= EPS;
 	}
 	
 	public static bool IsVectorsEquals(Vector3 pVec1, Vector3 pVec2)

@@ -45,8 +45,8 @@ public class CollectionInfoWindow : MonoBehaviour
 
     void OnDrawGizmos()
     {
-        Vector3 localSpace = transform.TransformPoint(localPositionOfCollectionView);
+        Vector3 worldPosition = transform.TransformPoint(localPositionOfCollectionView);
         Gizmos.color = Color.red;
-        Gizmos.DrawSphere(localSpace, 3.0f);
+        Gizmos.DrawSphere(worldPosition, 3.0f);
     }
 }

@@ -228,16 +228,16 @@ using System;
 	
 		public override void Execute ()
 		{
-				SearchObject tmpObj = null;
-				List<SearchObject> tmpActiveObjects = Singleton<SearchController>.GetSingleton(false).FindActiveSearchObjects ();
-				for (int i = 0; i < Math.Min (numberShowedObjects, tmpActiveObjects.Count); i++) {
+				SearchObject searchObject = null;
+				List<SearchObject> activeObjects = Singleton<SearchController>.GetSingleton(false).FindActiveSearchObjects ();
+				for (int i = 0; i < Math.Min (numberShowedObjects, activeObjects.Count); i++) {
 						if (PinchController.Instance) {
 								PinchController.Instance.DisablePinch ();
 						}
 						
-						tmpObj = tmpActiveObjects [i];
+						searchObject = activeObjects [i];
 			
-						if (tmpObj) {
+						if (searchObject) {
 								if (PinchController.Instance) {
 										PinchController.Instance.DisablePinch ();
 								}
@@ -246,19 +246,19 @@ using System;
 				    
 								Vector3 start = U.MC2PC (transform.position);
 								start = new Vector3 (start.x - 50f, start.y, -51f);
-								Vector3 end = new Vector3 (tmpObj.transform.position.x, tmpObj.transform.position.y, -51f);
+								Vector3 end = new Vector3 (searchObject.transform.position.x, searchObject.transform.position.y, -51f);
 				    
 								GameObject particleObj = Instantiate (mMagnifierParticlesPrefab, new Vector3 (start.x - 50f, start.y, -51f), Quaternion.identity) as GameObject;
 								MagnifierParticlesEffect particleController = particleObj.GetComponent<MagnifierParticlesEffect>();
 				    
 								if (GS.currentEnterWindowInfo != null) {
 										if (GS.currentEnterWindowInfo.RoomTimeMode == RoomModeState.NightText) {
-												particleController.StartMoving (start, end, tmpObj.gameObject, true);
+												particleController.StartMoving (start, end, searchObject.gameObject, true);
 										} else {
-												particleController.StartMoving (start, end, tmpObj.gameObject, false);
+												particleController.StartMoving (start, end, searchObject.gameObject, false);
 										}
 								} else {
-										particleController.StartMoving (start, end, tmpObj.gameObject, false);
+										particleController.StartMoving (start, end, searchObject.gameObject, false);
 								}
 						}
 				}
@@ -266,7 +266,7 @@ using System;
 	
 		private void ExecuteOnObjectWithName (string pSearchObjectStartName)
 		{
-				SearchObject tmpObj = Singleton<SearchController>.GetSingleton(false).FindActiveSearchObjectWichNameStartsWith (pSearchObjectStartName);
+				SearchObject searchObject = Singleton<SearchController>.GetSingleton(false).FindActiveSearchObjectWichNameStartsWith (pSearchObjectStartName);
 		
 				if (PinchController.Instance) {
 						PinchController.Instance.DisablePinch ();
@@ -276,12 +276,12 @@ using System;
 			
 				Vector3 start = U.MC2PC (transform.position);
 				start = new Vector3 (start.x - 50f, start.y, -51f);
-				Vector3 end = new Vector3 (tmpObj.transform.position.x, tmpObj.transform.position.y, -51f);
+				Vector3 end = new Vector3 (searchObject.transform.position.x, searchObject.transform.position.y, -51f);
 			
 				GameObject particleObj = Instantiate (mMagnifierParticlesPrefab, new Vector3 (start.x - 50f, start.y, -51f), Quaternion.identity) as GameObject;
 				MagnifierParticlesEffect particleController = particleObj.GetComponent<MagnifierParticlesEffect>();
 			
-				particleController.StartMoving (start, end, tmpObj.gameObject, false);
+				particleController.StartMoving (start, end, searchObject.gameObject, false);
 		}
 	
 		private void OnClick (IUIObject btn)
