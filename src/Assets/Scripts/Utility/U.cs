@@ -21,9 +21,9 @@ public static class U
 	public static int GetRandomUnit()
 	{
 		if (Rand.Next() % 2 == 0)
-			return 1; // // (0;MAX_INT).
+			return 1; // (0;MAX_INT).
 		else
-			return -1; // // (MIN_INT;0).
+			return -1; // (MIN_INT;0).
 	}
 	
 	public static Vector3 MC2PC (Vector3 mcPoint)
@@ -190,11 +190,11 @@ public static class U
 	
 	public static int[] SEC2HMS (int pSecs)
 	{
-		int hours = pSecs / 3600; // // Num hours.
-		int timeRemain1 = pSecs % 3600; // // Remain time.
-		int minutes = timeRemain1 / 60; // // Num minutes.
-		int timeRemain2 = timeRemain1 % 60; // // Remain time.
-		int seconds = timeRemain2; // // Num seconds.
+		int hours = pSecs / 3600; // Num hours.
+		int timeRemain1 = pSecs % 3600; // Remain time.
+		int minutes = timeRemain1 / 60; // Num minutes.
+		int timeRemain2 = timeRemain1 % 60; // Remain time.
+		int seconds = timeRemain2; // Num seconds.
 		
 		return new int[] {hours, minutes, seconds};
 	}
