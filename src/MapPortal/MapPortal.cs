@@ -28,7 +28,7 @@ public class MapPortal : Singleton<MapPortal>
 
     private void onQuestStarted(string questId, Framework.QuestType questType)
     {
-        if (questId == "G0300")
+        if (questId == portalQuestId)
         {
             this.setPortalState(MapPortal.PortalState.brokened);
         }
@@ -36,7 +36,7 @@ public class MapPortal : Singleton<MapPortal>
 
     private void onQuestCompleted(string questId, Framework.QuestType questType)
     {
-        if (questId == "G0300")
+        if (questId == portalQuestId)
         {
             this.setPortalState(MapPortal.PortalState.opened);
         }
@@ -48,9 +48,9 @@ public class MapPortal : Singleton<MapPortal>
         {
             yield return new WaitForSeconds(0.1f);
         }
-        if (PlayerQuestAPI.hasQuest("G0300"))
+        if (PlayerQuestAPI.hasQuest(portalQuestId))
         {
-            Framework.PlayerQuests.PlayerQuestState state = PlayerQuestAPI.getQuestState("G0300");
+            Framework.PlayerQuests.PlayerQuestState state = PlayerQuestAPI.getQuestState(portalQuestId);
             if (state == Framework.PlayerQuests.PlayerQuestState.Started)
             {
                 this.setPortalState(MapPortal.PortalState.brokened);
