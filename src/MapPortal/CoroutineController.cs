@@ -12,8 +12,8 @@ public class CoroutineController : Singleton<CoroutineController>
     private IEnumerator showOpenPortalCongrDialogCor(Vector3 position, float delay)
     {
         yield return new WaitForSeconds(delay);
-        GameObject original = PrefabsHolder.getOpenPortalCongratulationsPrefab();
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, position, Quaternion.identity);
-        gameObject.GetComponent<OpenPortalCongratulationsDialog>().show();
+        GameObject dialogPrefab = PrefabsHolder.getOpenPortalCongratulationsPrefab();
+        GameObject dialog = (GameObject)UnityEngine.Object.Instantiate(dialogPrefab, position, Quaternion.identity);
+        dialog.GetComponent<OpenPortalCongratulationsDialog>().show();
     }
 }

@@ -30,11 +30,11 @@ public class EnterPortalRoomPanel : MonoBehaviour
 
     private void createDarkTexture()
     {
-        GameObject original = PrefabsHolder.getDarkTexturePrefab();
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.localPosition = new Vector3(0f, 0f, 0.1f);
-        this.darkTexture = gameObject;
+        GameObject darkTexturePrefab = PrefabsHolder.getDarkTexturePrefab();
+        GameObject dark = (GameObject)UnityEngine.Object.Instantiate(darkTexturePrefab);
+        dark.transform.parent = base.transform;
+        dark.transform.localPosition = new Vector3(0f, 0f, 0.1f);
+        this.darkTexture = dark;
     }
 
     public void close()

@@ -15,12 +15,11 @@ public class LangSelector
         {
             if (xmlNode.Name == "GameSettings")
             {
-                foreach (XmlNode xmlNode2 in xmlNode.ChildNodes)
+                foreach (XmlNode settingNode in xmlNode.ChildNodes)
                 {
-                    if (xmlNode2.Name == "language")
+                    if (settingNode.Name == "language")
                     {
-                        string result = xmlNode2.InnerText.Trim();
-                        return result;
+                        return settingNode.InnerText.Trim();
                     }
                 }
             }

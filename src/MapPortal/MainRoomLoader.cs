@@ -44,11 +44,11 @@ public class MainRoomLoader : Singleton<MainRoomLoader>
                 GameState.setGameLanguage(GameLanguage.Russian);
                 Localizator.readLangFile(GameLanguage.Russian);
             }
-            if (FCBinding.GetDeviceType() == 1)
+            if (FCBinding.GetDeviceType() == IPHONE)
             {
                 Application.LoadLevel("MainRoom");
             }
-            else if (FCBinding.GetDeviceType() == 5)
+            else if (FCBinding.GetDeviceType() == ANDROID)
             {
                 Application.LoadLevel("MainRoom");
             }
@@ -67,11 +67,11 @@ public class MainRoomLoader : Singleton<MainRoomLoader>
     private void showFailWindow()
     {
         GameObject prefab = PrefabsHolder.GetTextInfoWindowPrefab();
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 0f, -70f), Quaternion.identity);
-        gameObject.GetComponent<TextInfoWindow>().initWithText("You need connection to internet", delegate
+        GameObject failWindow = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 0f, -70f), Quaternion.identity);
+        failWindow.GetComponent<TextInfoWindow>().initWithText("You need connection to internet", delegate
         {
             Application.LoadLevel("Loader");
         });
-        gameObject.GetComponent<TextInfoWindow>().setButtonText("Try again");
+        failWindow.GetComponent<TextInfoWindow>().setButtonText("Try again");
     }
 }

@@ -8,7 +8,7 @@ public class MapPortalSide : MonoBehaviour
 
     private void OnEnable()
     {
-        Extensions.SetTapAction(Extensions.SafeTapReceiver(this), new TapAction(this.onTouch));
+        this.SafeTapReceiver().SetTapAction(this.onTouch);
     }
 
     private void onTouch(Vector2 position)
@@ -19,9 +19,9 @@ public class MapPortalSide : MonoBehaviour
             {
                 if (Utility.MCObjName(position) == base.name && !Utility.ExistActiveDialog)
                 {
-                    GameObject original = PrefabsHolder.getPortalPanelPrefab();
-                    GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, new Vector3(0f, 0f, -25f), Quaternion.identity);
-                    gameObject.GetComponent<PortalPanel>().show();
+                    GameObject portalPanelPrefab = PrefabsHolder.getPortalPanelPrefab();
+                    GameObject portalPanel = (GameObject)UnityEngine.Object.Instantiate(portalPanelPrefab, new Vector3(0f, 0f, -25f), Quaternion.identity);
+                    portalPanel.GetComponent<PortalPanel>().show();
                 }
             }
             else if (this.portalState == MapPortal.PortalState.opened && Utility.MCObjName(position) == base.name && !Utility.ExistActiveDialog && !Utility.ExistModalDialog)
@@ -30,9 +30,9 @@ public class MapPortalSide : MonoBehaviour
                 {
                     PlayerRoomsAPI.addRoom(Singleton<PortalRoomController>.GetSingleton().roomId);
                 }
-                GameObject original2 = PrefabsHolder.getEnterPortalRoomPanel();
-                GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(original2, new Vector3(0f, 0f, -25f), Quaternion.identity);
-                gameObject2.GetComponent<EnterPortalRoomPanel>().show();
+                GameObject enterPanelPrefab = PrefabsHolder.getEnterPortalRoomPanel();
+                GameObject enterPanel = (GameObject)UnityEngine.Object.Instantiate(enterPanelPrefab, new Vector3(0f, 0f, -25f), Quaternion.identity);
+                enterPanel.GetComponent<EnterPortalRoomPanel>().show();
             }
         }
     }

@@ -17,10 +17,8 @@ public class PortalPanel : Singleton<PortalPanel>
     private bool isValidStuffs()
     {
         bool valid = true;
-        StuffView[] array = this.stuffViews;
-        for (int i = 0; i < array.Length; i++)
+        foreach (StuffView stuffView in this.stuffViews)
         {
-            StuffView stuffView = array[i];
             if (!stuffView.isValidStuff())
             {
                 valid = false;
@@ -48,27 +46,27 @@ public class PortalPanel : Singleton<PortalPanel>
         {
             this.buyAllButton.gameObject.SetActiveRecursively(false);
             this.openPortalButton.controlIsEnabled = true;
-            Color color = this.openPortalButton.spriteText.Color;
-            this.openPortalButton.spriteText.SetColor(new Color(color.r, color.g, color.b, 1f));
+            Color textColor = this.openPortalButton.spriteText.Color;
+            this.openPortalButton.spriteText.SetColor(new Color(textColor.r, textColor.g, textColor.b, 1f));
             this.openPortalButton.SetValueChangedDelegate(new EZValueChangedDelegate(this.onOpenPortal));
         }
         else
         {
             this.buyAllButton.gameObject.SetActiveRecursively(true);
             this.buyAllButton.SetValueChangedDelegate(new EZValueChangedDelegate(this.onBuyAll));
-            Color color2 = this.openPortalButton.spriteText.Color;
-            this.openPortalButton.spriteText.SetColor(new Color(color2.r, color2.g, color2.b, 0.5f));
+            Color textColor = this.openPortalButton.spriteText.Color;
+            this.openPortalButton.spriteText.SetColor(new Color(textColor.r, textColor.g, textColor.b, 0.5f));
             this.openPortalButton.controlIsEnabled = false;
         }
     }
 
     private void createDarkTexture()
     {
-        GameObject original = PrefabsHolder.getDarkTexturePrefab();
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.localPosition = new Vector3(0f, 0f, 0.1f);
-        this.darkTexture = gameObject;
+        GameObject darkTexturePrefab = PrefabsHolder.getDarkTexturePrefab();
+        GameObject dark = (GameObject)UnityEngine.Object.Instantiate(darkTexturePrefab);
+        dark.transform.parent = base.transform;
+        dark.transform.localPosition = new Vector3(0f, 0f, 0.1f);
+        this.darkTexture = dark;
     }
 
     public void close()
@@ -92,10 +90,8 @@ public class PortalPanel : Singleton<PortalPanel>
     private void onOpenPortal(IUIObject btn)
     {
         Singleton<MapPortal>.GetSingleton().setPortalState(MapPortal.PortalState.opened);
-        StuffView[] array = this.stuffViews;
-        for (int i = 0; i < array.Length; i++)
+        foreach (StuffView stuffView in this.stuffViews)
         {
-            StuffView stuffView = array[i];
             PlayerStuffAPI.addItem(stuffView.stuffId, -1);
         }
         PlayerStuffAPI.addItem(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId(), Singleton<PortalRoomController>.GetSingleton().getEnterRubyCount());
@@ -110,33 +106,31 @@ public class PortalPanel : Singleton<PortalPanel>
     private void onBuyAll(IUIObject btn)
     {
         System.Collections.Generic.List<StuffView> notValidStuffs = this.getNotValidStuffViewsList();
-        System.Collections.Generic.List<GameObject> list = new System.Collections.Generic.List<GameObject>();
-        foreach (StuffView current in notValidStuffs)
+        System.Collections.Generic.List<GameObject> stuffPrefabs = new System.Collections.Generic.List<GameObject>();
+        foreach (StuffView stuffView in notValidStuffs)
         {
-            GameObject item = (GameObject)Resources.Load("Items/" + current.stuffId, typeof(GameObject));
-            list.Add(item);
+            GameObject stuffPrefab = (GameObject)Resources.Load("Items/" + stuffView.stuffId, typeof(GameObject));
+            stuffPrefabs.Add(stuffPrefab);
         }
         int totalPrice = this.getTotalStuffPrice(notValidStuffs);
         string message = TextUtils.replaceVars(Localizator.getText("static_buy_all_stuffs"), "%count%", totalPrice.ToString());
-        ActionDialog.show(new Vector3(0f, 0f, -40f), message, list, delegate
+        ActionDialog.show(new Vector3(0f, 0f, -40f), message, stuffPrefabs, delegate
         {
             if (Game.getMonetaryManager().TotalGold >= totalPrice)
             {
-                int[] array = Game.getMonetaryManager().RemoveGold(totalPrice);
+                int[] spent = Game.getMonetaryManager().RemoveGold(totalPrice);
                 if (Singleton<StatisticController>.Instance != null)
                 {
-                    Singleton<StatisticController>.Instance.PurchaseRequest("Not_available_stuffs", 0, totalPrice, array);
+                    Singleton<StatisticController>.Instance.PurchaseRequest("Not_available_stuffs", 0, totalPrice, spent);
                 }
-                foreach (StuffView current2 in notValidStuffs)
+                foreach (StuffView stuffView in notValidStuffs)
                 {
-                    PlayerStuffAPI.addItem(current2.stuffId, current2.getNotAvailableStuffsCount());
+                    PlayerStuffAPI.addItem(stuffView.stuffId, stuffView.getNotAvailableStuffsCount());
                 }
                 LocalSaver.save();
                 this.updatePortalPanelView();
-                StuffView[] array2 = this.stuffViews;
-                for (int i = 0; i < array2.Length; i++)
+                foreach (StuffView stuffView in this.stuffViews)
                 {
-                    StuffView stuffView = array2[i];
                     stuffView.updateView();
                 }
             }
@@ -149,27 +143,25 @@ public class PortalPanel : Singleton<PortalPanel>
 
     private System.Collections.Generic.List<StuffView> getNotValidStuffViewsList()
     {
-        System.Collections.Generic.List<StuffView> list = new System.Collections.Generic.List<StuffView>();
-        StuffView[] array = this.stuffViews;
-        for (int i = 0; i < array.Length; i++)
+        System.Collections.Generic.List<StuffView> notValidStuffs = new System.Collections.Generic.List<StuffView>();
+        foreach (StuffView stuffView in this.stuffViews)
         {
-            StuffView stuffView = array[i];
             if (!stuffView.isValidStuff())
             {
-                list.Add(stuffView);
+                notValidStuffs.Add(stuffView);
             }
         }
-        return list;
+        return notValidStuffs;
     }
 
     private int getTotalStuffPrice(System.Collections.Generic.List<StuffView> notValidStuffs)
     {
-        int num = 0;
-        foreach (StuffView current in notValidStuffs)
+        int totalPrice = 0;
+        foreach (StuffView stuffView in notValidStuffs)
         {
-            num += current.getStuffProduct().getPrice() * current.getNotAvailableStuffsCount();
+            totalPrice += stuffView.getStuffProduct().getPrice() * stuffView.getNotAvailableStuffsCount();
         }
-        return num;
+        return totalPrice;
     }
 
     private void onClose(IUIObject btn)

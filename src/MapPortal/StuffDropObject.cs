@@ -27,7 +27,7 @@ public class StuffDropObject : LootObject
             collider = base.gameObject.AddComponent<BoxCollider>();
         }
         collider.size = new Vector3(width * 2f, height * 2f, 0f);
-        Extensions.SafeTapReceiver(this).SetTapHandler(new TapAction(onTouch));
+        this.SafeTapReceiver().SetTapHandler(onTouch);
         dropAnimation(base.transform.localPosition, 0.4f);
         yield return new WaitForSeconds(0.4f);
         yield return new WaitForSeconds(5f);
@@ -45,52 +45,52 @@ public class StuffDropObject : LootObject
         {
             base.animation.RemoveClip(clip);
         }
-        Vector3 randomInRange2d = Utility.GetRandomInRange2d(-100f, 100f);
-        Vector3 vector = startPosition + randomInRange2d;
-        Vector3 vector2 = new Vector3((startPosition.x + vector.x) * 0.5f, Mathf.Max(startPosition.y, vector.y) + 100f, startPosition.z);
-        Keyframe[] keys = new Keyframe[]
+        Vector3 randomOffset = Utility.GetRandomInRange2d(-100f, 100f);
+        Vector3 endPosition = startPosition + randomOffset;
+        Vector3 topPosition = new Vector3((startPosition.x + endPosition.x) * 0.5f, Mathf.Max(startPosition.y, endPosition.y) + 100f, startPosition.z);
+        Keyframe[] xKeys = new Keyframe[]
         {
             new Keyframe(0f, startPosition.x),
-            new Keyframe(time * 0.5f, vector2.x),
-            new Keyframe(time, vector.x)
+            new Keyframe(time * 0.5f, topPosition.x),
+            new Keyframe(time, endPosition.x)
         };
-        Keyframe[] keys2 = new Keyframe[]
+        Keyframe[] yKeys = new Keyframe[]
         {
             new Keyframe(0f, startPosition.y),
-            new Keyframe(time * 0.5f, vector2.y),
-            new Keyframe(time, vector.y)
+            new Keyframe(time * 0.5f, topPosition.y),
+            new Keyframe(time, endPosition.y)
         };
-        Keyframe[] keys3 = new Keyframe[]
+        Keyframe[] zKeys = new Keyframe[]
         {
             new Keyframe(0f, startPosition.z),
-            new Keyframe(time * 0.5f, vector2.z),
-            new Keyframe(time, vector.z)
+            new Keyframe(time * 0.5f, topPosition.z),
+            new Keyframe(time, endPosition.z)
         };
-        Keyframe[] keys4 = new Keyframe[]
+        Keyframe[] scaleXKeys = new Keyframe[]
         {
             new Keyframe(0f, base.transform.localScale.x),
             new Keyframe(time * 0.5f, base.transform.localScale.x * 1.5f),
             new Keyframe(time, base.transform.localScale.x)
         };
-        Keyframe[] keys5 = new Keyframe[]
+        Keyframe[] scaleYKeys = new Keyframe[]
         {
             new Keyframe(0f, base.transform.localScale.y),
             new Keyframe(time * 0.5f, base.transform.localScale.y * 1.5f),
             new Keyframe(time, base.transform.localScale.y)
         };
-        Keyframe[] keys6 = new Keyframe[]
+        Keyframe[] scaleZKeys = new Keyframe[]
         {
             new Keyframe(0f, base.transform.localScale.z),
             new Keyframe(time * 0.5f, base.transform.localScale.z),
             new Keyframe(time, base.transform.localScale.z)
         };
         AnimationClip animationClip = new AnimationClip();
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", new AnimationCurve(keys));
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", new AnimationCurve(keys2));
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", new AnimationCurve(keys3));
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", new AnimationCurve(keys4));
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", new AnimationCurve(keys5));
-        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.z", new AnimationCurve(keys6));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", new AnimationCurve(xKeys));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", new AnimationCurve(yKeys));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", new AnimationCurve(zKeys));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.x", new AnimationCurve(scaleXKeys));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.y", new AnimationCurve(scaleYKeys));
+        animationClip.SetCurve(string.Empty, typeof(Transform), "localScale.z", new AnimationCurve(scaleZKeys));
         base.animation.AddClip(animationClip, "Drop");
         base.animation.Play("Drop");
     }

@@ -66,18 +66,17 @@ public class StuffView : MonoBehaviour
     {
         int itemCount = PlayerStuffAPI.getItemCount(this.stuffId);
         int neededStuffCountToOpenPortal = GamePlay.getNeededStuffCountToOpenPortal(this.stuffId);
-        string text = string.Empty;
-        string text2 = "[#000000]";
+        string countColor = string.Empty;
+        string blackColor = "[#000000]";
         if (itemCount < neededStuffCountToOpenPortal)
         {
-            text = "[#FF0000]";
+            countColor = "[#FF0000]";
         }
         else
         {
-            text = text2;
+            countColor = blackColor;
         }
-        string text3 = text + itemCount.ToString() + text2 + "/" + neededStuffCountToOpenPortal.ToString();
-        this.stuffCountText.Text = text3;
+        this.stuffCountText.Text = countColor + itemCount.ToString() + blackColor + "/" + neededStuffCountToOpenPortal.ToString();
     }
 
     private void updateStuffView(bool has)
@@ -114,20 +113,20 @@ public class StuffView : MonoBehaviour
     {
         Framework.StuffData data = GS.resourceParser.getStuffData(this.stuffId);
         GameObject iconPrefab = data.getIconPrefab();
-        GameObject gameObject = Utility.CreateObject(iconPrefab);
-        gameObject.GetComponent<SpriteBase>().setMaxSize(70f);
-        Utility.ShowUniversalDialog(string.Empty, Localizator.getText("BuyAgree"), gameObject, delegate
+        GameObject icon = Utility.CreateObject(iconPrefab);
+        icon.GetComponent<SpriteBase>().setMaxSize(70f);
+        Utility.ShowUniversalDialog(string.Empty, Localizator.getText("BuyAgree"), icon, delegate
         {
-            Framework.StuffProduct stuffProfuctForIdAndCount = GS.resourceParser.getStuffProfuctForIdAndCount(data.getId(), 1);
-            if (stuffProfuctForIdAndCount.getMoneyType() == ProductMoneyType.gold)
+            Framework.StuffProduct stuffProduct = GS.resourceParser.getStuffProfuctForIdAndCount(data.getId(), 1);
+            if (stuffProduct.getMoneyType() == ProductMoneyType.gold)
             {
-                if (Game.getMonetaryManager().TotalGold >= stuffProfuctForIdAndCount.getPrice())
+                if (Game.getMonetaryManager().TotalGold >= stuffProduct.getPrice())
                 {
                     PlayerStuffAPI.addItem(data.getId(), 1);
-                    int[] array = Game.getMonetaryManager().RemoveGold(stuffProfuctForIdAndCount.getPrice());
+                    int[] spent = Game.getMonetaryManager().RemoveGold(stuffProduct.getPrice());
                     if (Singleton<StatisticController>.Instance != null)
                     {
-                        Singleton<StatisticController>.Instance.PurchaseRequest(data.getId(), 0, stuffProfuctForIdAndCount.getPrice(), array);
+                        Singleton<StatisticController>.Instance.PurchaseRequest(data.getId(), 0, stuffProduct.getPrice(), spent);
                     }
                     this.updateView();
                     Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();
@@ -138,15 +137,15 @@ public class StuffView : MonoBehaviour
                     Singleton<BankController>.GetSingleton().ShowBank();
                 }
             }
-            else if (stuffProfuctForIdAndCount.getMoneyType() == ProductMoneyType.silver)
+            else if (stuffProduct.getMoneyType() == ProductMoneyType.silver)
             {
-                if (Game.getMonetaryManager().TotalSilver >= stuffProfuctForIdAndCount.getPrice())
+                if (Game.getMonetaryManager().TotalSilver >= stuffProduct.getPrice())
                 {
                     PlayerStuffAPI.addItem(data.getId(), 1);
-                    int[] array2 = Game.getMonetaryManager().RemoveSilver(stuffProfuctForIdAndCount.getPrice());
+                    int[] spent = Game.getMonetaryManager().RemoveSilver(stuffProduct.getPrice());
                     if (Singleton<StatisticController>.Instance != null)
                     {
-                        Singleton<StatisticController>.Instance.PurchaseRequest(data.getId(), stuffProfuctForIdAndCount.getPrice(), 0, array2);
+                        Singleton<StatisticController>.Instance.PurchaseRequest(data.getId(), stuffProduct.getPrice(), 0, spent);
                     }
                     this.updateView();
                     Singleton<PortalPanel>.GetSingleton().updatePortalPanelView();

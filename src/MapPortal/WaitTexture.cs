@@ -4,24 +4,24 @@ using UnityEngine;
 [AddComponentMenu("ZENLANIX/Other/Wait Texture")]
 public class WaitTexture : MonoBehaviour
 {
-    private string mWaiTextureName;
+    private string mWaitTextureName;
 
     public void SetName(string pName)
     {
-        this.mWaiTextureName = pName;
+        this.mWaitTextureName = pName;
     }
 
     public string GetName()
     {
-        return this.mWaiTextureName;
+        return this.mWaitTextureName;
     }
 
     private static bool ExistWaitTexture(string pName)
     {
-        WaitTexture[] array = U.FindObjectsOfType<WaitTexture>();
-        for (int i = 0; i < array.Length; i++)
+        WaitTexture[] waitTextures = U.FindObjectsOfType<WaitTexture>();
+        for (int i = 0; i < waitTextures.Length; i++)
         {
-            if (array[i].GetName() == pName)
+            if (waitTextures[i].GetName() == pName)
             {
                 return true;
             }
@@ -33,24 +33,24 @@ public class WaitTexture : MonoBehaviour
     {
         if (!WaitTexture.ExistWaitTexture(pName))
         {
-            GameObject original = PrefabsHolder.GetWaitTexturePrefab();
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original, position, Quaternion.identity);
-            WaitTexture component = gameObject.GetComponent<WaitTexture>();
-            if (component)
+            GameObject waitTexturePrefab = PrefabsHolder.GetWaitTexturePrefab();
+            GameObject waitTextureObject = (GameObject)UnityEngine.Object.Instantiate(waitTexturePrefab, position, Quaternion.identity);
+            WaitTexture waitTexture = waitTextureObject.GetComponent<WaitTexture>();
+            if (waitTexture)
             {
-                component.SetName(pName);
+                waitTexture.SetName(pName);
             }
         }
     }
 
     public static void DestroyTexture(string pName)
     {
-        WaitTexture[] array = U.FindObjectsOfType<WaitTexture>();
-        for (int i = 0; i < array.Length; i++)
+        WaitTexture[] waitTextures = U.FindObjectsOfType<WaitTexture>();
+        for (int i = 0; i < waitTextures.Length; i++)
         {
-            if (array[i].GetName() == pName)
+            if (waitTextures[i].GetName() == pName)
             {
-                UnityEngine.Object.Destroy(array[i].gameObject);
+                UnityEngine.Object.Destroy(waitTextures[i].gameObject);
             }
         }
     }
