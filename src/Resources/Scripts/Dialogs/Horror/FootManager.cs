@@ -39,40 +39,40 @@ public class FootManager : MonoBehaviour
 
 	private GameObject CreateLeftFoot()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.leftFootPrefab, new Vector3(5000f, 5000f, 100f), Quaternion.identity) as GameObject;
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.transform.localPosition = this.leftFootPosition;
-		this.AddAnimationToFoot(gameObject);
-		gameObject.transform.parent = MoveMap.Instance.transform;
-		gameObject.AddComponent<Foot>();
-		return gameObject;
+		GameObject foot = UnityEngine.Object.Instantiate(this.leftFootPrefab, new Vector3(5000f, 5000f, 100f), Quaternion.identity) as GameObject;
+		foot.transform.parent = base.transform;
+		foot.transform.localRotation = Quaternion.identity;
+		foot.transform.localPosition = this.leftFootPosition;
+		this.AddAnimationToFoot(foot);
+		foot.transform.parent = MoveMap.Instance.transform;
+		foot.AddComponent<Foot>();
+		return foot;
 	}
 
 	private GameObject CreateRightFoot()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.rightFootPrefab, new Vector3(5000f, 5000f, 100f), Quaternion.identity) as GameObject;
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.transform.localPosition = this.rightFootPosition;
-		this.AddAnimationToFoot(gameObject);
-		gameObject.transform.parent = MoveMap.Instance.transform;
-		gameObject.AddComponent<Foot>();
-		return gameObject;
+		GameObject foot = UnityEngine.Object.Instantiate(this.rightFootPrefab, new Vector3(5000f, 5000f, 100f), Quaternion.identity) as GameObject;
+		foot.transform.parent = base.transform;
+		foot.transform.localRotation = Quaternion.identity;
+		foot.transform.localPosition = this.rightFootPosition;
+		this.AddAnimationToFoot(foot);
+		foot.transform.parent = MoveMap.Instance.transform;
+		foot.AddComponent<Foot>();
+		return foot;
 	}
 
 	private void AddAnimationToFoot(GameObject foot)
 	{
 		Animation animation = foot.AddComponent<Animation>();
-		AnimationCurve curve = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").r, this.footAnimationTime, foot.renderer.material.GetColor("_Color").r);
-		AnimationCurve curve2 = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").g, this.footAnimationTime, foot.renderer.material.GetColor("_Color").g);
-		AnimationCurve curve3 = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").b, this.footAnimationTime, foot.renderer.material.GetColor("_Color").b);
-		AnimationCurve curve4 = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").a, this.footAnimationTime, 0f);
+		AnimationCurve redCurve = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").r, this.footAnimationTime, foot.renderer.material.GetColor("_Color").r);
+		AnimationCurve greenCurve = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").g, this.footAnimationTime, foot.renderer.material.GetColor("_Color").g);
+		AnimationCurve blueCurve = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").b, this.footAnimationTime, foot.renderer.material.GetColor("_Color").b);
+		AnimationCurve alphaCurve = AnimationCurve.Linear(0f, foot.renderer.material.GetColor("_Color").a, this.footAnimationTime, 0f);
 		AnimationClip animationClip = new AnimationClip();
-		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.r", curve);
-		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.g", curve2);
-		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.b", curve3);
-		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.a", curve4);
+		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.r", redCurve);
+		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.g", greenCurve);
+		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.b", blueCurve);
+		animationClip.SetCurve(string.Empty, typeof(Material), "_Color.a", alphaCurve);
 		animation.AddClip(animationClip, "Step");
 	}
 

@@ -71,70 +71,70 @@ public class Line : MonoBehaviour
 	{
 		if (this.mMovingOrientation == Line.MovingOrientation.CW)
 		{
-			int num;
+			int nextIndex;
 			int currentIndex = this.currentIndex;
 			if (currentIndex == this.points.Length - 1)
 			{
-				num = 0;
+				nextIndex = 0;
 			}
 			else
 			{
-				num = currentIndex + 1;
+				nextIndex = currentIndex + 1;
 			}
-			float num2 = this.points[num].x - this.points[currentIndex].x;
-			float num3 = this.points[num].y - this.points[currentIndex].y;
-			float magnitude = (this.points[num] - this.points[currentIndex]).magnitude;
-			float num4 = num2 / magnitude;
-			float num5 = num3 / magnitude;
-			if (num5 >= 0f && num4 >= 0f)
+			float dx = this.points[nextIndex].x - this.points[currentIndex].x;
+			float dy = this.points[nextIndex].y - this.points[currentIndex].y;
+			float magnitude = (this.points[nextIndex] - this.points[currentIndex]).magnitude;
+			float cos = dx / magnitude;
+			float sin = dy / magnitude;
+			if (sin >= 0f && cos >= 0f)
 			{
-				return Mathf.Acos(num4);
+				return Mathf.Acos(cos);
 			}
-			if (num5 >= 0f && num4 < 0f)
+			if (sin >= 0f && cos < 0f)
 			{
-				return Mathf.Acos(num4);
+				return Mathf.Acos(cos);
 			}
-			if (num5 < 0f && num4 < 0f)
+			if (sin < 0f && cos < 0f)
 			{
-				return -Mathf.Acos(num4) + 6.28318548f;
+				return -Mathf.Acos(cos) + 6.28318548f;
 			}
-			if (num5 < 0f && num4 >= 0f)
+			if (sin < 0f && cos >= 0f)
 			{
-				return -Mathf.Acos(num4) + 6.28318548f;
+				return -Mathf.Acos(cos) + 6.28318548f;
 			}
 		}
 		else
 		{
-			int num6;
-			int currentIndex2 = this.currentIndex;
-			if (currentIndex2 == 0)
+			int prevIndex;
+			int currentIndex = this.currentIndex;
+			if (currentIndex == 0)
 			{
-				num6 = this.points.Length - 1;
+				prevIndex = this.points.Length - 1;
 			}
 			else
 			{
-				num6 = currentIndex2 - 1;
+				prevIndex = currentIndex - 1;
 			}
-			float num7 = this.points[num6].x - this.points[currentIndex2].x;
-			float num8 = this.points[num6].y - this.points[currentIndex2].y;
-			float magnitude2 = (this.points[num6] - this.points[currentIndex2]).magnitude;
-			float num9 = num7 / magnitude2;
-			float num10 = num8 / magnitude2;
-			if (num10 >= 0f && num9 >= 0f)
+			float dx = this.points[prevIndex].x - this.points[currentIndex].x;
+			float dy = this.points[prevIndex].y - this.points[currentIndex].y;
+			float magnitude = (this.points[prevIndex] - this.points[currentIndex]).magnitude;
+			float cos = dx / magnitude;
+			float sin = dy / magnitude;
+			if (sin >= 0f && cos >= 0f)
 			{
-				return Mathf.Acos(num9);
+				return Mathf.Acos(cos);
 			}
-			if (num10 >= 0f && num9 < 0f)
+			if (sin >= 0f && cos < 0f)
 			{
-				return Mathf.Acos(num9);
+				return Mathf.Acos(cos);
 			}
-			if (num10 < 0f && num9 < 0f)
+			if (sin < 0f && cos < 0f)
 			{
-				return -Mathf.Acos(num9) + 6.28318548f;
+				return -Mathf.Acos(cos) + 6.28318548f;
 			}
-			if (num10 < 0f && num9 >= 0f)
+			if (sin < 0f && cos >= 0f)
 			{
-				return -Mathf.Acos(num9) + 6.28318548f;
+				return -Mathf.Acos(cos) + 6.28318548f;
 			}
 		}
 		return 0f;
@@ -221,7 +221,7 @@ public class Line : MonoBehaviour
 	public void ModifyNextPoint()
 	{
 		int nextIndex = this.GetNextIndex();
-		Vector2 vector = UnityEngine.Random.insideUnitCircle * this.modRadius;
-		this.points[nextIndex] = new Vector3(this.basePoints[nextIndex].x + vector.x, this.basePoints[nextIndex].y + vector.y, this.basePoints[nextIndex].z);
+		Vector2 offset = UnityEngine.Random.insideUnitCircle * this.modRadius;
+		this.points[nextIndex] = new Vector3(this.basePoints[nextIndex].x + offset.x, this.basePoints[nextIndex].y + offset.y, this.basePoints[nextIndex].z);
 	}
 }

@@ -25,9 +25,9 @@ public class MonsterGenerator : MonoBehaviour
 	{
 		if (this.monsterList != null)
 		{
-			foreach (GameObject current in this.monsterList)
+			foreach (GameObject monster in this.monsterList)
 			{
-				UnityEngine.Object.Destroy(current);
+				UnityEngine.Object.Destroy(monster);
 			}
 			this.monsterList = new List<GameObject>();
 		}
@@ -82,26 +82,26 @@ public class MonsterGenerator : MonoBehaviour
 		if (monster)
 		{
 			MonoBehaviour.print("Remove monster: " + monster.GetComponent<NPCCharacter>().id);
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < this.monsterList.Count; i++)
 			{
 				if (this.monsterList[i])
 				{
 					if (this.monsterList[i].GetComponent<NPCCharacter>().id == monster.GetComponent<NPCCharacter>().id)
 					{
-						num = i;
+						index = i;
 						break;
 					}
 				}
 				else
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num >= 0)
+			if (index >= 0)
 			{
-				this.monsterList.RemoveAt(num);
+				this.monsterList.RemoveAt(index);
 			}
 			if (monster)
 			{
@@ -117,24 +117,24 @@ public class MonsterGenerator : MonoBehaviour
 		if (this.generatorEnabled)
 		{
 			InventoryObjectInfo npc = GS.resourceParser.GetNPC(pMonsterId);
-			string name = "NPC/" + npc.PrefabId;
-			GameObject original = Resources.Load(name, typeof(GameObject)) as GameObject;
-			GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-			this.monsterList.Add(gameObject);
+			string prefabPath = "NPC/" + npc.PrefabId;
+			GameObject monsterPrefab = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
+			GameObject monster = UnityEngine.Object.Instantiate(monsterPrefab) as GameObject;
+			this.monsterList.Add(monster);
 			GameObject lineInstance = this.GetLineInstance();
-			gameObject.transform.parent = MoveMap.Instance.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.GetComponent<NPCCharacter>().Setup(npc, lineInstance.GetComponent<Line>(), this.monsterList.Count - 1);
+			monster.transform.parent = MoveMap.Instance.transform;
+			monster.transform.localPosition = Vector3.zero;
+			monster.GetComponent<NPCCharacter>().Setup(npc, lineInstance.GetComponent<Line>(), this.monsterList.Count - 1);
 		}
 	}
 
 	private GameObject GetLineInstance()
 	{
-		int num = MonsterGenerator.rnd.Next() % this.linePrefabs.Length;
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.linePrefabs[num]) as GameObject;
-		gameObject.transform.parent = MoveMap.Instance.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		return gameObject;
+		int lineIndex = MonsterGenerator.rnd.Next() % this.linePrefabs.Length;
+		GameObject lineInstance = UnityEngine.Object.Instantiate(this.linePrefabs[lineIndex]) as GameObject;
+		lineInstance.transform.parent = MoveMap.Instance.transform;
+		lineInstance.transform.localPosition = Vector3.zero;
+		return lineInstance;
 	}
 
 	private bool CreateQuestMonster()
@@ -157,15 +157,15 @@ public class MonsterGenerator : MonoBehaviour
 
 	private int GetNumberNPCOfType(string pMonsterId)
 	{
-		int num = 0;
-		foreach (GameObject current in this.monsterList)
+		int count = 0;
+		foreach (GameObject monster in this.monsterList)
 		{
-			if (current.GetComponent<NPCCharacter>().Info.PrefabId == pMonsterId)
+			if (monster.GetComponent<NPCCharacter>().Info.PrefabId == pMonsterId)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	private void CreateMonster()
@@ -174,15 +174,15 @@ public class MonsterGenerator : MonoBehaviour
 		{
 			int index = MonsterGenerator.rnd.Next() % GS.resourceParser.NPCs.Count;
 			InventoryObjectInfo npc = GS.resourceParser.NPCs[index];
-			string name = "NPC/" + npc.PrefabId;
-			GameObject original = Resources.Load(name, typeof(GameObject)) as GameObject;
-			GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-			this.monsterList.Add(gameObject);
-			int num = MonsterGenerator.rnd.Next() % this.linePrefabs.Length;
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(this.linePrefabs[num]) as GameObject;
-			gameObject.transform.parent = MoveMap.Instance.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.GetComponent<NPCCharacter>().Setup(npc, gameObject2.GetComponent<Line>(), this.monsterList.Count - 1);
+			string prefabPath = "NPC/" + npc.PrefabId;
+			GameObject monsterPrefab = Resources.Load(prefabPath, typeof(GameObject)) as GameObject;
+			GameObject monster = UnityEngine.Object.Instantiate(monsterPrefab) as GameObject;
+			this.monsterList.Add(monster);
+			int lineIndex = MonsterGenerator.rnd.Next() % this.linePrefabs.Length;
+			GameObject lineInstance = UnityEngine.Object.Instantiate(this.linePrefabs[lineIndex]) as GameObject;
+			monster.transform.parent = MoveMap.Instance.transform;
+			monster.transform.localPosition = Vector3.zero;
+			monster.GetComponent<NPCCharacter>().Setup(npc, lineInstance.GetComponent<Line>(), this.monsterList.Count - 1);
 		}
 	}
 

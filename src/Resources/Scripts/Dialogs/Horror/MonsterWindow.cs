@@ -49,10 +49,10 @@ public class MonsterWindow : MonoBehaviour
 		this.objectInfo = info;
 		this.monster = monster;
 		this.mMonsterPosition = monster.GetComponent<NPCCharacter>().view.transform.position;
-		InventoryObjectInfo objectInfoForPrefabId = GS.resourceParser.GetObjectInfoForPrefabId(this.objectInfo.npcKillWeaponId);
+		InventoryObjectInfo weaponInfo = GS.resourceParser.GetObjectInfoForPrefabId(this.objectInfo.npcKillWeaponId);
 		this.GetMonsterView();
 		this.GetWeaponView();
-		if (objectInfoForPrefabId.GetMoneyType() == InventoryObjectInfo.ConsumableMoneyType.Money1)
+		if (weaponInfo.GetMoneyType() == InventoryObjectInfo.ConsumableMoneyType.Money1)
 		{
 			this.goldIcon.SetActiveRecursively(false);
 		}
@@ -63,9 +63,8 @@ public class MonsterWindow : MonoBehaviour
 		this.SetupKillButton();
 		this.monsterName.Text = this.objectInfo.getNameLoc();
 		this.monsterSpeech.Text = this.objectInfo.getNPCSpeechLoc();
-		string text = Localizator.getText("you_might_kill_monster_text").Trim() + " " + objectInfoForPrefabId.getNameLoc();
-		this.description.Text = text;
-		if (GS.UserInfo.ContainsInventoryItem(objectInfoForPrefabId.PrefabId))
+		this.description.Text = Localizator.getText("you_might_kill_monster_text").Trim() + " " + weaponInfo.getNameLoc();
+		if (GS.UserInfo.ContainsInventoryItem(weaponInfo.PrefabId))
 		{
 			this.youHaveOrNot.Text = Localizator.getText("you_have_text");
 		}
@@ -79,10 +78,10 @@ public class MonsterWindow : MonoBehaviour
 	private GameObject GetMonsterView()
 	{
 		GameObject gamePrefab = this.objectInfo.GetGamePrefab();
-		GameObject gameObject = UnityEngine.Object.Instantiate(gamePrefab) as GameObject;
-		gameObject.transform.parent = this.monsterViewFrame.transform;
-		gameObject.transform.localPosition = this.localMonsterPosition;
-		return gameObject;
+		GameObject monsterView = UnityEngine.Object.Instantiate(gamePrefab) as GameObject;
+		monsterView.transform.parent = this.monsterViewFrame.transform;
+		monsterView.transform.localPosition = this.localMonsterPosition;
+		return monsterView;
 	}
 
 	private GameObject GetWeaponView()
@@ -91,14 +90,14 @@ public class MonsterWindow : MonoBehaviour
 		{
 			return null;
 		}
-		InventoryObjectInfo objectInfoForPrefabId = GS.resourceParser.GetObjectInfoForPrefabId(this.objectInfo.npcKillWeaponId);
-		GameObject gamePrefab = objectInfoForPrefabId.GetGamePrefab();
-		GameObject gameObject = UnityEngine.Object.Instantiate(gamePrefab) as GameObject;
-		gameObject.transform.parent = this.weaponViewFrame.transform;
-		gameObject.transform.localPosition = this.localViewPosition;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.GetComponent<SpriteBase>().SetSize(80f, 80f);
-		return gameObject;
+		InventoryObjectInfo weaponInfo = GS.resourceParser.GetObjectInfoForPrefabId(this.objectInfo.npcKillWeaponId);
+		GameObject gamePrefab = weaponInfo.GetGamePrefab();
+		GameObject weaponView = UnityEngine.Object.Instantiate(gamePrefab) as GameObject;
+		weaponView.transform.parent = this.weaponViewFrame.transform;
+		weaponView.transform.localPosition = this.localViewPosition;
+		weaponView.transform.localScale = Vector3.one;
+		weaponView.GetComponent<SpriteBase>().SetSize(80f, 80f);
+		return weaponView;
 	}
 
 	private void SetupKillButton()
@@ -132,13 +131,13 @@ public class MonsterWindow : MonoBehaviour
 				{
 					if (Game.getMonetaryManager().TotalSilver >= weaponInfo.GetPrice())
 					{
-						int[] coins = Game.getMonetaryManager().RemoveSilver(weaponInfo.GetPrice());
+						int[] spent = Game.getMonetaryManager().RemoveSilver(weaponInfo.GetPrice());
 						Utility.DisableModalDialog();
 						MonsterWindow.monsterWindowVisible = false;
 						this.EmitMonsterRewards();
 						if (Singleton<StatisticController>.Instance)
 						{
-							Singleton<StatisticController>.Instance.PurchaseRequest(weaponInfo.PrefabId, weaponInfo.GetPrice(), 0, coins);
+							Singleton<StatisticController>.Instance.PurchaseRequest(weaponInfo.PrefabId, weaponInfo.GetPrice(), 0, spent);
 						}
 						if (GS.UserInfo != null)
 						{
@@ -165,13 +164,13 @@ public class MonsterWindow : MonoBehaviour
 				{
 					if (Game.getMonetaryManager().TotalGold >= weaponInfo.GetPrice())
 					{
-						int[] coins2 = Game.getMonetaryManager().RemoveGold(weaponInfo.GetPrice());
+						int[] spent = Game.getMonetaryManager().RemoveGold(weaponInfo.GetPrice());
 						Utility.DisableModalDialog();
 						MonsterWindow.monsterWindowVisible = false;
 						this.EmitMonsterRewards();
 						if (Singleton<StatisticController>.Instance)
 						{
-							Singleton<StatisticController>.Instance.PurchaseRequest(weaponInfo.PrefabId, 0, weaponInfo.GetPrice(), coins2);
+							Singleton<StatisticController>.Instance.PurchaseRequest(weaponInfo.PrefabId, 0, weaponInfo.GetPrice(), spent);
 						}
 						if (GS.UserInfo != null)
 						{
@@ -228,8 +227,8 @@ public class MonsterWindow : MonoBehaviour
 		{
 			for (int i = 0; i < this.objectInfo.npcRewardList.Count; i++)
 			{
-				float num = UnityEngine.Random.value;
-				if (num <= this.objectInfo.npcRewardList[i].prob)
+				float chance = UnityEngine.Random.value;
+				if (chance <= this.objectInfo.npcRewardList[i].prob)
 				{
 					MonoBehaviour.print("EMIT REWARDS: " + this.objectInfo.npcRewardList[i].itemId);
 					if (this.monster)
@@ -243,20 +242,14 @@ public class MonsterWindow : MonoBehaviour
 				}
 				else
 				{
-					MonoBehaviour.print(string.Concat(new object[]
-					{
-						"Value: ",
-						num,
-						"  less then ",
-						this.objectInfo.npcRewardList[i].prob
-					}));
+					MonoBehaviour.print("Value: " + chance + "  less then " + this.objectInfo.npcRewardList[i].prob);
 				}
 			}
 			StuffData stuffData = GS.resourceParser.getStuffData(Singleton<PortalRoomController>.GetSingleton().getRubyStuffId());
 			if (UnityEngine.Random.value <= stuffData.getDropProbability())
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(stuffData.getIconPrefab(), new Vector3(0f, 0f, -15f), Quaternion.identity);
-				gameObject.AddComponent<StuffDropObject>().startObject(stuffData.getId());
+				GameObject stuffDrop = (GameObject)UnityEngine.Object.Instantiate(stuffData.getIconPrefab(), new Vector3(0f, 0f, -15f), Quaternion.identity);
+				stuffDrop.AddComponent<StuffDropObject>().startObject(stuffData.getId());
 			}
 			Singleton<EffectsController>.GetSingleton().EmitMoney(this.mMonsterPosition, this.objectInfo.npcRewardMoney, 5f);
 		}

@@ -34,9 +34,9 @@ public class MoveAlongLine : MonoBehaviour
 		{
 			this.currentTimer += Time.deltaTime;
 			float t = this.currentTimer / this.lineTime;
-			Vector3 vector = Vector3.Lerp(this.line.GetCurrentPoint(), this.line.GetNextPoint(), t);
-			base.transform.localPosition = new Vector3(vector.x, vector.y, base.transform.localPosition.z);
-			this.zombie.transform.position = base.transform.position + Vector3.up * this.zombieYOffset - 0.2f * (float)this.mCharacter.ViewIndex * (this.mRndOffset + 0.2f) * Vector3.forward;
+			Vector3 linePosition = Vector3.Lerp(this.line.GetCurrentPoint(), this.line.GetNextPoint(), t);
+			base.transform.localPosition = new Vector3(linePosition.x, linePosition.y, base.transform.localPosition.z);
+			this.zombie.transform.position = base.transform.position + Vector3.up * this.zombieYOffset - 0.2f * this.mCharacter.ViewIndex * (this.mRndOffset + 0.2f) * Vector3.forward;
 			if (t >= 1f)
 			{
 				this.SetupNewLine();
@@ -56,8 +56,8 @@ public class MoveAlongLine : MonoBehaviour
 
 	private float GetModifiedSpeed()
 	{
-		float num = -0.4f * this.speed + 2f * UnityEngine.Random.value * 0.4f * this.speed;
-		return this.speed + num;
+		float speedOffset = -0.4f * this.speed + 2f * UnityEngine.Random.value * 0.4f * this.speed;
+		return this.speed + speedOffset;
 	}
 
 	public void EnableMoving()

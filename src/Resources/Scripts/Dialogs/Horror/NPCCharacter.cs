@@ -66,8 +66,8 @@ public class NPCCharacter : MonoBehaviour
 			{
 				this.monsterWindowPrefab = PrefabsHolder.GetMonsterWindowPrefab();
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.monsterWindowPrefab, new Vector3(0f, 0f, -50f), Quaternion.identity) as GameObject;
-			gameObject.GetComponent<MonsterWindow>().Setup(this.objectInfo, base.gameObject);
+			GameObject monsterWindow = UnityEngine.Object.Instantiate(this.monsterWindowPrefab, new Vector3(0f, 0f, -50f), Quaternion.identity) as GameObject;
+			monsterWindow.GetComponent<MonsterWindow>().Setup(this.objectInfo, base.gameObject);
 		}
 	}
 }
