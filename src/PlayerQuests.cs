@@ -99,21 +99,21 @@ namespace Framework {
         }
 
         private void sendMessage(QuestListChangedAction action) {
-            QuestListChangedHandler[] handlers = (QuestListChangedHandler[])U.FindObjectsOfType<QuestListChangedHandler>();
+            QuestListChangedHandler[] handlers = U.FindObjectsOfType<QuestListChangedHandler>();
             foreach (QuestListChangedHandler handler in handlers) {
                 handler.OnQuestListChanged(getActiveQuests(), action);
             }
         }
 
         private void sendQuestCompletedMessage(String questId, QuestType questType) {
-            QuestCompletedHandler[] handlers = (QuestCompletedHandler[])U.FindObjectsOfType<QuestCompletedHandler>();
+            QuestCompletedHandler[] handlers = U.FindObjectsOfType<QuestCompletedHandler>();
             foreach (QuestCompletedHandler handler in handlers) {
                 handler.onQuestCompleted(questId, questType);
             }
         }
 
         private void sendQuestStartedMessage(String questId, QuestType questType) {
-            QuestStartedHandler[] handlers = (QuestStartedHandler[])U.FindObjectsOfType<QuestStartedHandler>();
+            QuestStartedHandler[] handlers = U.FindObjectsOfType<QuestStartedHandler>();
             foreach (QuestStartedHandler handler in handlers) {
                 handler.onQuestStarted(questId, questType);
             }

@@ -177,9 +177,7 @@ public class UserInfo
 	
 	public static int GetMaxEnergy(int pLevel) {
 		
-		int energy = (10 + pLevel) * 6;
-		
-		return energy;
+		return (10 + pLevel) * 6;
 	}
 
 	public KilledMobsObject getKilledMobsObject() {
@@ -754,8 +752,7 @@ public class UserInfo
     
     public int GetMaxEnergy()
     {
-        int energy = (10 + GetLevel()) * 6;
-        return energy;        
+        return (10 + GetLevel()) * 6;
     }
 
     public long LastAccess
