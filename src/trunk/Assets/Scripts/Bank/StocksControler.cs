@@ -24,7 +24,7 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
     private Vector3 STOCK_INFO_DIALOG_PREFAB_POSITION = new Vector3(0, 0, -300);
 
     bool stockDialogAkreadyWasVisible = false;
-    private Vector3 GetSTOCK_MAP_VIEW_POSITION() {
+    private Vector3 GetStockMapViewPosition() {
         if(FCBinding.GetDeviceType() == 1) {
             return new Vector3(500,223, -20);
         } else {
@@ -119,7 +119,7 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
 
         GameObject go = PrefabsHolder.GetStockMapViewPrefab(GetActiveStockType());
 
-        var instanceGO = Instantiate(go, GetSTOCK_MAP_VIEW_POSITION(), Quaternion.identity) as GameObject;
+        var instanceGO = Instantiate(go, GetStockMapViewPosition(), Quaternion.identity) as GameObject;
         DontDestroyOnLoad(instanceGO);
 
         mStockMapView = instanceGO.GetComponent<StockMapView>();
@@ -299,10 +299,10 @@ public class BankStockController : Singleton<BankStockController>, IStockControl
                 case "bonus_items_ary" :
                     ArrayList bonus_items_input = pair.Value as ArrayList;
                     foreach(var ar in bonus_items_input) {
-                        ArrayList pair2 = ar as ArrayList;
+                        ArrayList itemAndCount = ar as ArrayList;
                         int c = 0;
-                        if(pair2.Count >= 2 && int.TryParse(pair2[1].ToString(), out c)) {
-                            string item = pair2[0].ToString().Trim();
+                        if(itemAndCount.Count >= 2 && int.TryParse(itemAndCount[1].ToString(), out c)) {
+                            string item = itemAndCount[0].ToString().Trim();
                             if(!bonus_items_array.ContainsKey(item)) {
                                 bonus_items_array.Add(item, c);
                             }
