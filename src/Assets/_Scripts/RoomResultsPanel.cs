@@ -86,38 +86,38 @@ public class RoomResultsPanel : MonoBehaviour
 		closeSmallButton.SetValueChangedDelegate(OkButtonClickHandler);
 		
 		// this code-block sets room icon
-		GameObject iconPrefab = null;
+		GameObject roomIcon = null;
 		switch (GS.currentEnterWindowInfo.RoomId.Trim()) {
 		case "r1":
-			iconPrefab = Utility.CreateObject("RoomIcons/R1Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R1Icon");
 			break;
 		case "r2":
-			iconPrefab = Utility.CreateObject("RoomIcons/R2Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R2Icon");
 			break;
 		case "r3":
-			iconPrefab = Utility.CreateObject("RoomIcons/R3Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R3Icon");
 			break;
 		case "r4":
-			iconPrefab = Utility.CreateObject("RoomIcons/R4Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R4Icon");
 			break;
 		case "r5":
-			iconPrefab = Utility.CreateObject("RoomIcons/R5Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R5Icon");
 			break;
 		case "r6":
-			iconPrefab = Utility.CreateObject("RoomIcons/R6Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R6Icon");
 			break;
 		case "r7":
-			iconPrefab = Utility.CreateObject("RoomIcons/R7Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R7Icon");
 			break;
 		default:
-			iconPrefab = Utility.CreateObject("RoomIcons/R1Icon");
+			roomIcon = Utility.CreateObject("RoomIcons/R1Icon");
 			break;
 		}
-		if (iconPrefab) {
-			iconPrefab.transform.parent = transform;
-			iconPrefab.transform.localScale = Vector3.one;
-			iconPrefab.transform.localPosition = iconPosition;
-			iconPrefab.transform.localRotation = Quaternion.AngleAxis(iconRotationZ, Vector3.forward);
+		if (roomIcon) {
+			roomIcon.transform.parent = transform;
+			roomIcon.transform.localScale = Vector3.one;
+			roomIcon.transform.localPosition = iconPosition;
+			roomIcon.transform.localRotation = Quaternion.AngleAxis(iconRotationZ, Vector3.forward);
 		}
 	}
 	
@@ -262,18 +262,18 @@ public class RoomResultsPanel : MonoBehaviour
 	{
 		endPos = endPos + Utility.GetRandomInRange2d(-100.0f, 100.0f);
 		endPos = new Vector3(endPos.x, endPos.y, -2.0f);
-		Vector3 thirdElement = 0.5f * (startPos + endPos) + 200.0f * Vector3.up;
-		thirdElement = new Vector3(thirdElement.x, thirdElement.y, startPos.z);
-		Vector3 fourthElement = new Vector3(endPos.x, endPos.y, startPos.z);
-		return new Vector3[] { startPos, thirdElement, fourthElement };
+		Vector3 middlePoint = 0.5f * (startPos + endPos) + 200.0f * Vector3.up;
+		middlePoint = new Vector3(middlePoint.x, middlePoint.y, startPos.z);
+		Vector3 endPoint = new Vector3(endPos.x, endPos.y, startPos.z);
+		return new Vector3[] { startPos, middlePoint, endPoint };
 	}
 	
 	public Vector3[] GenerateAnimScalesForGeneratedItems()
 	{
-		Vector3 first = Vector3.one;
-		Vector3 second = new Vector3(1.6f, 1.6f, 1f);
-		Vector3 third = Vector3.one;
-		return new Vector3[] { first, second, third };
+		Vector3 startScale = Vector3.one;
+		Vector3 middleScale = new Vector3(1.6f, 1.6f, 1f);
+		Vector3 endScale = Vector3.one;
+		return new Vector3[] { startScale, middleScale, endScale };
 	}
 	
 	public float[] GenerateAnimTimesForGeneratedItems()
