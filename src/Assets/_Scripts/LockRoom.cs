@@ -82,21 +82,21 @@ public class LockRoom : MonoBehaviour
 							);
 						} else {
 							computedInventoryObjects = GetGeneratedObjectsForThisRoomWhenYetLocked();
-							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), 3);
+							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterRoomWindowMode.HaveLevelAndBuying);
 						}
 					} else {
 						print("nearest id room: " + GetNearestUpRoomIdForPlayer());
 						string nearestId = GetNearestUpRoomIdForPlayer();
 						computedInventoryObjects = GetGeneratedObjectsForThisRoomWhenYetLocked();
 						if (nearestId.Trim() == id.Trim()) {
-							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), 2);
+							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterRoomWindowMode.DontHaveLevelAndBuying);
 						} else {
-							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), 1);
+							RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterRoomWindowMode.DontHaveLevelAndNotBuying);
 						}
 					}
 				} else {
 					computedInventoryObjects = GamePlay.getDropObjectsForRoom(id, currentRoomModeState);
-					RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), 0);
+					RoomsController.Instance.OpenEnterWindow(GetEnterInfo(), (int)EnterRoomWindowMode.Common);
 				}
 			}
 		} else {
@@ -119,7 +119,7 @@ public class LockRoom : MonoBehaviour
 				RoomInfo ri = PlayerRoomsAPI.getRoom(id);
 				enterInfo.PlayerRoomLevel = ri.getRoomLevel();
 				enterInfo.PlayerRoomProgress = ri.getRoomExp() / 100.0f;
-				RoomsController.Instance.OpenEnterWindow(enterInfo, 0);
+				RoomsController.Instance.OpenEnterWindow(enterInfo, (int)EnterRoomWindowMode.Common);
 			}
 			if (Singleton<TutorialController>.GetSingleton().GetStage() == TutorialStages.CLICK_ON_BUTLERS_ROOM
 					&& Utility.MCObjName(pos) == name && id == "r2") {
@@ -139,7 +139,7 @@ public class LockRoom : MonoBehaviour
 				RoomInfo ri = PlayerRoomsAPI.getRoom(id);
 				enterInfo.PlayerRoomLevel = ri.getRoomLevel();
 				enterInfo.PlayerRoomProgress = ri.getRoomExp() / 100.0f;
-				RoomsController.Instance.OpenEnterWindow(enterInfo, 0);
+				RoomsController.Instance.OpenEnterWindow(enterInfo, (int)EnterRoomWindowMode.Common);
 			}
 		}
 	}

@@ -79,7 +79,7 @@ public class RoomsController : MonoBehaviour
 	
 	public void OpenEnterWindow(EnterWindowInfo enterInfo)
 	{
-		OpenEnterWindow(enterInfo, 0);
+		OpenEnterWindow(enterInfo, (int)EnterRoomWindowMode.Common);
 	}
 	
 	public void ExitEnterWindow()
