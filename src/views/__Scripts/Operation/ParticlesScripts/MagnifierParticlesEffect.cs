@@ -70,13 +70,13 @@ public class MagnifierParticlesEffect : MonoBehaviour {
   private Vector3 getMidBiziePoint() {
     float a, b, c;
 
-    Vector3 mMidPoint = getMidPoint();
+    Vector3 midPoint = getMidPoint();
     lineKoef(out a, out b, out c);
 
     Vector3 n       = new Vector3(a, b, 0).normalized;
     float   mag     = (mEndPoint - mStartPoint).magnitude;
 
-    return mMidPoint + (0.3f * mag * n * (float)U.GetRandomUnit());
+    return midPoint + (0.3f * mag * n * U.GetRandomUnit());
   }
 
   private IEnumerator _destroying() {
