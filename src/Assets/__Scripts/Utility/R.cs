@@ -43,11 +43,11 @@ public static class R {
       
       foreach(XmlNode node in doc.ChildNodes) {
         if (node.Name == "search_objects") {
-          foreach(XmlNode node2 in node.ChildNodes) {
-            if (node2.Name == "object") {
-              string id         = node2.Attributes["id"].Value;
-              string shadow_id  = node2.Attributes["shadow_prefab_id"].Value;
-              string text       = node2.Attributes["text"].Value;
+          foreach(XmlNode objectNode in node.ChildNodes) {
+            if (objectNode.Name == "object") {
+              string id         = objectNode.Attributes["id"].Value;
+              string shadow_id  = objectNode.Attributes["shadow_prefab_id"].Value;
+              string text       = objectNode.Attributes["text"].Value;
 
               SearchObjectInfo aSearchObjectInfo = new SearchObjectInfo(id, shadow_id, text);
               mSearchObjectInfoList.Add(aSearchObjectInfo);
