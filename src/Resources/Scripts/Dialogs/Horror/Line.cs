@@ -72,7 +72,6 @@ public class Line : MonoBehaviour
 		if (this.mMovingOrientation == Line.MovingOrientation.CW)
 		{
 			int nextIndex;
-			int currentIndex = this.currentIndex;
 			if (currentIndex == this.points.Length - 1)
 			{
 				nextIndex = 0;
@@ -106,7 +105,6 @@ public class Line : MonoBehaviour
 		else
 		{
 			int prevIndex;
-			int currentIndex = this.currentIndex;
 			if (currentIndex == 0)
 			{
 				prevIndex = this.points.Length - 1;
